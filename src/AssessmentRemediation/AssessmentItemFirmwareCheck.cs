@@ -1,4 +1,3 @@
-using McoDatCommands;
 using DataObjects;
 
 namespace AssessmentRemediation

@@ -10,7 +10,7 @@ using LocksmithCore;
 using TaskManager;
 using AssessmentTestCore;
 using System.Net;
-using Common.LocksmithLog;
+using static Common.LocksmithLog;
 using System.Security.Cryptography.X509Certificates;
 using System.Security.Cryptography;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using DataObjects;
 using LocksmithCore;
 using EapXmlRepository;
-using DeviceCommunication;
 using PolicyFramework;
 using Common;
 using System.Xml.XPath;

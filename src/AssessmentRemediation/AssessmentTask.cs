@@ -2,7 +2,6 @@ using System;
 using BusinessObjects;
 using Common;
 using Common.AuditLogging;
-using Common.DataStore;
 using LocksmithBusinessLogic;
 using LocksmithBusinessLogic.AssessmentRemediation;
 using LocksmithCore;

@@ -5,7 +5,7 @@ using System.Text;
 using System.Threading;
 using DataObjects;
 using Common;
-using Common.LocksmithLog;
+using static Common.LocksmithLog;
 using LocksmithException = LocksmithCore.LocksmithException;
 using EHGenericRec = LocksmithCore.EHGenericRec;
 using ExceptionNoPolicyDefined = LocksmithCore.ExceptionNoPolicyDefined;

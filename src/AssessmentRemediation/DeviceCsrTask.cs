@@ -7,12 +7,9 @@ using System.DirectoryServices;
 using System.Security.Cryptography.X509Certificates;
 
 using EapDeviceLib;
-using EapDeviceLib.NetConnectivityInterface;
-using EapDeviceLib.Tasks;
 
 using TaskManager;
 using Common;
-using Common.LocksmithLog;
 
 using DataObjects;
 using LocksmithCore;
@@ -20,11 +17,8 @@ using XmlRepository;
 
 using EapXmlRepository;
 
-using IXVEVO.Imaging.EAPDiscoveryInterface;
-using IXVEVO.HPCM.Interface;
 using McoTranslation.Message;
 using PolicyFramework;
-using IXVEVO.HPCM.Contract;
 
 using LocksmithBusinessLogic;
 using Properties = LocksmithBusinessLogic.Properties;

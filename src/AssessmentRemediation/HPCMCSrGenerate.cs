@@ -3,8 +3,7 @@ using System;
 using System.Linq;
 using NETcertenroll;
 using System.Net;
-using Common.LocksmithLog;
-using HP.WMOD.PKI.API;
+using static Common.LocksmithLog;
 namespace AssessmentRemediation
 {
     /// <summary>

@@ -1,8 +1,7 @@
 using HP.HPCM;
 using System;
 using System.Collections.Generic;
-using HP.WMOD.PKI.API;
-using Common.LocksmithLog;
+using static Common.LocksmithLog;
 using HP.HPCM;
 
 namespace AssessmentRemediation

@@ -4,7 +4,6 @@ namespace AssessmentRemediation
     using DataObjects;
     using HP.HPCM;
     using HP.HPCM.Contract;
-    using HP.HPCM.Message;
     using LocksmithCore;
     using NETcertenroll;
     using PolicyManager;

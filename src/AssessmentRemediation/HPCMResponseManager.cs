@@ -1,12 +1,9 @@
-using CaProviderAppMgr;
 using Common;
-using Common.LocksmithLog;
+using static Common.LocksmithLog;
 using DataObjects;
 using HP.HPCM;
 using HP.HPCM.Contract.Exception;
-using LocksmithBaseBusinessLogic;
 using LocksmithCore;
-using LocksmithIdentityCertificate;
 using NETcertenroll;
 using PolicyFramework;
 using System;

@@ -4,7 +4,6 @@ using Common;
 using DataObjects;
 using LocksmithCore;
 using LocksmithResources;
-using CertEnrollLib;
 using System.Text.RegularExpressions;
 using System;
 

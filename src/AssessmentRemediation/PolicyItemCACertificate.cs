@@ -2,17 +2,10 @@ namespace AssessmentRemediation
 {
     using Common;
     using DataObjects;
-    using DeviceInterface;
     using Dot1x.InternalCmdHandler;
-    using HP.HPCBT.CAProxy;
-    using HP.HPCBT.CAProxy.Metadata;
-    using HP.HPCBT.CAProxy.Operation;
-    using HP.HPCBT.EAPFramework;
     using LocksmithBusinessLogic.Localization;
     using Microsoft.Practices.Unity;
     using McoCommonLib.MCObjectModel;
-    using McoDotDevice;
-    using McoPingLibrary;
     using McoTranslation.Message;
     using PolicyFramework;
     using System;

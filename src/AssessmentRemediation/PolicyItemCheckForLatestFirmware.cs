@@ -13,7 +13,6 @@ using TrustedPlatformManagement.Locksmith.MCOXmlConversions.WriteDevice;
 using McoTranslation.Message;
 using System.Net;
 using System.IO;
-using Common.Localization;
 
 namespace AssessmentRemediation
 {

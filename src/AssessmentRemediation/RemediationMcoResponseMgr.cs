@@ -5,13 +5,11 @@ using System.Linq;
 using BizLogicMgr = LocksmithBusinessLogic.BizLogicMgr;
 
 using Common;
-using EapNetworkLib.Network;
 using EapDeviceLib;
 using PolicyFramework;
 using DataObjects;
 using LocksmithBusinessLogic.Properties;
 
-using CertificateManagement;
 
 using TaskManager;
 using LocksmithCore;

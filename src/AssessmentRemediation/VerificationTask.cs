@@ -1,9 +1,8 @@
 using System;
 using System.Diagnostics;
 using Common;
-using Common.LocksmithLog;
+using static Common.LocksmithLog;
 using DataObjects;
-using EapNetworkLib.EapNetworking;
 using LocksmithBusinessLogic;
 using LocksmithCore;
 using McoTranslation.Message;

@@ -6,8 +6,6 @@ using Common;
 using LocksmithBusinessLogic;
 using Utility;
 using LocksmithLocalization;
-using Common.Localization;
-using MCO;
 
 namespace AssessmentRemediation
 {

@@ -11,7 +11,7 @@ namespace LocksmithBusinessLogic
     using System.Text;
     using System.Text.RegularExpressions;
     using Common;
-    using Common.LocksmithLog;
+    using static Common.LocksmithLog;
     using DataObjects;
 
     /// <summary>

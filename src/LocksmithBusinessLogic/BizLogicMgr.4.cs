@@ -9,7 +9,7 @@ using LocksmithCore;
 using BusinessObjects;
 using DataObjects;
 using Common;
-using Common.LocksmithLog;
+using static Common.LocksmithLog;
 
 namespace LocksmithBusinessLogic
 {

@@ -7,7 +7,6 @@ using System.Text;
 
 using BusinessObjects;
 using Common;
-using Common.LocksmithLog;
 using DataObjects;
 using LocksmithCore;
 using PolicyFramework;

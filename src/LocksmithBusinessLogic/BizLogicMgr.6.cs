@@ -16,7 +16,6 @@ using LocksmithBusinessLogic.DeviceMgmt;
 using LocksmithBusinessLogic.GroupMgmt;
 using LocksmithBusinessLogic.Trees;
 using LocksmithBusinessLogic;
-using EapConfiguration;
 using LocksmithCore;
 
 namespace LocksmithBusinessLogic

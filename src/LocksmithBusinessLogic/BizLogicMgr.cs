@@ -10,7 +10,6 @@ using System.ServiceProcess;
 using DataObjects;
 using LocksmithCore;
 using Common;
-using Common.LogHelper;
 using BusinessObjects;
 #endregion last using
 

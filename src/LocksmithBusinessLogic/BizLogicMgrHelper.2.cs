@@ -1,9 +1,6 @@
 using System;
 using DataObjects;
 using Common;
-using Core.Groups.Data;
-using Core.Groups.Data.Adapter;
-using Core.Groups.Model;
 
 namespace LocksmithBusinessLogic
 {

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text;
 using DataObjects;
 using Common;
-using Common.LocksmithLog;
+using static Common.LocksmithLog;
 
 namespace LocksmithBusinessLogic
 {

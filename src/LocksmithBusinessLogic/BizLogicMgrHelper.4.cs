@@ -4,7 +4,6 @@ using System.Text; // for StringBuilder
 using System.Collections.Generic;
 
 
-using Policy;
 using Common;
 using DataObjects;
 

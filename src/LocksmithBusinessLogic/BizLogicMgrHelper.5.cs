@@ -8,12 +8,9 @@ using System.Text.RegularExpressions;
 using Common;
 using DataObjects;
 using EapXmlRepository;
-using EapXmlRepository.Repository.xsd;
 using log4net;
 using log4net.Appender;
-using Policy;
 using PolicyManager;
-using NETWORKLib;
 
 namespace LocksmithBusinessLogic
 {

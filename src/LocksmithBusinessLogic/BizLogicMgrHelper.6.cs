@@ -13,17 +13,10 @@ using log4net.Filter;
 using DataObjects;
 using BusinessObjects;
 using Common;
-using Common.LocksmithLog;
-using Common.LocksmithMsgQ;
-using Common.LocksmithCache;
-using Common.LocksmithEvents;
-using Core;
-using Common.HelperMethods;
-using Common.ExceptionMessages;
+using static Common.LocksmithLog;
 
 using CAManager;
 using PolicyManager;
-using EAPDiscovery;
 
 using HP.HPCM;
 using HP.HPCM.Contract;
@@ -31,7 +24,6 @@ using System.Security.Principal;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.Windows;
-using HP.HPCM.ServiceImplementation;
 
 namespace LocksmithBusinessLogic
 {

@@ -7,11 +7,9 @@ using System.Diagnostics;
 using System.Data.SqlClient;
 using LocksmithBusinessLogic;
 using Common;
-using Policy;
 using BusinessObjects;
 using CAManager;
 
-using EAPDiscovery.Helpers;
 
 namespace LocksmithBusinessLogic
 {

@@ -6,23 +6,16 @@ using System.Linq;
 using System.Threading.Tasks;
 using Common;
 using DataObjects;
-using EAP;
-using EAP.Client;
-using LockManagerLib;
-using LocksmithDataManager;
 using Microsoft.Practices.Unity;
 using PolicyManager;
-using Common.Utils;
 using System.Data.SqlClient;
 using System.Data;
-using HP.Utils;
 using Telerik.Reporting;
 
 namespace LocksmithBusinessLogic
 {
     public partial class BizLogicMgrHelper
     {
-        private const string EVENT_LOG_SOURCE = "Fleet Guard Service";
 
         #region query methods
 

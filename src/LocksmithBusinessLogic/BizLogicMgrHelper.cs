@@ -1,4 +1,3 @@
-using MpsProductLibDbEntities;
 using System.Data.SqlClient;
 
 namespace LocksmithBusinessLogic

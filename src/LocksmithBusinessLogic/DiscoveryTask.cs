@@ -7,7 +7,6 @@ namespace LocksmithBusinessLogic
     using System.Threading;
     using Common;
     using DataObjects;
-    using EAPDiscoveryInterface;
     using HP.IndependentDiscovery;
     using LocksmithBusinessLogic.Properties;
     using LocksmithCore;

@@ -1,5 +1,5 @@
 using BusinessObjects;
-using Common.LocksmithLog;
+using static Common.LocksmithLog;
 using DataObjects;
 using LocksmithCore;
 using System;

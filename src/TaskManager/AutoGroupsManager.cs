@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Threading;
 using BusinessObjects;
 using Common;
-using Common.Security;
 using DataObjects;
 using LocksmithBusinessLogic;
 using LocksmithCore;

@@ -4,7 +4,7 @@ namespace TaskManager
     using System.Diagnostics;
     using BusinessObjects;
     using Common;
-    using Common.LocksmithLog;
+    using static Common.LocksmithLog;
     using DataObjects;
     using LocksmithCore;
 

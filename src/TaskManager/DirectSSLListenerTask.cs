@@ -21,7 +21,6 @@ using Common;
 using LocksmithBusinessLogic;
 using LocksmithBusinessLogic.Properties;
 using CAManager;
-using CAManager.BusinessObjects;
 using PolicyFramework;
 using DataObjects;
 using LocksmithCore;

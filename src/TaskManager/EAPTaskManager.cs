@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using Common;
 using System.ServiceModel;
-using Locksmith.Eap.Adapter;
 
 using System.Security.Cryptography.X509Certificates;
 using BusinessObjects;
-using Locksmith.Eap.Manager;
 using DataObjects;
 using Properties = LocksmithBusinessLogic.Properties;
 

@@ -1,7 +1,7 @@
 using System;
 
 using Common;
-using Common.LocksmithLog;
+using static Common.LocksmithLog;
 using DataObjects;
 
 using LocksmithBusinessLogic.TaskMgmt;

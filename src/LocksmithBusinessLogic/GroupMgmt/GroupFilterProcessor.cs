@@ -8,7 +8,7 @@ namespace LocksmithBusinessLogic.GroupMgmt
     using LocksmithBusinessLogic.DeviceMgmt;
 
     using Common;
-    using Common.LocksmithLog;
+    using static Common.LocksmithLog;
     using BusinessObjects;
 
     public class GroupFilterProcessor

@@ -6,8 +6,7 @@ using Microsoft.Practices.Unity.Utility;
 using DataObjects;
 using BusinessObjects;
 using Common;
-using Common.LocksmithLog;
-using Common.DataTranslation;
+using static Common.LocksmithLog;
 using LocksmithCore;
 using LocksmithBusinessLogic.DeviceMgmt;
 

@@ -8,7 +8,7 @@ namespace LocksmithBusinessLogic.ReportMgmt
     using BusinessObjects;
     using Common;
     using Common.AuditLogging;
-    using Common.LocksmithLog;
+    using static Common.LocksmithLog;
     using DataObjects;
     using LocksmithBusinessLogic.ReportMgmt.ReportsAsFile;
     using Microsoft.Practices.Unity.Utility;

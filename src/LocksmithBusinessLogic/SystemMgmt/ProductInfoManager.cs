@@ -2,7 +2,7 @@ using System;
 using System.Reflection;
 
 using Common;
-using Common.LocksmithLog;
+using static Common.LocksmithLog;
 using LocksmithBusinessLogic;
 
 namespace LocksmithBusinessLogic.SystemMgmt

@@ -5,7 +5,7 @@ using System.Security.Authentication;
 using Microsoft.Practices.Unity.Utility;
 
 using Common;
-using Common.LocksmithLog;
+using static Common.LocksmithLog;
 using BusinessObjects;
 using LocksmithCore;
 

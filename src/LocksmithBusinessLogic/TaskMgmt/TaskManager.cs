@@ -9,7 +9,7 @@ using DataObjects;
 using Microsoft.Practices.Unity.Utility;
 using BusinessObjects;
 using LocksmithCore;
-using Common.LocksmithLog;
+using static Common.LocksmithLog;
 
 namespace LocksmithBusinessLogic.TaskMgmt
 {

@@ -1,6 +1,5 @@
 using BusinessObjects;
 using Common;
-using NetworkLib;
 using System.Diagnostics.CodeAnalysis;
 using Telerik.Reporting;
 

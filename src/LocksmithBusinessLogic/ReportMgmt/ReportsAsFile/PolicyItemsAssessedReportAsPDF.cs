@@ -8,7 +8,7 @@ using System.Net.Mail;
 using System.Net.Mime;
 using BusinessObjects;
 using Common;
-using Common.LocksmithLog;
+using static Common.LocksmithLog;
 using LocksmithBusinessLogic.Localization;
 using LocksmithBusinessLogic.Properties;
 using LocksmithBusinessLogic.ReportMgmt.PolicyItemsAssessedReport;

@@ -7,7 +7,6 @@ namespace LocksmithBusinessLogic.ReportMgmt.ReportsAsFile
     using System.Text;
     using BusinessObjects;
     using Common;
-    using Common.LocksmithLog;
     using LocksmithBusinessLogic.Localization;
     using Microsoft.Practices.Unity.Utility;
 

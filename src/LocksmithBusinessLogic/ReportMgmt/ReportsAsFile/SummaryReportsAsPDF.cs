@@ -2,7 +2,6 @@ using BusinessObjects;
 using Common;
 using LocksmithBusinessLogic.GroupMgmt;
 using LocksmithCore;
-using NetworkLib;
 using PdfSharp.Pdf;
 using PdfSharp.Pdf.IO;
 using System;

@@ -1,0 +1,44 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace BusinessObjects
+{
+    /// <summary>
+    /// Device query filter: the devices of a group or an explicit device list, the policy a task
+    /// runs with, support-status and assessment filters, and the sort orders.
+    /// </summary>
+    [DataContract]
+    public class QueryFilterDeviceVO : QueryFilterVO
+    {
+        public QueryFilterDeviceVO()
+        {
+            PolicyRefVO = new PolicyReferenceVO();
+            SortFilterVOs = new List<SortFilterVO>();
+        }
+
+        [DataMember]
+        public Guid GroupID { get; set; }
+
+        [DataMember]
+        public string GroupName { get; set; }
+
+        [DataMember]
+        public PolicyReferenceVO PolicyRefVO { get; set; }
+
+        [DataMember]
+        public bool NotAssessed { get; set; }
+
+        [DataMember]
+        public bool DeviceSupportedStatusSuccess { get; set; }
+
+        [DataMember]
+        public bool DeviceSupportedStatusError { get; set; }
+
+        [DataMember]
+        public bool DeviceSupportedStatusNoInfo { get; set; }
+
+        [DataMember]
+        public List<SortFilterVO> SortFilterVOs { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using System.Runtime.Serialization;
+
+namespace BusinessObjects
+{
+    /// <summary>
+    /// A user role, as listed, created, read and saved through the role operations.
+    /// </summary>
+    [DataContract]
+    public class RoleVO
+    {
+    }
+}

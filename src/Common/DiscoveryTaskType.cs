@@ -1,0 +1,11 @@
+namespace Common
+{
+    /// <summary>
+    /// Kind of discovery.
+    /// </summary>
+    public enum DiscoveryTaskType
+    {
+        Subnet = 0,
+        Range = 1
+    }
+}

@@ -1,0 +1,12 @@
+namespace Common
+{
+    /// <summary>
+    /// How a pre-shared key is given.
+    /// </summary>
+    public class PreSharedKeyType
+    {
+        public string AuthenticationMethod { get; set; }
+
+        public string KeyEncodingType { get; set; }
+    }
+}

@@ -1,0 +1,23 @@
+namespace Common
+{
+    /// <summary>
+    /// Fixed values of the service.
+    /// </summary>
+    public static class LocksmithConstants
+    {
+        public static class MetaDataConstants
+        {
+            /// <summary>Event-log source of the service.</summary>
+            public static string SERVICE_NAME
+            {
+                get { return DataConstants.EVENT_SOURCE; }
+            }
+        }
+
+        public static class General
+        {
+            /// <summary>Process exit code after an error the service cannot go on from.</summary>
+            public const int EXIT_CRITICAL_ERROR = 1;
+        }
+    }
+}

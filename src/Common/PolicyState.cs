@@ -1,0 +1,20 @@
+namespace Common
+{
+    /// <summary>
+    /// Validation state of a policy.
+    /// </summary>
+    public enum PolicyState
+    {
+        NotConfigured = 0,
+        NEW_POLICY = 1,
+        Imported = 2,
+        InProgress = 3,
+        Valid = 4,
+        VALID_POLICY = Valid,
+        Verified = Valid,
+        Ready = 5,
+        Active = 6,
+        ACTIVE_EXAMINING = 7,
+        ACTIVE_AUTO_EXECUTE = 8
+    }
+}

@@ -1,0 +1,11 @@
+namespace Common
+{
+    /// <summary>
+    /// Value of a user preference (stored by name).
+    /// </summary>
+    public enum PreferenceValue
+    {
+        TwelveHour = 0,
+        TwentyFourHour = 1
+    }
+}
