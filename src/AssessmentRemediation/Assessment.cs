@@ -7,7 +7,6 @@ namespace AssessmentRemediation
     using System.Linq;
     using Common;
     using PolicyFramework;
-    using MightyMoose.Common;
     using DataObjects;
     using LocksmithBusinessLogic;
 

@@ -9,7 +9,6 @@ namespace AssessmentRemediation
     using PolicyFramework;
     using DataObjects;
     using Common;
-    using DataServices;
     using LocksmithBusinessLogic;
 
     /// <summary>

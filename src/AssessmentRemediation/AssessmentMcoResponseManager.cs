@@ -1,14 +1,11 @@
 using System;
 using System.Linq;
 using Common;
-using PolicyRemediation;
 using DataObjects;
 using LocksmithBusinessLogic;
 using PolicyFramework;
-using LocksmithQueueCommands;
 using LocksmithCore;
 using TaskManager;
-using AssessmentTestCore;
 using System.Net;
 using static Common.LocksmithLog;
 using System.Security.Cryptography.X509Certificates;

@@ -2,13 +2,11 @@ using System;
 using BusinessObjects;
 using Common;
 using Common.AuditLogging;
+using DataObjects;
 using LocksmithBusinessLogic;
-using LocksmithBusinessLogic.AssessmentRemediation;
 using LocksmithCore;
-using LocksmithXMLWrapper;
 using log4net;
 using PolicyFramework;
-using PolicyHelper;
 using TaskManager;
 using Properties = LocksmithBusinessLogic.Properties;
 
@@ -231,7 +229,7 @@ namespace AssessmentRemediation
                 // finally and hide the outcome recorded above.
                 try
                 {
-                    UnregisterAndSetTaskMsg(shutdownMsg, bNotify: true, taskStatus: finalTaskStatus);                                      
+                    UnregisterAndSetTaskMsg(shutdownMsg, propagateStatusMsgToParent: true, finalTaskStatus: finalTaskStatus);                                      
                 }
                 catch (Exception exc)
                 {

@@ -13,6 +13,7 @@ using ExceptionNoValidRecommendations = LocksmithCore.ExceptionNoValidRecommenda
 using BizLogicMgr = LocksmithBusinessLogic.BizLogicMgr;
 using System.Security.Cryptography.X509Certificates;
 using CAManager;
+using SymantecCertificateFields = Common.SymantecCertificateFields;
 
 namespace AssessmentRemediation
 {

@@ -4,10 +4,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Common;
 using DataObjects;
-using AssessmentRemediationCore;
 using LocksmithCore;
 using LocksmithBusinessLogic;
-using AssessmentRemediationDataAccess;
 using PolicyFramework;
 
 namespace AssessmentRemediation

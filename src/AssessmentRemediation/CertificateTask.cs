@@ -1,6 +1,4 @@
-using AuthenticationContract;
 using DataObjects;
-using LocksmithBusinessLogic.Configuration;
 using LocksmithCore;
 using PolicyFramework;
 using System;
@@ -8,13 +6,11 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using TaskManager;
-using UserConfigurationAdmin;
 
 using BusinessObjects;
 
 using CAManager;
 using McoTranslation.Message;
-using PolicyResponseObjects;
 using LocksmithBusinessLogic.Properties;
 using Common;
 

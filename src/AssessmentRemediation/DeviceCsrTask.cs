@@ -13,7 +13,6 @@ using Common;
 
 using DataObjects;
 using LocksmithCore;
-using XmlRepository;
 
 using EapXmlRepository;
 
@@ -107,7 +106,7 @@ namespace AssessmentRemediation
 
                 RegisterTask();
 
-                policy = GetPolicyFromTasksQueryFilter();
+                policy = GetPolicyFromTasksQueryFilter(false);
                 parser = new AssessmentParser(policy);
                 // Requires at least one remaining device; the first one is used to build the CSR
                 // item.

@@ -1,3 +1,8 @@
+// The callers read the one device-value status under these names.
+global using DeviceValueStatusType = AssessmentRemediation.DeviceValue.DeviceValueStatus;
+global using DeviceValueStatus = AssessmentRemediation.DeviceValue.DeviceValueStatus;
+global using AttributeStatus = AssessmentRemediation.DeviceValue.DeviceValueStatus;
+global using ValueStatus = AssessmentRemediation.DeviceValue.DeviceValueStatus;
 using System;
 using Common;
 using DataObjects;
@@ -11,6 +16,21 @@ namespace AssessmentRemediation
     /// </summary>
     public class DeviceValue
     {
+        /// <summary>
+        /// Result of reading a single value from a device.
+        /// </summary>
+        public enum DeviceValueStatus
+        {
+            Success,
+            DeviceValueFound = Success,
+            ValidValue = Success,
+            SUPPORTED = Success,
+            Valid = Success,
+            FailureDeviceCommunicationError,
+            FailureValueError,
+            FailureValueNotPresent
+        }
+
         internal ItemId DeviceItemId { get; set; }
 
         internal DeviceValueStatusType ValueStatus { get; set; }

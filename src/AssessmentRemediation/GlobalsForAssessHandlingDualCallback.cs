@@ -61,16 +61,7 @@ namespace AssessmentRemediation
 
     #region Low Level Error codes
 
-    /// <summary>
-    /// Result of reading a single value from a device.
-    /// </summary>
-    public enum DeviceValueStatusType
-    {
-        Success,
-        FailureDeviceCommunicationError,
-        FailureValueError,
-        FailureValueNotPresent
-    }
+    // DeviceValueStatusType is DeviceValue.DeviceValueStatus (DeviceValue.cs).
 
     #endregion
 

@@ -3,7 +3,6 @@ using System.Linq;
 using Common;
 using DataObjects;
 using LocksmithCore;
-using LocksmithResources;
 using System.Text.RegularExpressions;
 using System;
 

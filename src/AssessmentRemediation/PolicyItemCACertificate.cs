@@ -2,7 +2,6 @@ namespace AssessmentRemediation
 {
     using Common;
     using DataObjects;
-    using Dot1x.InternalCmdHandler;
     using LocksmithBusinessLogic.Localization;
     using Microsoft.Practices.Unity;
     using McoCommonLib.MCObjectModel;
@@ -179,7 +178,7 @@ namespace AssessmentRemediation
                 if (opMissingCertList.Count > 0)
                 {
                     reason.ReasonId = ReasonId.StringValueFail;
-                    LabelValue addCertValue = new LabelValue(opMissingCertList, ValueContentsType.MixedList, DataObjects.ValueTypeType.CaCert);
+                    LabelValue addCertValue = new LabelValue(opMissingCertList, ValueContentsType.MixedList, ValueTypeType.CaCert);
                     reason.ReasonValues.Add(ReasonValueName.Source, new DataObjects.ReasonValue(addCertValue));
                     reason.ReasonValues.Add(ReasonValueName.Device, new DataObjects.ReasonValue(deviceValue.Value));
                     DetermineFailAssessmentStatus(policyLabel.Remediation, policyLabel.Name, result, reason);
@@ -214,8 +213,8 @@ namespace AssessmentRemediation
                 List<string> missingCertList = Enumerable.Repeat(ResourcesStrings.CertificateNotAvailableReasonDisplayText, opMissingCertList.Count).ToList();
 
                 reason.ReasonId = ReasonId.StringValueFail;
-                LabelValue addCertValue = new LabelValue(opMissingCertList, ValueContentsType.MixedList, DataObjects.ValueTypeType.CaCert);
-                LabelValue addMissingThumbprint = new LabelValue(missingCertList, ValueContentsType.MixedList, DataObjects.ValueTypeType.CaCert);
+                LabelValue addCertValue = new LabelValue(opMissingCertList, ValueContentsType.MixedList, ValueTypeType.CaCert);
+                LabelValue addMissingThumbprint = new LabelValue(missingCertList, ValueContentsType.MixedList, ValueTypeType.CaCert);
                 reason.ReasonValues.Add(ReasonValueName.Source, new DataObjects.ReasonValue(addMissingThumbprint));
                 reason.ReasonValues.Add(ReasonValueName.Device, new DataObjects.ReasonValue(addCertValue));
                 DetermineFailAssessmentStatus(policyLabel.Remediation, policyLabel.Name, result, reason);

@@ -2,7 +2,6 @@ namespace AssessmentRemediation
 {
     using Common;
     using DataObjects;
-    using Dot1x.InternalCmdHandler;
     using PolicyFramework;
 
     internal class PolicyItemCheck8021xUsername : PolicyItem

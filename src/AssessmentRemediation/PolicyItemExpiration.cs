@@ -4,7 +4,6 @@ using Common;
 using DataObjects;
 using PolicyFramework;
 using LocksmithXMLRepository;
-using AssessmentRemediationInterface;
 using LocksmithCore;
 
 namespace AssessmentRemediation

@@ -2,7 +2,6 @@ using System;
 using Common;
 using DataObjects;
 using PolicyFramework;
-using AssessmentRemediationInterface;
 using LocksmithXMLRepository;
 using LocksmithCore;
 

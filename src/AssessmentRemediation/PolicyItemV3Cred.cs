@@ -4,7 +4,6 @@ using System.Linq;
 using Common;
 using DataObjects;
 using PolicyFramework;
-using AssessmentRemediationInterface;
 using LocksmithXMLRepository;
 using LocksmithCore;
 

@@ -324,12 +324,12 @@ namespace AssessmentRemediation
                     {
                         // finally create a recommendation with all of the results for this recommendation
                         // (Note: some recommendations do not necessarily have any actions)
-                        Device device1 = new DeviceReference(device);
+                        DeviceReference device1 = new DeviceReference(device);
                         // The new recommendation holds references to the device, policy and
                         // server, and an empty action list. Its outcome is carried in the reasons
                         // and the status.
-                        Policy policy1=new PolicyReference(policy);
-                        Server server = new ServerReference(BizLogicMgr.Instance.ServerConfig.Server);
+                        PolicyReference policy1=new PolicyReference(policy);
+                        ServerReference server = new ServerReference(BizLogicMgr.Instance.ServerConfig.Server);
                         List<RecommendationAction> emptyActionsList = new List<RecommendationAction>();
                         newRecommendation = new Recommendation(device1, policy1, server, DateTime.Now, assessmentId,
                                                                severityLevel, device.Name, emptyActionsList, reasons,

@@ -3,7 +3,6 @@ namespace AssessmentRemediation
     using System;
     using System.Linq;
 
-    using CM.XmlRepository;
     using Common;
     using DataObjects;
     using EapDeviceLib;

@@ -4,8 +4,6 @@ using DataObjects;
 using PolicyFramework;
 using Common;
 using LocksmithBusinessLogic;
-using Utility;
-using LocksmithLocalization;
 
 namespace AssessmentRemediation
 {

@@ -17,6 +17,18 @@ namespace BusinessObjects
             SortFilterVOs = new List<SortFilterVO>();
         }
 
+        /// <summary>
+        /// The ID of a saved device filter.
+        /// </summary>
+        [DataMember]
+        public Guid ID { get; set; }
+
+        /// <summary>
+        /// The name a saved device filter is listed under.
+        /// </summary>
+        [DataMember]
+        public string QueryName { get; set; }
+
         [DataMember]
         public Guid GroupID { get; set; }
 

@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.Serialization;
 
 namespace BusinessObjects
@@ -8,5 +9,10 @@ namespace BusinessObjects
     [DataContract]
     public class RoleVO
     {
+        [DataMember]
+        public Guid ID { get; set; }
+
+        [DataMember]
+        public string Name { get; set; }
     }
 }

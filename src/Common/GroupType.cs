@@ -1,17 +1,18 @@
 namespace Common
 {
     /// <summary>
-    /// Kind of device group.
+    /// Kind of device group. The group tree has two roots: the all-devices root (ALL, stored as
+    /// 2, which the code also names Device, RootAllGroups and WorkingRoot) and the custom root.
     /// </summary>
     public enum GroupType
     {
         None = 0,
-        Device = 1,
         ALL = 2,
         AllDevicesRoot = ALL,
         Root = ALL,
         WorkingRoot = ALL,
-        RootAllGroups = 3,
+        Device = ALL,
+        RootAllGroups = ALL,
         AllGroupsRoot = RootAllGroups,
         CUSTOM = 4,
         RootCustom = CUSTOM,

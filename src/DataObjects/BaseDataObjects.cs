@@ -80,15 +80,14 @@ namespace DataObjects
         }
 
         /// <summary>
-        /// Deletes every row of the named data object class (in this namespace) whose column has
-        /// the value; valueIsNumber passes the value as a number.
+        /// Deletes every row of the named data object class whose column equals the value
+        /// (matchEqual) or differs from it (not matchEqual).
         /// </summary>
-        public void DeleteAll(string typeName, string columnName, string value, bool valueIsNumber)
+        public void DeleteAll(string typeName, string columnName, string value, bool matchEqual)
         {
-            Type type = typeof(BaseDataObjects).Assembly.GetType(typeof(BaseDataObjects).Namespace + "." + typeName, true);
-            object parameter = valueIsNumber ? (object)Convert.ToInt64(value) : value;
+            Type type = Array.Find(typeof(BaseDataObjects).Assembly.GetTypes(), t => t.Name == typeName && typeof(BaseDataObjects).IsAssignableFrom(t));
             DBSession session = this.DB;
-            session.Execute("DELETE FROM " + DBTableMap.For(type).FullTableName + " WHERE " + columnName + " = @value", "@value", parameter);
+            session.Execute("DELETE FROM " + DBTableMap.For(type).FullTableName + " WHERE " + columnName + (matchEqual ? " = " : " <> ") + "@value", "@value", value);
             session.CloseSession();
         }
 

@@ -62,16 +62,18 @@ namespace DataObjects
         }
 
         /// <summary>
-        /// As Get, but throws ExceptionNotFound when throwIfNotFound is set and nothing matches.
+        /// The first object of the type whose column matches the value: by LIKE (with the value's
+        /// % wildcards) when matchLike is set, else by equality; null when there is none.
         /// </summary>
-        public object Get(Type type, string columnName, object value, bool throwIfNotFound)
+        public object Get(Type type, string columnName, object value, bool matchLike)
         {
-            object found = this.Get(type, new object[] { columnName, value });
-            if (found == null && throwIfNotFound)
+            if (!matchLike)
             {
-                throw new ExceptionNotFound(type.Name + " not found with " + columnName + " = " + value);
+                return this.Get(type, new object[] { columnName, value });
             }
-            return found;
+            List<SqlParameter> parameters = new List<SqlParameter> { new SqlParameter("@value", value) };
+            IList list = this.SelectObjects(type, columnName + " LIKE @value", parameters);
+            return list.Count > 0 ? list[0] : null;
         }
 
         public object Get(Type type, Dictionary<string, object> criteria)

@@ -69,6 +69,8 @@ namespace DataObjects
         public static QueryFilterDeviceVO CreateQueryFilterDeviceVO(QueryFilterDevice filter)
         {
             QueryFilterDeviceVO vo = new QueryFilterDeviceVO();
+            vo.ID = filter.ID;
+            vo.QueryName = filter.QueryName;
             foreach (Guid deviceID in filter.DeviceIDs.Keys)
             {
                 vo.AddDeviceID(deviceID);
@@ -130,7 +132,7 @@ namespace DataObjects
 
         public static RoleVO CreateRoleVO(Role role)
         {
-            return new RoleVO();
+            return new RoleVO { ID = role.ID, Name = role.Name };
         }
 
         public static ScheduledReportsVO CreateScheduledReportsVO(ScheduledReports reports)

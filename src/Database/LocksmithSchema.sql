@@ -584,6 +584,30 @@ CREATE TABLE dbo.DBSchemaVersionTable (
 )
 GO
 
+CREATE TABLE dbo.FirmwareInfoTable (
+    ID uniqueidentifier NOT NULL PRIMARY KEY,
+    DBVersion bigint NOT NULL DEFAULT 0,
+    State int NULL DEFAULT 2,
+    ImageType int NULL,
+    SupportedModels nvarchar(max) NULL,
+    Version nvarchar(256) NULL,
+    DateCode datetime NULL
+)
+GO
+
+CREATE TABLE dbo.FirmwareIndexFileInfoTable (
+    ID uniqueidentifier NOT NULL PRIMARY KEY,
+    DBVersion bigint NOT NULL DEFAULT 0,
+    State int NULL DEFAULT 2,
+    Name nvarchar(max) NULL,
+    LastModified nvarchar(256) NULL,
+    TimeStamp datetime NULL,
+    UpdatedFrom int NULL,
+    FirmwareIdxLocationType int NULL,
+    FirmwareIndexLocationType int NULL
+)
+GO
+
 INSERT INTO dbo.DBSchemaVersionTable (SchemaVersion) VALUES (5)
 GO
 

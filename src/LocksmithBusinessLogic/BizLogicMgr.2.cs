@@ -10,7 +10,6 @@ using BusinessObjects;
 using PolicyManager;
 using CAManager;
 using EapDeviceLib;
-using Policy;
 using LocksmithCore;
 using System.Linq;
 using System.Net.Sockets;

@@ -14,7 +14,6 @@ using DataObjects;
 using BusinessObjects;
 using LocksmithBusinessLogic.DeviceMgmt;
 using LocksmithBusinessLogic.GroupMgmt;
-using LocksmithBusinessLogic.Trees;
 using LocksmithBusinessLogic;
 using LocksmithCore;
 

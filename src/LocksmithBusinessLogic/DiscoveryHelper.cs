@@ -4,7 +4,6 @@ using System.DirectoryServices.ActiveDirectory;
 using IXVEVO.IndependentDiscovery;
 using BusinessObjects;
 using System.Security.Cryptography.X509Certificates;
-using BusinessServicesManager;
 using DataObjects;
 using Common;
 

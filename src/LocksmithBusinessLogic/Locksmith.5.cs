@@ -1,4 +1,5 @@
 using BusinessObjects;
+using Common;
 using static Common.LocksmithLog;
 using DataObjects;
 using LocksmithCore;

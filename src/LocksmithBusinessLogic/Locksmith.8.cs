@@ -17,10 +17,7 @@ namespace LocksmithBusinessLogic
     /// arguments, delegates to BizLogicMgr, and converts known exceptions into typed faults.
     /// Exception details are included in faults, so server-side details can reach clients.
     /// </summary>
-    [ExcludeFromCodeCoverage]
-    [ServiceContract]
-    [ServiceBehavior(IncludeExceptionDetailInFaults = true)]
-    public class Locksmith
+    public partial class Locksmith
     {
         [OperationContract]
         [FaultContractAttribute(typeof(FaultDatabaseConnection))]

@@ -14,10 +14,7 @@ namespace LocksmithBusinessLogic
     /// <summary>
     /// Locksmith Service class
     /// </summary>
-    [ExcludeFromCodeCoverage]
-    [ServiceContract]
-    [ServiceBehavior(IncludeExceptionDetailInFaults = true)]
-    public class Locksmith
+    public partial class Locksmith
     {
         #region Test methods
 

@@ -1,4 +1,5 @@
 using DataObjects;
+using BusinessObjects;
 using Common;
 using Common.AuditLogging;
 using LocksmithCore;

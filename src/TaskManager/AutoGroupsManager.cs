@@ -93,7 +93,7 @@ namespace TaskManager
                         // The processor runs on its own thread so the timer callback returns
                         // quickly. The thread registers itself in activeTasks only once it gets
                         // the processor lock.
-                        Thread th = new Thread(autoGroupsProcessor.DoWork)
+                        Thread th = new Thread(new ThreadStart(autoGroupsProcessor.DoWork))
                         {
                             Name = autoGroupsProcessor.Name
                         };

@@ -9,7 +9,6 @@ using System.Threading;
 
 using Common;
 using BusinessObjects;
-using BusinessServicesManager;
 using LocksmithCore;
 using LocksmithBusinessLogic;
 

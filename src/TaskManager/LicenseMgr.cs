@@ -5,6 +5,7 @@ using LocksmithCore;
 using Common;
 using BusinessObjects;
 using DataObjects;
+using LocksmithBusinessLogic;
 
 namespace TaskManager
 {

@@ -81,7 +81,7 @@ namespace TaskManager
                         license.State = State.Waiting;
                         // The check runs on its own thread so the timer callback returns quickly
                         // and the lock is not held for the check itself.
-                        Thread thisThread = new Thread(license.DoWork);
+                        Thread thisThread = new Thread(new ThreadStart(license.DoWork));
                         thisThread.Name = license.Name;
                         thisThread.Start();
                     }
@@ -183,7 +183,7 @@ namespace TaskManager
         {
 
             //If we are not successful, assume we are locked up and we want to try in 5 secs
-            if (LocksmithBusinessLogic.LicenseMgr.LicenseConnectionOk == false)
+            if (LicenseMgr.LicenseConnectionOk == false)
             {
                 // If the connection is down but the next run is still more than five seconds away,
                 // for example 23 hours left over from a healthy period, the timer is re-armed.

@@ -4,6 +4,8 @@ namespace TaskManager
     using System.Collections;
     using System.Collections.Generic;
     using System.Linq;
+    using System.Threading;
+    using Common;
     using BusinessObjects;
     using LocksmithLog = Common.LocksmithLog;
     using DataObjects;
@@ -79,6 +81,58 @@ namespace TaskManager
         #endregion Members
 
         #region task mgr overloads
+        /// <summary>
+        /// Takes the waiting tasks off the queue one at a time and launches each on the thread
+        /// pool, pausing WAIT_TIME_BETWEEN_TASK_LAUNCH milliseconds between launches, until
+        /// shutdown.
+        /// </summary>
+        public override void DoWork()
+        {
+            Status = TaskStatus.Running;
+            this.TaskManagerThread = Thread.CurrentThread;
+            LocksmithLog.ServiceLogger.Info("ThreadPoolMgr - Started.");
+
+            while (!Shutdown)
+            {
+                TaskBase task;
+                if (RemoveTaskFromWaitQueue(out task))
+                {
+                    ThreadPool.QueueUserWorkItem(LaunchTask, task);
+                }
+                Thread.Sleep(WAIT_TIME_BETWEEN_TASK_LAUNCH);
+            }
+
+            Status = TaskStatus.Shutdown;
+            LocksmithLog.ServiceLogger.Debug("ThreadPoolMgr - Stopped, unregister from Task Manager");
+            TaskSupervisor.Instance.Unregister(LocksmithManager.THREAD_POOL_MGR);
+        }
+
+        /// <summary>
+        /// Runs one queued task on a pool thread: background tasks do their own work, the others
+        /// run through the task made for their job.
+        /// </summary>
+        private static void LaunchTask(object o)
+        {
+            TaskBase task = (TaskBase)o;
+            try
+            {
+                LocksmithLog.ServiceLogger.Debug("ThreadPoolMgr - Launching task - " + task.Name + " id: " + task.ID.ToString());
+                if (task is BackgroundTask)
+                {
+                    task.DoWork();
+                }
+                else
+                {
+                    Task threadPoolTask = TaskFactory.CreateTask(task);
+                    threadPoolTask.ExecuteTask();
+                }
+            }
+            catch (Exception e)
+            {
+                LocksmithLog.ServiceLogger.Error("ThreadPoolMgr - LaunchTask - Unexpected Error: " + e.ToString());
+            }
+        }
+
         public override List<TaskInfoVO> GetRunningTasks()
         {
             throw new NotImplementedException("ThreadPoolMgr - Get Running Tasks is not implemented");

@@ -19,7 +19,7 @@ namespace LocksmithBusinessLogic.DeviceMgmt
     /// TLS checks and credentials. Read paths log row or call failures and carry on, while most
     /// write paths log and rethrow.
     /// </summary>
-    public class DeviceManager : IDeviceManager
+    public partial class DeviceManager : IDeviceManager
     {
 
         public List<DeviceDetails> GetDevices(QueryFilterDeviceVO filterVO, bool includeGroups)

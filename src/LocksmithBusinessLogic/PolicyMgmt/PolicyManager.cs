@@ -14,6 +14,7 @@ namespace LocksmithBusinessLogic.PolicyMgmt
 
     using BusinessObjects;
     using Common;
+    using Common.AuditLogging;
     using DataObjects;
     using EapXmlRepository;
     using LocksmithCore;

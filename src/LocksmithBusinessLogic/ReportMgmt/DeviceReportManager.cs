@@ -356,7 +356,7 @@ namespace LocksmithBusinessLogic.ReportMgmt
                 throw new ArgumentException("Empty Group ID.");
             }
 
-            ExecutiveSummaryReport executiveSummaryReport = new ReportsAsFile.ExecutiveSummaryReport();
+            ReportsAsFile.ExecutiveSummaryReport executiveSummaryReport = new ReportsAsFile.ExecutiveSummaryReport();
             return executiveSummaryReport.GenerateMemoryStream(groupId, userName);
         }
 

@@ -148,7 +148,7 @@ namespace LocksmithBusinessLogic.ReportMgmt
         /// <summary>
         /// Only the three reason ids in the switch produce a row; any other id returns null.
         /// </summary>
-        public static List<ItemValues> GetChangeDescription(ReasonId reasonId, DataRow row, bool export)
+        public static List<ItemValues> GetChangeDescription(ReasonId reasonId, DataRow row, bool export = false)
         {
             List<ItemValues> itemvalues = null;
             ItemValues itemValue = new ItemValues();

@@ -1,5 +1,5 @@
 using Common;
-using PdfSharp.Fonts;
+using PdfSharpCore.Fonts;
 using System;
 using System.Diagnostics.CodeAnalysis;
 
@@ -11,6 +11,17 @@ namespace LocksmithBusinessLogic.ReportMgmt.ReportsAsFile
     [ExcludeFromCodeCoverage]
     public class DemoFontResolver : IFontResolver
     {
+        /// <summary>
+        /// The family used for text whose family no resolver can find.
+        /// </summary>
+        public string DefaultFontName
+        {
+            get
+            {
+                return "HPSimplified";
+            }
+        }
+
         /// <summary>
         /// Maps the "hpsimplified" family, in any letter case, to one of four face names that
         /// GetFont serves from embedded resources. Any other family falls back to the platform

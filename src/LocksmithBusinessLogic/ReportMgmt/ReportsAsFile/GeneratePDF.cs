@@ -1,13 +1,14 @@
 using LocksmithBusinessLogic.Localization;
-using PdfSharp.Fonts;
+using PdfSharpCore.Fonts;
 using System;
 using System.Collections.Generic;
-using MigraDoc.DocumentObjectModel;
-using Orientation = MigraDoc.DocumentObjectModel.Orientation;
-using Paragraph = MigraDoc.DocumentObjectModel.Paragraph;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.Rendering;
+using MigraDocCore.DocumentObjectModel;
+using Orientation = MigraDocCore.DocumentObjectModel.Orientation;
+using Paragraph = MigraDocCore.DocumentObjectModel.Paragraph;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using Image = MigraDocCore.DocumentObjectModel.Shapes.Image;
+using MigraDocCore.Rendering;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Linq;
@@ -18,6 +19,8 @@ using System.Diagnostics.CodeAnalysis;
 
 namespace LocksmithBusinessLogic.ReportMgmt.ReportsAsFile
 {
+    using MigraDoc = MigraDocCore;
+
     [ExcludeFromCodeCoverage]
     public class GeneratePDF
     {

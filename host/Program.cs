@@ -1,0 +1,60 @@
+using System;
+using System.Configuration;
+using System.ServiceModel;
+using System.Threading;
+using Common;
+using LocksmithBusinessLogic;
+using LocksmithBusinessLogic.LocksmithService;
+using TaskManager;
+
+namespace LocksmithHost
+{
+    /// <summary>
+    /// The start of the service: reads the settings from the app.config, opens the WCF hosts of
+    /// Locksmith and LocksmithService on 127.0.0.1 and starts the background task managers.
+    /// </summary>
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            log4net.Config.XmlConfigurator.Configure();
+            new DataConstants().InitializeFromAppConfig();
+
+            string port = ConfigurationManager.AppSettings["WcfPort"] ?? "8733";
+            var hosts = Start("http://127.0.0.1:" + port + "/");
+
+            var stop = new ManualResetEvent(false);
+            Console.CancelKeyPress += (sender, e) => { e.Cancel = true; stop.Set(); };
+            AppDomain.CurrentDomain.ProcessExit += (sender, e) => stop.Set();
+            Console.WriteLine("Locksmith service listening on http://127.0.0.1:" + port + "/Locksmith and /LocksmithService");
+            stop.WaitOne();
+
+            Stop(hosts);
+            return 0;
+        }
+
+        /// <summary>Opens both service hosts under baseAddress and starts the task supervisor.</summary>
+        public static ServiceHost[] Start(string baseAddress)
+        {
+            var locksmith = new ServiceHost(typeof(Locksmith), new Uri(baseAddress + "Locksmith"));
+            locksmith.AddServiceEndpoint(typeof(Locksmith), new BasicHttpBinding(), string.Empty);
+            var service = new ServiceHost(typeof(LocksmithService), new Uri(baseAddress + "LocksmithService"));
+            service.AddServiceEndpoint(typeof(ILocksmithService), new BasicHttpBinding(), string.Empty);
+            locksmith.Open();
+            service.Open();
+
+            TaskSupervisor.Instance.Init();
+            return new[] { locksmith, service };
+        }
+
+        /// <summary>Stops the task managers and closes the hosts.</summary>
+        public static void Stop(ServiceHost[] hosts)
+        {
+            TaskSupervisor.Instance.ShutdownAll();
+            foreach (ServiceHost host in hosts)
+            {
+                host.Close();
+            }
+        }
+    }
+}
