@@ -1,10 +1,11 @@
 using System;
 using System.Configuration;
 using System.ServiceModel;
-using System.Threading;
 using Common;
 using LocksmithBusinessLogic;
 using LocksmithBusinessLogic.LocksmithService;
+using Mono.Unix;
+using Mono.Unix.Native;
 using TaskManager;
 
 namespace LocksmithHost
@@ -23,11 +24,8 @@ namespace LocksmithHost
             string port = ConfigurationManager.AppSettings["WcfPort"] ?? "8733";
             var hosts = Start("http://127.0.0.1:" + port + "/");
 
-            var stop = new ManualResetEvent(false);
-            Console.CancelKeyPress += (sender, e) => { e.Cancel = true; stop.Set(); };
-            AppDomain.CurrentDomain.ProcessExit += (sender, e) => stop.Set();
             Console.WriteLine("Locksmith service listening on http://127.0.0.1:" + port + "/Locksmith and /LocksmithService");
-            stop.WaitOne();
+            UnixSignal.WaitAny(new[] { new UnixSignal(Signum.SIGINT), new UnixSignal(Signum.SIGTERM) });
 
             Stop(hosts);
             return 0;

@@ -17,8 +17,11 @@ dotnet stubs/SqlServer/bin/Release/net10.0/SqlServer.dll --port 14330 --db "$DAT
 SQL=$!
 dotnet stubs/Smtp/bin/Release/net10.0/Smtp.dll --port 2525 --folder "$DATA/mail" &
 SMTP=$!
-trap 'kill $SQL $SMTP 2>/dev/null' EXIT
+HOST=
+trap 'if [ -n "$HOST" ]; then kill -TERM $HOST 2>/dev/null; wait $HOST; fi; kill $SQL $SMTP 2>/dev/null' EXIT INT TERM
 sleep 2
 
 cd host/bin/Debug/net48
-MONO_IOMAP=all mono LocksmithHost.exe
+MONO_IOMAP=all mono LocksmithHost.exe &
+HOST=$!
+wait $HOST

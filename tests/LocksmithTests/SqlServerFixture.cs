@@ -36,7 +36,7 @@ namespace LocksmithTests
             {
                 throw new InvalidOperationException("SQL Server stand-in did not start: " + line + this.server.StandardError.ReadToEnd());
             }
-            DataConstants.DBConnectionString = "Data Source=127.0.0.1," + port + ";Initial Catalog=Locksmith;User ID=locksmith;Password=locksmith";
+            DataConstants.DBConnectionString = "Data Source=127.0.0.1," + port + ";Initial Catalog=Locksmith;User ID=locksmith;Password=locksmith;Enlist=false";
         }
 
         public void Dispose()
