@@ -41,6 +41,7 @@ namespace LocksmithTests
 
         public void Dispose()
         {
+            TestHost.Stop();
             if (!this.server.HasExited)
             {
                 this.server.Kill();

@@ -1,0 +1,59 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
+using System.ServiceModel;
+using System.Threading;
+using LocksmithBusinessLogic;
+
+namespace LocksmithTests
+{
+    /// <summary>
+    /// The service hosts, started once in-process as the host program starts them (on a free
+    /// port, against the SQL Server stand-in of the "Database" collection) and stopped with it.
+    /// Start waits for the first scheduler tick, which runs BizLogicMgr.Init.
+    /// </summary>
+    public static class TestHost
+    {
+        private static ServiceHost[] hosts;
+        private static string baseAddress;
+
+        public static string Start()
+        {
+            lock (typeof(TestHost))
+            {
+                if (hosts == null)
+                {
+                    TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+                    listener.Start();
+                    int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+                    listener.Stop();
+                    baseAddress = "http://127.0.0.1:" + port + "/";
+                    hosts = LocksmithHost.Program.Start(baseAddress);
+                    for (int i = 0; i < 60 && !BizLogicMgr.Instance.ServerConfigSuccessfullyInitialized; i++)
+                    {
+                        Thread.Sleep(1000);
+                    }
+                }
+                return baseAddress;
+            }
+        }
+
+        /// <summary>A channel to the service at baseAddress + path ("Locksmith" or "LocksmithService").</summary>
+        public static T Channel<T>(string path)
+        {
+            return new ChannelFactory<T>(new BasicHttpBinding { MaxReceivedMessageSize = 16 * 1024 * 1024 }, Start() + path).CreateChannel();
+        }
+
+        public static void Stop()
+        {
+            lock (typeof(TestHost))
+            {
+                if (hosts != null)
+                {
+                    LocksmithHost.Program.Stop(hosts);
+                    hosts = null;
+                }
+            }
+        }
+    }
+}
