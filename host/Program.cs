@@ -4,8 +4,10 @@ using System.ServiceModel;
 using Common;
 using LocksmithBusinessLogic;
 using LocksmithBusinessLogic.LocksmithService;
+using LocksmithBusinessLogic.ReportMgmt.ReportsAsFile;
 using Mono.Unix;
 using Mono.Unix.Native;
+using PdfSharpCore.Fonts;
 using TaskManager;
 
 namespace LocksmithHost
@@ -31,9 +33,14 @@ namespace LocksmithHost
             return 0;
         }
 
-        /// <summary>Opens both service hosts under baseAddress and starts the task supervisor.</summary>
+        /// <summary>
+        /// Opens both service hosts under baseAddress and starts the task supervisor. The report
+        /// font resolver is installed first: PdfSharpCore fixes its font resolver at the first font
+        /// any PDF uses, and the report renderer stand-in draws with PdfSharpCore too.
+        /// </summary>
         public static ServiceHost[] Start(string baseAddress)
         {
+            GlobalFontSettings.FontResolver = new DemoFontResolver();
             var locksmith = new ServiceHost(typeof(Locksmith), new Uri(baseAddress + "Locksmith"));
             locksmith.AddServiceEndpoint(typeof(Locksmith), new BasicHttpBinding(), string.Empty);
             var service = new ServiceHost(typeof(LocksmithService), new Uri(baseAddress + "LocksmithService"));

@@ -5,8 +5,9 @@ using System.Runtime.Serialization;
 namespace BusinessObjects
 {
     /// <summary>
-    /// Device query filter: the devices of a group or an explicit device list, the policy a task
-    /// runs with, support-status and assessment filters, and the sort orders.
+    /// Device query filter: the devices of a group or an explicit device list, parts of their name
+    /// or address, the policy a task runs with, support-status and assessment filters, paging and
+    /// the sort orders.
     /// </summary>
     [DataContract]
     public class QueryFilterDeviceVO : QueryFilterVO
@@ -15,6 +16,7 @@ namespace BusinessObjects
         {
             PolicyRefVO = new PolicyReferenceVO();
             SortFilterVOs = new List<SortFilterVO>();
+            NotAssessed = true;
         }
 
         /// <summary>
@@ -52,5 +54,23 @@ namespace BusinessObjects
 
         [DataMember]
         public List<SortFilterVO> SortFilterVOs { get; set; }
+
+        /// <summary>
+        /// Part of the device name or of the IP address the devices must have.
+        /// </summary>
+        [DataMember]
+        public string DeviceName { get; set; }
+
+        [DataMember]
+        public string IPAddress { get; set; }
+
+        /// <summary>
+        /// First and last row number (from 1) of a page; paging is on when EndRecord is above 0.
+        /// </summary>
+        [DataMember]
+        public int StartRecord { get; set; }
+
+        [DataMember]
+        public int EndRecord { get; set; }
     }
 }

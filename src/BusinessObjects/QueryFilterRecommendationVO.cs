@@ -10,6 +10,16 @@ namespace BusinessObjects
     [DataContract]
     public class QueryFilterRecommendationVO : QueryFilterVO
     {
+        /// <summary>
+        /// A filter the code makes itself asks for the devices' current recommendations, as
+        /// QueryFilterRecommendation's does: the recommendation query joins its device and
+        /// assessment clauses with AND.
+        /// </summary>
+        public QueryFilterRecommendationVO()
+        {
+            OnlyIncludeCurrentRecommendations = true;
+        }
+
         [DataMember]
         public Guid GroupID { get; set; }
 

@@ -8,7 +8,8 @@ namespace BusinessObjects
     /// <summary>
     /// A task as created, saved and rerun: the listed fields plus its parent, the devices still
     /// to process, the recommendations to remediate and the discovery or report settings.
-    /// A new one holds an empty device filter (with an empty policy reference) and schedule;
+    /// A new one holds an empty device filter (with an empty policy reference) and schedule,
+    /// and the last run date DateTime.MaxValue that means "never run";
     /// DiscoveryVO and ScheduledReportsVO stay null unless the task is of that kind.
     /// </summary>
     [DataContract]
@@ -16,6 +17,7 @@ namespace BusinessObjects
     {
         public ScheduledTaskVO()
         {
+            LastRunDate = DateTime.MaxValue;
             QueryFilterDeviceVO = new QueryFilterDeviceVO();
             ScheduleVO = new ScheduleVO();
             DevicesRemaining = new Dictionary<string, Guid>();

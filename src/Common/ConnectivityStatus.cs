@@ -1,13 +1,17 @@
 namespace Common
 {
     /// <summary>
-    /// Result of the last attempt to reach a device (DeviceTable.ConnectivityStatus).
+    /// Result of the last attempt to reach a device (DeviceTable.ConnectivityStatus). None and
+    /// Success are the names the reports match ToString against; declared in value order, Mono's
+    /// ToString gives them for 0 and 1.
     /// </summary>
     public enum ConnectivityStatus
     {
-        unknown = 0,
-        connected = 1,
-        ValidIPAndSupportedDevice = connected,
+        None = 0,
+        unknown = None,
+        Success = 1,
+        connected = Success,
+        ValidIPAndSupportedDevice = Success,
         communicationFailure = 2,
         Not_Connectable = communicationFailure,
         deviceExceptionNotFound = 3,

@@ -22,9 +22,9 @@ namespace Common
         public const string DB_COLUMN_NUM_RECS_MEDIUM_SEVERITY_NO_PASS = "NumRecsMediumSeverityNoPass";
         public const string DB_COLUMN_NUM_RECS_LOW_SEVERITY_NO_PASS = "NumRecsLowSeverityNoPass";
         public const string DB_COLUMN_NUM_RECS_PASS = "NumRecsPass";
-        public const string DB_COLUMN_NUM_PL_SEVERITY_HIGH_WITH_PASS = "NumPLSeverityHighWithPass";
-        public const string DB_COLUMN_NUM_PL_SEVERITY_MEDIUM_WITH_PASS = "NumPLSeverityMediumWithPass";
-        public const string DB_COLUMN_NUM_PL_SEVERITY_LOW_WITH_PASS = "NumPLSeverityLowWithPass";
+        public const string DB_COLUMN_NUM_PL_SEVERITY_HIGH_WITH_PASS = "NumPLsHighSeverityWithPass";
+        public const string DB_COLUMN_NUM_PL_SEVERITY_MEDIUM_WITH_PASS = "NumPLsMediumSeverityWithPass";
+        public const string DB_COLUMN_NUM_PL_SEVERITY_LOW_WITH_PASS = "NumPLsLowSeverityWithPass";
 
         #endregion
 

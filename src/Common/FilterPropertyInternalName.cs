@@ -1,16 +1,34 @@
+using System.Runtime.Serialization;
+
 namespace Common
 {
     /// <summary>
-    /// Name of the DeviceVO property a group filter constraint reads (used through
-    /// reflection, so the names are property names).
+    /// The DeviceDetails property a group filter constraint reads through reflection
+    /// (GetProperty(InternalName.ToString())): each member keeps the name its callers use and
+    /// gives the property's name as its text. The device status constraint reads the extended
+    /// status, whose values the filter names. GROUP_NAME and HAS_CHILD_DEVICES name no property.
     /// </summary>
-    public enum FilterPropertyInternalName
+    [DataContract]
+    public sealed class FilterPropertyInternalName
     {
-        DeviceStatus = 0,
-        IP_ADDRESS = 1,
-        GROUP_NAME = 2,
-        HAS_CHILD_DEVICES = 3,
-        HOST_NAME = 4,
-        MODEL = 5
+        public static readonly FilterPropertyInternalName DeviceStatus = new FilterPropertyInternalName("DeviceStatusExtended");
+        public static readonly FilterPropertyInternalName IP_ADDRESS = new FilterPropertyInternalName("IPAddress");
+        public static readonly FilterPropertyInternalName GROUP_NAME = new FilterPropertyInternalName("GROUP_NAME");
+        public static readonly FilterPropertyInternalName HAS_CHILD_DEVICES = new FilterPropertyInternalName("HAS_CHILD_DEVICES");
+        public static readonly FilterPropertyInternalName HOST_NAME = new FilterPropertyInternalName("HostName");
+        public static readonly FilterPropertyInternalName MODEL = new FilterPropertyInternalName("Model");
+
+        [DataMember]
+        private string propertyName;
+
+        private FilterPropertyInternalName(string propertyName)
+        {
+            this.propertyName = propertyName;
+        }
+
+        public override string ToString()
+        {
+            return this.propertyName;
+        }
     }
 }

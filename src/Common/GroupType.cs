@@ -18,6 +18,7 @@ namespace Common
         RootCustom = CUSTOM,
         CustomRoot = CUSTOM,
         Custom = 5,
-        LOCATION = 6
+        // A group users make under the custom root (the kind MoveGroup moves).
+        LOCATION = Custom
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 
 namespace Common
 {
@@ -7,8 +8,9 @@ namespace Common
     /// name with an optional usage ("Name-Usage" in configuration item ids) and the resource
     /// the item's value comes from. Two ids are equal when name, usage and resource are equal;
     /// IdentityMatches compares name and usage only. Ordering is by name, usage (ordinal), then
-    /// resource.
+    /// resource. It travels in the recommendations the WCF operations return.
     /// </summary>
+    [DataContract]
     public sealed class ItemId : IEquatable<ItemId>, IComparable<ItemId>, IComparable
     {
         private const char UsageDelimiter = '-';
@@ -40,8 +42,10 @@ namespace Common
             this.Resource = resource;
         }
 
+        [DataMember]
         public string Name { get; private set; }
 
+        [DataMember]
         public string Usage { get; private set; }
 
         public bool HasUsage
@@ -49,6 +53,7 @@ namespace Common
             get { return this.Usage != null; }
         }
 
+        [DataMember]
         public ResourceType Resource { get; private set; }
 
         /// <summary>

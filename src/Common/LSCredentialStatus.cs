@@ -1,21 +1,23 @@
 namespace Common
 {
     /// <summary>
-    /// Whether a device credential works (stored per credential on the device).
+    /// Whether a device credential works (stored per credential on the device). Declared in
+    /// value order so that Mono's ToString gives NotTried, Success and Failed, the names the
+    /// reports build their display-text keys from.
     /// </summary>
     public enum LSCredentialStatus
     {
         unknown = 0,
         Unknown = unknown,
-        NotTried = 1,
-        NotSet = NotTried,
+        NotSet = 1,
+        NotTried = NotSet,
         works = 2,
+        Success = works,
         Works = works,
         Yes = works,
-        Success = works,
-        doesNotWork = 3,
-        No = doesNotWork,
-        Failed = doesNotWork,
+        Failed = 3,
+        doesNotWork = Failed,
+        No = Failed,
         noCredentials = 4,
         timedOut = 5,
         readOnlyAccess = 6,

@@ -12,8 +12,9 @@ namespace Common
         Valid = 4,
         VALID_POLICY = Valid,
         Verified = Valid,
+        // Tasks run only a policy whose state is Active: a valid one.
+        Active = Valid,
         Ready = 5,
-        Active = 6,
         ACTIVE_EXAMINING = 7,
         ACTIVE_AUTO_EXECUTE = 8
     }

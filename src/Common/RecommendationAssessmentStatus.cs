@@ -19,6 +19,8 @@ namespace Common
         PendingCertConsumption = 6,
         ManualReviewRequired = 7,
         RemediationRecommended = 8,
+        // A failed item with a remediation recommended is not remediated yet.
+        NotRemediated = RemediationRecommended,
         ConfigurationActionRequired = 9,
         ConfigurationMismatch = 10,
         Noncompliant = 11,
@@ -28,7 +30,6 @@ namespace Common
         FailAutomatedRemediation = 14,
         RemediationActionTestFailure = 15,
         ErrorWhileTestingRemediationAction = 16,
-        NotRemediated = 17,
         Failed = 18,
         Fail = Failed,
         highSeverity = 19,

@@ -1,7 +1,8 @@
 namespace Common
 {
     /// <summary>
-    /// Kind of recommendation query.
+    /// Kind of recommendation query. The score report's counts (COUNT_...) are the score report
+    /// detail queries, which select the counts under the names the score report reads.
     /// </summary>
     public enum RecommendationQueryType
     {
@@ -25,16 +26,16 @@ namespace Common
         SCORE_REPORT_DETAILS_LOW_PLS = 16,
         SCORECARD_RECOMMENDATION = 17,
         REPORT_RECOMMENDATION_PASSED = 18,
-        COUNT_RECS_WITH_SEVERITY_NO_PASS_HIGH = 19,
-        COUNT_RECS_WITH_SEVERITY_NO_PASS_MEDIUM = 20,
-        COUNT_RECS_WITH_SEVERITY_NO_PASS_LOW = 21,
-        COUNT_RECS_WITH_SEVERITY_PASS = 22,
-        COUNT_PL_WITH_PASS_AND_SEVERITY_HIGH = 23,
-        COUNT_PL_WITH_PASS_AND_SEVERITY_MEDIUM = 24,
-        COUNT_PL_WITH_PASS_AND_SEVERITY_LOW = 25,
+        COUNT_RECS_WITH_SEVERITY_NO_PASS_HIGH = SCORE_REPORT_DETAILS_SELECTED_HIGH,
+        COUNT_RECS_WITH_SEVERITY_NO_PASS_MEDIUM = SCORE_REPORT_DETAILS_SELECTED_MEDIUM,
+        COUNT_RECS_WITH_SEVERITY_NO_PASS_LOW = SCORE_REPORT_DETAILS_SELECTED_LOW,
+        COUNT_RECS_WITH_SEVERITY_PASS = SCORE_REPORT_DETAILS_SELECTED_PASSED,
+        COUNT_PL_WITH_PASS_AND_SEVERITY_HIGH = SCORE_REPORT_DETAILS_HIGH_PLS,
+        COUNT_PL_WITH_PASS_AND_SEVERITY_MEDIUM = SCORE_REPORT_DETAILS_MEDIUM_PLS,
+        COUNT_PL_WITH_PASS_AND_SEVERITY_LOW = SCORE_REPORT_DETAILS_LOW_PLS,
         Table = 26,
         Chart = 27,
-        GetMarkedForDeleteRecommendations = 28,
+        GetMarkedForDeleteRecommendations = DELETION,
         GetUnusedRecommendations = 29,
         OVERALL = 30,
         GROUPBY_DEVICE = 31

@@ -1,7 +1,8 @@
 namespace Common
 {
     /// <summary>
-    /// Recommendation state filter of a recommendation query.
+    /// Recommendation state filter of a recommendation query. The reports' two filters are the
+    /// "all" filter: every state of a recommendation not yet passed or remediated.
     /// </summary>
     public enum RecommendationStateFilter
     {
@@ -21,7 +22,7 @@ namespace Common
         OpenIgnored = 12,
         INCLUDE_ALL_BUT_DELETED = 13,
         INCLUDE_ALL_FAILURE_STATES = 14,
-        RecommendationsPreRemediationNotApprovedPostRemediation = 15,
-        AllPagesUnApprovedPostRemediation = 16
+        RecommendationsPreRemediationNotApprovedPostRemediation = All,
+        AllPagesUnApprovedPostRemediation = All
     }
 }

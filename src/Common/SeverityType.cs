@@ -3,7 +3,8 @@ namespace Common
     /// <summary>
     /// Severity of a policy item or recommendation (stored as int). Higher is more severe:
     /// the code keeps the maximum and compares with &lt; and &gt;. low3, medium4 and high5 carry
-    /// their stored values in their names.
+    /// their stored values in their names. Declared in value order, Mono's ToString (the reports'
+    /// risk text) gives LowRisk, MediumRisk and HighRisk for 3 to 5.
     /// </summary>
     public enum SeverityType
     {
@@ -15,14 +16,14 @@ namespace Common
         Pass = 2,
         low = 3,
         low3 = low,
-        Low = low,
         LowRisk = low,
+        Low = low,
         medium = 4,
         medium4 = medium,
         MediumRisk = medium,
         high = 5,
-        high5 = high,
         HighRisk = high,
+        high5 = high,
         Critical = 6
     }
 }

@@ -19,6 +19,8 @@ namespace Common
         Existing = Active,
         ENABLED = Active,
         Ready = Active,
+        // A finished task's row stays Active; its Status says Completed.
+        Completed = Active,
         pendingDeletion = 3,
         MarkedForDeletion = pendingDeletion,
         TO_BE_DELETED = pendingDeletion,
@@ -28,7 +30,6 @@ namespace Common
         DELETED = Deleted,
         Disabled = 5,
         EXPIRED = 6,
-        Completed = 7,
-        Done = Completed
+        Done = 7
     }
 }

@@ -14,6 +14,7 @@ namespace Common
         All_Delete_Pending = READY_FOR_DELETION,
         READY_TO_MARK_FOR_DELETION = 4,
         Old = READY_TO_MARK_FOR_DELETION,
-        PendingTask = 5
+        // The console's task list (GetTaskDataSet): the active tasks the task search selects.
+        PendingTask = TASKS
     }
 }

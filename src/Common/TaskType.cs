@@ -1,12 +1,13 @@
 namespace Common
 {
     /// <summary>
-    /// How a task is scheduled (stored in ScheduledTaskTable.TaskType).
+    /// How a task is scheduled (stored in ScheduledTaskTable.TaskType). RunOnce is the name the
+    /// task and scheduled-report lists select the scheduled tasks by.
     /// </summary>
     public enum TaskType
     {
         Scheduled = 0,
-        RunOnce = 1,
+        RunOnce = Scheduled,
         onDemand = 2,
         Immediate = 3,
         Parent = 4,

@@ -1,22 +1,24 @@
 namespace Common
 {
     /// <summary>
-    /// Assessment status of a device as the user interface shows it.
+    /// Assessment status of a device as the user interface shows it, numbered as the device
+    /// table's uiAssessmentStatus column and the device search's status filters number it:
+    /// passed 1, not assessed 2, low, medium and high risk 3 to 5, none 0.
     /// </summary>
     public enum UIAssessmentStatus
     {
-        Unassessed = 0,
-        UnAssessed = Unassessed,
-        Spinner = 1,
-        NotApplicable = 2,
-        Passed = 3,
+        NotApplicable = 0,
+        Passed = 1,
         AssessedSuccess = Passed,
-        LowRisk = 4,
+        Unassessed = 2,
+        UnAssessed = Unassessed,
+        LowRisk = 3,
         AssessedLowSeverity = LowRisk,
-        MediumRisk = 5,
+        MediumRisk = 4,
         AssessedMedSeverity = MediumRisk,
-        HighRisk = 6,
+        HighRisk = 5,
         AssessedHighSeverity = HighRisk,
+        Spinner = 6,
         Error = 7
     }
 }

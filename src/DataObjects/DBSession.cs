@@ -626,7 +626,8 @@ namespace DataObjects
 
         /// <summary>
         /// A parameter typed after the CLR type: enums and bytes go as int, DateTime values outside
-        /// SQL Server's datetime range go as null (below) or its largest value (above).
+        /// SQL Server's datetime range go as its smallest (below) or its largest value (above), so
+        /// that date columns read into DataSets always hold a date.
         /// </summary>
         internal static SqlParameter CreateParameter(string name, object value, Type type)
         {
@@ -658,7 +659,7 @@ namespace DataObjects
                     DateTime date = (DateTime)value;
                     if (date < SqlDateTime.MinValue.Value)
                     {
-                        value = null;
+                        value = SqlDateTime.MinValue.Value;
                     }
                     else if (date > SqlDateTime.MaxValue.Value)
                     {
@@ -687,7 +688,7 @@ namespace DataObjects
 
         /// <summary>
         /// A column value as the property type: null becomes the type's default (MinValue for
-        /// dates), SQL Server's largest datetime becomes DateTime.MaxValue.
+        /// dates), SQL Server's smallest and largest datetime become DateTime.MinValue and MaxValue.
         /// </summary>
         internal static object FromDB(object value, Type type)
         {
@@ -711,7 +712,7 @@ namespace DataObjects
             if (t == typeof(DateTime))
             {
                 DateTime date = Convert.ToDateTime(value);
-                return date >= SqlDateTime.MaxValue.Value.AddSeconds(-1) ? DateTime.MaxValue : date;
+                return date >= SqlDateTime.MaxValue.Value.AddSeconds(-1) ? DateTime.MaxValue : date <= SqlDateTime.MinValue.Value ? DateTime.MinValue : date;
             }
             if (t == typeof(string))
             {

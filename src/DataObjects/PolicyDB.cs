@@ -169,7 +169,8 @@ namespace DataObjects
         }
 
         /// <summary>
-        /// Clears the lock when the user or client holds it (or nobody does) and saves.
+        /// Clears the lock when the user or client holds it (or nobody does) and saves. A released
+        /// lock is dated DateTime.MaxValue, which the policy list reads as not locked.
         /// </summary>
         public void ReleaseLock(string userName, string userWCFID)
         {
@@ -187,17 +188,18 @@ namespace DataObjects
             {
                 this.PolicyMetaDataVO.LockedBy = string.Empty;
                 this.PolicyMetaDataVO.LockedID = string.Empty;
-                this.PolicyMetaDataVO.DateLocked = DateTime.MinValue;
+                this.PolicyMetaDataVO.DateLocked = DateTime.MaxValue;
             }
             this.Save();
         }
 
         /// <summary>
-        /// True when a lock is held and was taken less than the given number of minutes ago.
+        /// True when a lock is held and was taken less than the given number of hours ago (the
+        /// policy manager lets a lock lapse after two hours).
         /// </summary>
-        public bool IsLocked(int minutes)
+        public bool IsLocked(int hours)
         {
-            return !string.IsNullOrEmpty(this.LockedID) && this.PolicyMetaDataVO.DateLocked.AddMinutes(minutes) > DateTime.Now;
+            return !string.IsNullOrEmpty(this.LockedID) && this.PolicyMetaDataVO.DateLocked.AddHours(hours) > DateTime.Now;
         }
 
         public LockInfo GetLockInfo()

@@ -18,6 +18,8 @@ namespace DataObjects
         {
             this.QueryName = string.Empty;
             this.GroupName = string.Empty;
+            // A device search matches every assessment status unless the caller narrows it.
+            this.High = this.Medium = this.Low = this.Passed = this.NotAssessed = true;
         }
 
         public QueryFilterDevice(QueryFilterDeviceVO vo)
@@ -34,6 +36,10 @@ namespace DataObjects
             this.DeviceSupportedStatusSuccess = vo.DeviceSupportedStatusSuccess;
             this.DeviceSupportedStatusError = vo.DeviceSupportedStatusError;
             this.DeviceSupportedStatusNoInfo = vo.DeviceSupportedStatusNoInfo;
+            this.DeviceName = vo.DeviceName ?? string.Empty;
+            this.IPAddress = vo.IPAddress ?? string.Empty;
+            this.StartRecord = vo.StartRecord;
+            this.EndRecord = vo.EndRecord;
             if (vo.SortFilterVOs != null)
             {
                 foreach (SortFilterVO sort in vo.SortFilterVOs)

@@ -228,6 +228,16 @@ namespace DataObjects
         }
 
         /// <summary>
+        /// The assessment item's name, which the assessment summary groups by.
+        /// </summary>
+        [DBColumn("AssessItemName")]
+        private string AssessItemNameColumn
+        {
+            get { return this.AssessmentItemId != null ? this.AssessmentItemId.Name : string.Empty; }
+            set { }
+        }
+
+        /// <summary>
         /// The assessment item's name, which the searches call the policy label name.
         /// </summary>
         [DBColumn("policyLabelName")]

@@ -12,7 +12,7 @@ namespace DataObjects
     [DBTable("ScheduledReportsTable")]
     public class ScheduledReports : BaseDataObjects
     {
-        private const char EMAIL_SEPARATOR = ';';
+        private const char EMAIL_SEPARATOR = ',';
 
         public ScheduledReports()
         {
@@ -25,6 +25,7 @@ namespace DataObjects
         public ScheduledReports(ScheduledReportsVO vo)
             : this()
         {
+            this.Name = vo.Name;
             this.GroupID = vo.GroupID;
             this.IsPDF = vo.IsPDF;
             this.IsCSV = vo.IsCSV;
@@ -40,6 +41,12 @@ namespace DataObjects
             this.Recommendation = vo.Recommendation;
             this.Remediation = vo.Remediation;
         }
+
+        /// <summary>
+        /// The schedule's name (its task's name); the report files go in a folder of this name.
+        /// </summary>
+        [DBColumn("Name")]
+        public string Name { get; set; }
 
         [DBColumn("GroupID")]
         public Guid GroupID { get; set; }

@@ -140,6 +140,7 @@ namespace DataObjects
             return new ScheduledReportsVO
             {
                 ID = reports.ID,
+                Name = reports.Name,
                 GroupID = reports.GroupID,
                 IsPDF = reports.IsPDF,
                 IsCSV = reports.IsCSV,

@@ -91,7 +91,8 @@ CREATE TABLE dbo.DeviceChangeTable (
     PolicyItemName nvarchar(256) NULL,
     AssessName nvarchar(256) NULL,
     lastPolicyName nvarchar(256) NULL,
-    PolicyLabelName nvarchar(256) NULL
+    PolicyLabelName nvarchar(256) NULL,
+    WhenDeleted datetime NULL
 )
 GO
 
@@ -295,6 +296,7 @@ CREATE TABLE dbo.RecommendationTable (
     PolicySetId nvarchar(256) NULL,
     ServerDBRef uniqueidentifier NULL,
     AssessmentItemId nvarchar(max) NULL,
+    AssessItemName nvarchar(256) NULL,
     policyLabelName nvarchar(256) NULL,
     UsageReferenceName nvarchar(256) NULL,
     DesiredXML nvarchar(max) NULL,
@@ -326,6 +328,7 @@ CREATE TABLE dbo.ScheduledReportsTable (
     ID uniqueidentifier NOT NULL PRIMARY KEY,
     DBVersion bigint NOT NULL DEFAULT 0,
     State int NULL DEFAULT 2,
+    Name nvarchar(256) NULL,
     GroupID uniqueidentifier NULL,
     IsPDF bit NULL,
     IsCSV bit NULL,

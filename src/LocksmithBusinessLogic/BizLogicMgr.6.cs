@@ -469,6 +469,14 @@ namespace LocksmithBusinessLogic
                     throw new ArgumentException("BizLogicMgr - Error - MoveGroup - new parent node not found: " + newParentID.ToString());
                 }
 
+                // A new parent in the moved tree is refused as the re-locate below refuses it, but
+                // before the group is taken out of the tree and marked for deletion.
+                DataObjects.LSGroup movedTreeParent = null;
+                DataObjects.LSGroup movedTreeNode = null;
+                if (targetLSGroup.FindLSGroupAndParent(newParentID, targetLSGroup, ref movedTreeParent, ref movedTreeNode))
+                {
+                    throw new ArgumentException("BizLogicMgr - Error - MoveGroup - new parent node not found: " + newParentID.ToString());
+                }
 
                 // If auto groups then only leaf can be an auto group.. 
                 // so throw exception if targetLSGroup is auto group or newParentLSGroup parent group is auto group.

@@ -31,7 +31,7 @@ namespace LocksmithBusinessLogic
             assessedPdfReport.SendAndExportReport(scheduledReportsVO);
 
             // Send rest of reports
-            var values = Enum.GetValues(typeof(ReportType)).Cast<ReportType>().ToList();
+            var values = Enum.GetValues(typeof(ReportType)).Cast<ReportType>().Distinct().ToList();
             // Every ReportType value is visited, and IsReportChecked filters them, so a new enum
             // value is skipped until it gets a case there and in GetReportFileName.
             foreach (ReportType reportType in values)

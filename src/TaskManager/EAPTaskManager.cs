@@ -68,6 +68,8 @@ namespace TaskManager
                 case TaskJob.JOB_DELETE_DEVICE_CERTIFICATE:
                 case TaskJob.JOB_SUBMIT_DEVICE_CERTIFICATE_REQUEST:
                 case TaskJob.JOB_SCHEDULED_REPORT_EXECUTION:
+                case TaskJob.ManualVerification:
+                case TaskJob.ManualRetry:
 
                     //Create task and add it to ThreadPoolManager
                     TaskBase eapTask = new TaskBase();

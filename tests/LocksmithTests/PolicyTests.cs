@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
+using AssessmentRemediation;
 using BusinessObjects;
 using Common;
 using EapXmlRepository;
@@ -103,6 +104,25 @@ namespace LocksmithTests
             List<string> identities = Texts(set, uses + build.ElementSearchString(set.DefaultPrefix, true, "Identification", "ItemUse")
                 + "/" + build.QualifiedXPath(false, "DeviceItemIdentity") + "/" + name, set);
             Assert.Empty(new[] { "DVMacAddress", "DVIpAddress", "DVSerialNumber", "DVDeviceModel", "DVDeviceName" }.Except(identities));
+        }
+
+        [Fact]
+        public void AnAssessmentOfATemplatePolicyHasAnItemOfEachKindForItsActiveLabelsOnly()
+        {
+            List<AssessmentItem> items = new Assessment(FromTemplate("PolicySetHPBest")).AssessmentItems;
+            EapXmlDocument set = LoadAssessmentSet();
+            int elements = set.SelectNodes(new XPathBuilder(set.DefaultPrefix).QualifiedXPathRecursiveDescendant(true, "AssessmentItem"), set.NsMgr).Count;
+            string[] kinds =
+            {
+                "AssessmentItem", "AssessmentItemCACert", "AssessmentItemIdentityCert", "AssessmentItemSnmpV3", "AssessmentItemSecureDiskPassword",
+                "AssessmentItemBootLoaderPassword", "AssessmentItemServiceAccessCode", "AssessmentItem8021xAuthentication", "AssessmentItemFirmwareCheck", "AssessmentItemIPSec"
+            };
+
+            Assert.Equal(elements, items.Count);
+            Assert.Equal(kinds.OrderBy(k => k), items.Select(item => item.GetType().Name).Distinct().OrderBy(k => k));
+            Assert.All(items, item => Assert.NotEmpty(item.DeviceItems));
+            Assert.Empty(new Assessment(FromTemplate("PolicySetBlank")).AssessmentItems);
+            Assert.InRange(new Assessment(FromTemplate("PolicySetHPDemo")).AssessmentItems.Count, 1, items.Count - 1);
         }
     }
 

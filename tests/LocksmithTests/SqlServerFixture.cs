@@ -54,7 +54,7 @@ namespace LocksmithTests
         /// The repository folder: found above the test's output folder, or else above this
         /// source file (for builds with their output elsewhere).
         /// </summary>
-        private static string FindRoot([CallerFilePath] string sourceFile = "")
+        internal static string FindRoot([CallerFilePath] string sourceFile = "")
         {
             foreach (string start in new[] { AppDomain.CurrentDomain.BaseDirectory, Path.GetDirectoryName(sourceFile) })
             {
@@ -71,7 +71,7 @@ namespace LocksmithTests
             throw new InvalidOperationException("stubs/SqlServer not found above " + AppDomain.CurrentDomain.BaseDirectory);
         }
 
-        private static int FreePort()
+        internal static int FreePort()
         {
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -80,7 +80,7 @@ namespace LocksmithTests
             return port;
         }
 
-        private static void Run(string arguments)
+        internal static void Run(string arguments)
         {
             using (Process build = Process.Start(DotNet(arguments)))
             {
@@ -96,7 +96,7 @@ namespace LocksmithTests
         /// <summary>
         /// A dotnet command without the build settings of the test run's own environment.
         /// </summary>
-        private static ProcessStartInfo DotNet(string arguments)
+        internal static ProcessStartInfo DotNet(string arguments)
         {
             ProcessStartInfo start = new ProcessStartInfo("dotnet", arguments)
             {

@@ -16,7 +16,9 @@
 //     (tlsCertificateValid="false") (false, Failure / mcoDeviceSecureChannelEstablishmentFailed);
 //   - a read (a read request, or an MCO without a value in a Set or POST request): the <mco>'s
 //     value (see McoValues); an <mco credential="adminPassword"> (or another attribute name of
-//     <credentials>) reads that credential;
+//     <credentials>) reads that credential; a read that carries a "password" parameter is a
+//     password check and answers, instead of the value, NOT_SET (the value is empty), SET_Match
+//     (it equals the parameter) or SET_NoMatch;
 //   - a write: a Boolean, Integer or Float value that does not parse gives RESULT_OBJ_WRONG_TYPE;
 //     otherwise the value is stored in the file (a credential MCO stores it in <credentials>, so
 //     the device accepts the new credential from then on) and read back. An
@@ -119,7 +121,13 @@ namespace EapDeviceLib
                 Write(device, element, requested);
             }
 
+            object password;
             answer.Value = Read(device, element, valueType);
+            if (!write && requested.Parameters.TryGetValue("password", out password))
+            {
+                string value = McoValues.Format(answer.Value);
+                answer.Value = value.Length == 0 ? "NOT_SET" : value == McoValues.Format(password) ? "SET_Match" : "SET_NoMatch";
+            }
             result = new McoResponseResult(McoResultCode.Success, McoResultReason.REASON_UNKNOWN);
             return answer;
         }

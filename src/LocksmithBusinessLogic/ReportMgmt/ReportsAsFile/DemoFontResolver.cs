@@ -32,6 +32,7 @@ namespace LocksmithBusinessLogic.ReportMgmt.ReportsAsFile
             switch (familyName.ToLower())
             {
                 case "hpsimplified":
+                case "dejavu sans": // the family the two font resources name themselves
                 {
                     if (isBold)
                     {

@@ -195,7 +195,7 @@ namespace LocksmithBusinessLogic.ReportMgmt.ReportsAsFile
             // Because all styles are derived from Normal, the next line changes the 
             // font of the whole document. Or, more exactly, it changes the font of
             // all styles and paragraphs that do not redefine the font.
-            if (GlobalFontSettings.FontResolver == null)
+            if (!(GlobalFontSettings.FontResolver is DemoFontResolver))
             {
                 // The font resolver is process-wide and is set only when none is registered yet.
                 // It must be in place before rendering resolves the fonts named below.
