@@ -37,7 +37,8 @@ namespace Common
         Chart = 27,
         GetMarkedForDeleteRecommendations = DELETION,
         GetUnusedRecommendations = 29,
-        OVERALL = 30,
-        GROUPBY_DEVICE = 31
+        // The recommendation data set over WCF (compact or full): the recommendation search.
+        OVERALL = NORMAL,
+        GROUPBY_DEVICE = NORMAL
     }
 }

@@ -9,8 +9,10 @@ namespace Common
         Scheduled = 0,
         RunOnce = Scheduled,
         onDemand = 2,
-        Immediate = 3,
         Parent = 4,
-        Worker = 5
+        Worker = 5,
+        // The per-device tasks the code makes for a parent's devices (remediation, certificate,
+        // CSR) are its workers.
+        Immediate = Worker
     }
 }

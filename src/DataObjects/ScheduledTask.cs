@@ -126,8 +126,8 @@ namespace DataObjects
 
         /// <summary>
         /// Makes the task a new, unsaved task to be one chunk of its original: new row IDs for it
-        /// and its schedule, filter, report and discovery settings, an empty device list, and no
-        /// run history.
+        /// and its schedule, filter, report and discovery settings, an empty device list and no
+        /// group (a chunk or a retry holds only the devices added to it), and no run history.
         /// </summary>
         public void ResetForChunking()
         {
@@ -149,6 +149,7 @@ namespace DataObjects
             if (this.QueryFilterDevice != null)
             {
                 this.QueryFilterDevice.DeviceIDs = new Dictionary<Guid, DBNodeIdenity>();
+                this.QueryFilterDevice.GroupID = Guid.Empty;
             }
         }
 

@@ -13,7 +13,7 @@
 //   - an <mco check="admin">: whether the admin password works (true, Success), a rejected or
 //     missing one (false, RESULT_OBJ_NO_ACCESS / mcoDeviceCredentialAuthFailed), or a TLS
 //     certificate that the request requires valid and the device marks invalid
-//     (tlsCertificateValid="false") (false, Failure / mcoDeviceSecureChannelEstablishmentFailed);
+//     (tlsCertificateValid="false") (false, mcofailure / mcoDeviceSecureChannelEstablishmentFailed);
 //   - a read (a read request, or an MCO without a value in a Set or POST request): the <mco>'s
 //     value (see McoValues); an <mco credential="adminPassword"> (or another attribute name of
 //     <credentials>) reads that credential; a read that carries a "password" parameter is a
@@ -142,7 +142,7 @@ namespace EapDeviceLib
             answer.Value = check.Authentication.AdminResponse == CredentialAuthenticationResponse.eapSuccess;
             if (check.TlsRejected)
             {
-                return new McoResponseResult(McoResultCode.Failure, McoResultReason.mcoDeviceSecureChannelEstablishmentFailed);
+                return new McoResponseResult(McoResultCode.mcofailure, McoResultReason.mcoDeviceSecureChannelEstablishmentFailed);
             }
             if (check.Authentication.AdminResponse != CredentialAuthenticationResponse.eapSuccess)
             {

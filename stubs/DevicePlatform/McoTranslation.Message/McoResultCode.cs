@@ -10,7 +10,6 @@ namespace McoTranslation.Message
         mcosuccess = Success,
 
         Failure = 2,
-        mcofailure = Failure,
         Failed = Failure,
         AssessmentFailure = Failure,
 
@@ -23,6 +22,10 @@ namespace McoTranslation.Message
         RESULT_OBJ_NOT_WRITABLE = 5,
         RESULT_OBJ_WRONG_TYPE = 6,
         RESULT_OBJ_WRONG_VALUE = 7,
-        Status_Problem = 8
+        Status_Problem = 8,
+
+        // A check the platform makes failed (its verify-credential MCO when no secure channel
+        // can be made); unlike Failure, which is also the code of an MCO a response lacks.
+        mcofailure = 9
     }
 }

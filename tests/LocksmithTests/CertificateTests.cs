@@ -1,0 +1,129 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Security.Cryptography.X509Certificates;
+using System.ServiceModel;
+using System.Threading;
+using BusinessObjects;
+using Common;
+using DataObjects;
+using LocksmithBusinessLogic;
+using LocksmithBusinessLogic.CertificateMgmt;
+using Xunit;
+
+namespace LocksmithTests
+{
+    /// <summary>
+    /// Certificate jobs: certificate tasks enrolling a locally generated CSR through the
+    /// certificate-service stand-in, and the certificate listings.
+    /// </summary>
+    [Collection("Database")]
+    public class CertificateTests
+    {
+        [ServiceContract(Name = "Locksmith", Namespace = "http://tempuri.org/")]
+        public interface ICertClient
+        {
+            [OperationContract]
+            [FaultContract(typeof(FaultDatabaseConnection))]
+            [FaultContract(typeof(FaultDatabaseFull))]
+            [FaultContract(typeof(FaultPermissionDenied))]
+            List<CertInfoVO> GetCerts();
+        }
+
+        /// <summary>
+        /// Runs a certificate task (PublishCertificateImmediately) through the scheduler for a
+        /// stored identity certificate recommendation as the assessment makes it, under a policy
+        /// whose PLCertificateCreator is the given provider; returns the recommendation once the
+        /// task has changed it. The licence count is held in the config while the task runs.
+        /// </summary>
+        private static Recommendation RunCertificateTask(string address, string creator, out Device device)
+        {
+            TestHost.Channel<ICertClient>("Locksmith");
+            BizLogicMgr mgr = BizLogicMgr.Instance;
+            device = (Device)BaseDataObjects.Get(mgr.TestAddDevice(address, new CredentialsSetRequestVO()), typeof(Device));
+            Guid policyID = mgr.CreatePolicy("certs " + Guid.NewGuid().ToString("N"), "PolicySetHPDemo", true, "certs", "certs").PolicyMetaDataVO.ID;
+            PolicyVO policyVO = mgr.GetPolicyUI(policyID, true, true, "certs", "certs", out State state, out PolicyState policyState);
+            string xml = new PolicyFramework.Policy(new PolicyVO { PolicyMetaDataVO = new PolicyMetaDataVO { PolicySetId = "PolicySetHPDemo" } }).PolicyXml;
+            int value = xml.IndexOf("<lscommon:Value>device</lscommon:Value>", xml.IndexOf("<policy:Name>PLCertificateCreator</policy:Name>"));
+            policyVO.PolicyXML = xml.Substring(0, value) + "<lscommon:Value>" + creator + "</lscommon:Value>" + xml.Substring(value + "<lscommon:Value>device</lscommon:Value>".Length);
+            mgr.SavePolicy(policyVO, "certs", "certs", true, false, false, true, false);
+            PolicyReference policyRef = new PolicyReference(policyID, policyVO.PolicyMetaDataVO.Name);
+
+            RecommendationAction action = new RecommendationAction(new AssessmentValue(null, new LabelValue(ValueContentsType.Undefined, ValueTypeType.String)), null, null, new ItemId("IdentityCertificate"),
+                new Dictionary<string, string> { { "password", "empty" } }, new LabelValue(ValueContentsType.Undefined, ValueTypeType.McoAndPolicyRemediateStaticCertificate));
+            Recommendation recommendation = new Recommendation(new DeviceReference(device), policyRef, new ServerReference(mgr.ServerConfig.Server), DateTime.Now, Guid.NewGuid(),
+                SeverityType.high, device.Name, new List<RecommendationAction> { action }, new List<Reason>(), RecommendationAssessmentStatus.RemediationRecommended, new ItemId("IdentityCertificate"))
+            {
+                CertificateRequestInfo = new CertifcateRequestInformation { Created = true, CommonName = "ipaddress", AddSAN = true, SignatureAlgorithm = "sha256", KeyLength = 2048, CertificateAuthorityName = creator }
+            };
+            recommendation.Save();
+
+            bool holdLicences = true;
+            new Thread(() => { while (holdLicences) { mgr.ServerConfig.NumberLicensesTotal = 1000; Thread.Sleep(1); } }) { IsBackground = true }.Start();
+            mgr.CreateCertificateTask(new List<Recommendation> { recommendation }, device, true, VOHelper.CreatePolicyReferenceVO(policyRef), false, Guid.Empty, string.Empty, TaskJob.PublishCertificateImmediately);
+            Recommendation stored = recommendation;
+            // The response manager polls its answers every 5 s, so an answer can take a while.
+            for (int i = 0; i < 240 && stored.RecAssessmentStatus == RecommendationAssessmentStatus.RemediationRecommended; i++)
+            {
+                Thread.Sleep(500);
+                stored = (Recommendation)BaseDataObjects.Get(recommendation.ID, typeof(Recommendation));
+            }
+            holdLicences = false;
+            device = (Device)BaseDataObjects.Get(device.ID, typeof(Device));
+            return stored;
+        }
+
+        [Fact]
+        public void ACertificateTaskPutsTheIssuedPfxOnTheRecommendationAndTheThumbprintOnTheDevice()
+        {
+            Device device;
+            Recommendation stored = RunCertificateTask("10.60.0.7", "standalone", out device);
+
+            RecommendationAction signed = stored.RecommendationActions.Single();
+            X509Certificate2 certificate = new X509Certificate2(Convert.FromBase64String(signed.ActionValue.LabelValue.ValueAsString()), signed.Parameters["password"]);
+            Assert.Equal(RecommendationAssessmentStatus.PendingCertConsumption, stored.RecAssessmentStatus);
+            Assert.Equal(certificate.Thumbprint, device.IdentityCertThumbprint);
+            Assert.Equal("CN=10.60.0.7", certificate.Subject);
+            Assert.True(certificate.HasPrivateKey);
+        }
+
+        [Fact]
+        public void AnEnrolmentErrorGivesTheMappedReasonAndAPermanentFailure()
+        {
+            Device device;
+            // The enterprise CA needs a certificate template, which the policy leaves empty.
+            Recommendation stored = RunCertificateTask("10.60.0.8", "enterprise", out device);
+
+            Assert.Equal(RecommendationAssessmentStatus.PermanentFailureEnrollDenied, stored.RecAssessmentStatus);
+            Assert.Equal(ReasonId.CertificateCreatorCertificateProfileRequestFailedMissingValues, stored.Reasons.Single().ReasonId);
+            Assert.Equal(string.Empty, device.IdentityCertThumbprint);
+        }
+
+        [Fact]
+        public void CertificatesOfTheMachineStoreAndAPassedCertificateAreListed()
+        {
+            // The local test CA's certificate (the stand-in keeps the class internal).
+            Type ca = typeof(HP.HPCM.HPCMService).Assembly.GetType("LocalPki.LocalTestCa");
+            X509Certificate2 certificate = new X509Certificate2(((X509Certificate2)ca.GetProperty("Certificate").GetValue(ca.GetProperty("Instance").GetValue(null))).RawData);
+            X509Store store = new X509Store(StoreName.My, StoreLocation.LocalMachine);
+            store.Open(OpenFlags.ReadWrite);
+            store.Add(new X509Certificate2(certificate.RawData));
+            try
+            {
+                List<CertInfoVO> overWcf = TestHost.Channel<ICertClient>("Locksmith").GetCerts();
+                List<CertInfoVO> listed = new CertificateManager().GetCertificates();
+                List<CertInfoVO> passed = new CertificateManager().GetCertificate(Convert.ToBase64String(certificate.RawData));
+
+                Assert.Contains(overWcf, c => c.Thumbprint == certificate.Thumbprint && c.SubjectName == certificate.Subject);
+                Assert.Contains(listed, c => c.Thumbprint == certificate.Thumbprint);
+                Assert.Equal(certificate.Thumbprint, passed.Single().Thumbprint);
+                Assert.Empty(new CertificateManager().GetCertificate("not base64"));
+            }
+            finally
+            {
+                store.Remove(new X509Certificate2(certificate.RawData));
+                store.Close();
+            }
+        }
+    }
+}
