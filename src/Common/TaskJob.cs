@@ -23,7 +23,7 @@ namespace Common
         Assessment = Assess,
         SingleClientAssessment = Assess,
         JOB_SCHEDULED_ASSESSMENT = Assess,
-        // One device assessed and remediated at once (a test run; not persisted)
+        // One device assessed and remediated at once (the test operations)
         Check = 6,
         TestPolicyReference = Check,
         SingleClientAssessmentAndRemediation = Check,

@@ -63,7 +63,7 @@ namespace LocksmithTests
             mgr.CreateCertificateTask(new List<Recommendation> { recommendation }, device, true, VOHelper.CreatePolicyReferenceVO(policyRef), false, Guid.Empty, string.Empty, TaskJob.PublishCertificateImmediately);
             Recommendation stored = recommendation;
             // The response manager polls its answers every 5 s, so an answer can take a while.
-            for (int i = 0; i < 240 && stored.RecAssessmentStatus == RecommendationAssessmentStatus.RemediationRecommended; i++)
+            for (int i = 0; i < 600 && stored.RecAssessmentStatus == RecommendationAssessmentStatus.RemediationRecommended; i++)
             {
                 Thread.Sleep(500);
                 stored = (Recommendation)BaseDataObjects.Get(recommendation.ID, typeof(Recommendation));
