@@ -267,8 +267,8 @@ namespace LocksmithBusinessLogic
                 {
                     //date range should be inclusive of the end time and the beginning time
 
-                    sqlAdapter.SelectCommand.Parameters.Add("?startDate", SqlDbType.DateTime).Value = StartOfDay(searchQuery.StartTime);
-                    sqlAdapter.SelectCommand.Parameters.Add("?endDate", SqlDbType.DateTime).Value = EndOfDay(searchQuery.EndTime);
+                    sqlAdapter.SelectCommand.Parameters.Add("@startDate", SqlDbType.DateTime).Value = StartOfDay(searchQuery.StartTime);
+                    sqlAdapter.SelectCommand.Parameters.Add("@endDate", SqlDbType.DateTime).Value = EndOfDay(searchQuery.EndTime);
                 }
             }
             else if (queryType == TaskQueryType.TASK_CHILDREN)
@@ -461,8 +461,8 @@ namespace LocksmithBusinessLogic
             if (searchQuery.HasTimeRange())
             {
                 //date range should be inclusive of the end time and the beginning time
-                sqlAdapter.SelectCommand.Parameters.Add("?startDate", SqlDbType.DateTime).Value = StartOfDay(searchQuery.StartTime);
-                sqlAdapter.SelectCommand.Parameters.Add("?endDate", SqlDbType.DateTime).Value = EndOfDay(searchQuery.EndTime);
+                sqlAdapter.SelectCommand.Parameters.Add("@startDate", SqlDbType.DateTime).Value = StartOfDay(searchQuery.StartTime);
+                sqlAdapter.SelectCommand.Parameters.Add("@endDate", SqlDbType.DateTime).Value = EndOfDay(searchQuery.EndTime);
             }
 
             if (searchQuery.PolicyName.Length > 0)
