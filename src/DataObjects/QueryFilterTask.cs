@@ -17,6 +17,12 @@ namespace DataObjects
         {
             this.CopyFromVO(vo);
             this.TaskName = vo.TaskName;
+            if (vo.TaskStateFilter.HasValue)
+            {
+                this.TaskStateFilter = vo.TaskStateFilter.Value;
+            }
+            this.StartTime = vo.StartTime;
+            this.EndTime = vo.EndTime;
         }
 
         public void AddTaskID(Guid taskID)

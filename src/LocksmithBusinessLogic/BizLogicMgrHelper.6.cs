@@ -193,6 +193,7 @@ namespace LocksmithBusinessLogic
                     hasWhere = joinHasWhere;
                     deviceGroupJoinSB.Append(joinAndOrWhereClause.ToString());
                 }
+                sb.Append(deviceGroupJoinSB.ToString());
 
                 numDevices = 0;
                 comma = " ";

@@ -464,6 +464,8 @@ namespace LocksmithTests
             Guid id = client.CreateTask(task).ID;
             Assert.Throws<FaultException<FaultDuplicateName>>(() => client.CreateTask(task));
             Assert.Equal(id, client.GetTaskDataSet(new QueryFilterTaskVO { TaskName = task.Name }).Tables[0].Rows.Cast<DataRow>().Single()["ID"]);
+            Assert.Empty(client.GetTaskDataSet(new QueryFilterTaskVO { TaskName = task.Name, TaskStateFilter = TaskStateFilter.Running }).Tables[0].Rows);
+            Assert.Empty(client.GetTaskDataSet(new QueryFilterTaskVO { TaskName = task.Name, StartTime = DateTime.Today.AddDays(-7), EndTime = DateTime.Today }).Tables[0].Rows);
 
             client.RenameTask(task.Name + " renamed", id);
             ScheduledTaskVO saved = client.GetTask(id);
