@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.ServiceModel;
 using System.Threading;
@@ -14,8 +16,8 @@ using Xunit;
 namespace LocksmithTests
 {
     /// <summary>
-    /// Certificate jobs: certificate tasks enrolling a locally generated CSR through the
-    /// certificate-service stand-in, and the certificate listings.
+    /// Certificate jobs: certificate tasks enrolling a locally generated CSR or the device's CSR
+    /// through the certificate-service stand-in, and the certificate listings.
     /// </summary>
     [Collection("Database")]
     public class CertificateTests
@@ -31,16 +33,17 @@ namespace LocksmithTests
         }
 
         /// <summary>
-        /// Runs a certificate task (PublishCertificateImmediately) through the scheduler for a
-        /// stored identity certificate recommendation as the assessment makes it, under a policy
+        /// Runs a certificate task (PublishCertificateImmediately), or for DeviceCsr a device CSR
+        /// task, through the scheduler for a stored identity certificate recommendation as the
+        /// assessment makes it, for a device with the given credentials, under a policy
         /// whose PLCertificateCreator is the given provider; returns the recommendation once the
         /// task has changed it. The licence count is held in the config while the task runs.
         /// </summary>
-        private static Recommendation RunCertificateTask(string address, string creator, out Device device)
+        private static Recommendation RunCertificateTask(string address, string creator, out Device device, CredentialsSetRequestVO credentials = null, TaskJob job = TaskJob.PublishCertificateImmediately)
         {
             TestHost.Channel<ICertClient>("Locksmith");
             BizLogicMgr mgr = BizLogicMgr.Instance;
-            device = (Device)BaseDataObjects.Get(mgr.TestAddDevice(address, new CredentialsSetRequestVO()), typeof(Device));
+            device = (Device)BaseDataObjects.Get(mgr.TestAddDevice(address, credentials ?? new CredentialsSetRequestVO()), typeof(Device));
             Guid policyID = mgr.CreatePolicy("certs " + Guid.NewGuid().ToString("N"), "PolicySetHPDemo", true, "certs", "certs").PolicyMetaDataVO.ID;
             PolicyVO policyVO = mgr.GetPolicyUI(policyID, true, true, "certs", "certs", out State state, out PolicyState policyState);
             string xml = new PolicyFramework.Policy(new PolicyVO { PolicyMetaDataVO = new PolicyMetaDataVO { PolicySetId = "PolicySetHPDemo" } }).PolicyXml;
@@ -54,13 +57,20 @@ namespace LocksmithTests
             Recommendation recommendation = new Recommendation(new DeviceReference(device), policyRef, new ServerReference(mgr.ServerConfig.Server), DateTime.Now, Guid.NewGuid(),
                 SeverityType.high, device.Name, new List<RecommendationAction> { action }, new List<Reason>(), RecommendationAssessmentStatus.RemediationRecommended, new ItemId("IdentityCertificate"))
             {
-                CertificateRequestInfo = new CertifcateRequestInformation { Created = true, CommonName = "ipaddress", AddSAN = true, SignatureAlgorithm = "sha256", KeyLength = 2048, CertificateAuthorityName = creator }
+                CertificateRequestInfo = new CertifcateRequestInformation { Created = true, CommonName = "ipaddress", AddSAN = true, SignatureAlgorithm = "sha256", KeyLength = 2048, CertificateAuthorityName = creator, DeviceGeneratedCsr = job == TaskJob.DeviceCsr }
             };
             recommendation.Save();
 
             bool holdLicences = true;
             new Thread(() => { while (holdLicences) { mgr.ServerConfig.NumberLicensesTotal = 1000; Thread.Sleep(1); } }) { IsBackground = true }.Start();
-            mgr.CreateCertificateTask(new List<Recommendation> { recommendation }, device, true, VOHelper.CreatePolicyReferenceVO(policyRef), false, Guid.Empty, string.Empty, TaskJob.PublishCertificateImmediately);
+            if (job == TaskJob.DeviceCsr)
+            {
+                mgr.CreateDeviceCsrTask(new List<Recommendation> { recommendation }, device, true, VOHelper.CreatePolicyReferenceVO(policyRef), false, Guid.Empty, string.Empty, job);
+            }
+            else
+            {
+                mgr.CreateCertificateTask(new List<Recommendation> { recommendation }, device, true, VOHelper.CreatePolicyReferenceVO(policyRef), false, Guid.Empty, string.Empty, job);
+            }
             Recommendation stored = recommendation;
             // The response manager polls its answers every 5 s, so an answer can take a while.
             for (int i = 0; i < 600 && stored.RecAssessmentStatus == RecommendationAssessmentStatus.RemediationRecommended; i++)
@@ -88,6 +98,25 @@ namespace LocksmithTests
         }
 
         [Fact]
+        public void ADeviceCsrTaskHandsTheDevicesCsrToACertificateTask()
+        {
+            Device device;
+            Recommendation stored = RunCertificateTask("192.0.2.10", "standalone", out device, TaskTests.Credentials(), TaskJob.DeviceCsr);
+
+            // The certificate is issued for the key pair the device made for its CSR; only the certificate comes back.
+            RecommendationAction signed = stored.RecommendationActions.Single();
+            X509Certificate2 certificate = new X509Certificate2(Convert.FromBase64String(signed.ActionValue.LabelValue.ValueAsString()));
+            RSACryptoServiceProvider deviceKey = new RSACryptoServiceProvider();
+            deviceKey.FromXmlString(TaskTests.DeviceSetting("192.0.2.10", "CertificateSigningRequest"));
+            Assert.Equal(RecommendationAssessmentStatus.PendingCertConsumption, stored.RecAssessmentStatus);
+            Assert.Equal(certificate.Thumbprint, device.IdentityCertThumbprint);
+            Assert.Equal("CN=npi0a1b2c.example.test", certificate.Subject);
+            Assert.Equal(deviceKey.ExportParameters(false).Modulus, ((RSA)certificate.PublicKey.Key).ExportParameters(false).Modulus);
+            Assert.Equal(string.Empty, signed.Parameters["password"]);
+            Assert.False(certificate.HasPrivateKey);
+        }
+
+        [Fact]
         public void AnEnrolmentErrorGivesTheMappedReasonAndAPermanentFailure()
         {
             Device device;
@@ -97,6 +126,45 @@ namespace LocksmithTests
             Assert.Equal(RecommendationAssessmentStatus.PermanentFailureEnrollDenied, stored.RecAssessmentStatus);
             Assert.Equal(ReasonId.CertificateCreatorCertificateProfileRequestFailedMissingValues, stored.Reasons.Single().ReasonId);
             Assert.Equal(string.Empty, device.IdentityCertThumbprint);
+        }
+
+        [Fact]
+        public void AHeldRequestLeavesTheApprovalPendingAndIsIssuedOnceApproved()
+        {
+            // The stand-in CA (default folder) holds the standalone provider's requests while MSStandalone.hold exists.
+            string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LocalTestCa");
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "MSStandalone.hold"), string.Empty);
+            Device device;
+            Recommendation pending;
+            try
+            {
+                pending = RunCertificateTask("10.60.0.9", "standalone", out device);
+            }
+            finally
+            {
+                File.Delete(Path.Combine(folder, "MSStandalone.hold"));
+            }
+            // The device is saved just after the recommendation.
+            for (int i = 0; i < 20 && !device.CertifcateApprovalPending; i++)
+            {
+                Thread.Sleep(250);
+                device = (Device)BaseDataObjects.Get(device.ID, typeof(Device));
+            }
+
+            Assert.Equal(RecommendationAssessmentStatus.PermanentFailureEnrollDenied, pending.RecAssessmentStatus);
+            Assert.Equal(ReasonId.PendingSubmitCertRequestMessage, pending.Reasons.Single().ReasonId);
+            Assert.True(device.CertifcateApprovalPending);
+            Assert.True(File.Exists(Path.Combine(folder, "request-" + device.CaRequestId + ".der")));
+
+            // The administrator approves; the next certificate task for the device asks for the held request by its number.
+            File.WriteAllText(Path.Combine(folder, "request-" + device.CaRequestId + ".approved"), string.Empty);
+            Recommendation issued = RunCertificateTask("10.60.0.9", "standalone", out device);
+
+            X509Certificate2 certificate = new X509Certificate2(Convert.FromBase64String(issued.RecommendationActions.Single().ActionValue.LabelValue.ValueAsString()));
+            Assert.Equal(RecommendationAssessmentStatus.PendingCertConsumption, issued.RecAssessmentStatus);
+            Assert.Equal(certificate.Thumbprint, device.IdentityCertThumbprint);
+            Assert.Equal("CN=10.60.0.9", certificate.Subject);
         }
 
         [Fact]

@@ -187,14 +187,14 @@ namespace LocksmithTests
             doc.Save(DeviceFile);
         }
 
-        private static string DeviceSetting(string address, string name)
+        internal static string DeviceSetting(string address, string name)
         {
             XElement device = XDocument.Load(DeviceFile).Root.Elements("device").First(d => (string)d.Attribute("address") == address);
             return device.Elements("mco").First(m => (string)m.Attribute("name") == name).Value;
         }
 
         /// <summary>The credentials of the sample device.</summary>
-        private static CredentialsSetRequestVO Credentials()
+        internal static CredentialsSetRequestVO Credentials()
         {
             CredentialsSetRequestVO creds = new CredentialsSetRequestVO();
             creds.AdminPassword = AdminPassword; creds.FlagAdminPasswordSet = true;
@@ -397,6 +397,19 @@ namespace LocksmithTests
                 Guid tested = client.TestRemediationRecommendations(policyID, "198.51.100.7", Credentials());
                 Assert.Equal("Enabled", DeviceSetting("198.51.100.7", "DeviceAnnouncementEnable"));
                 Assert.Equal("198.51.100.7", Load(tested).IPAddress);
+            }
+
+            // The remediation tasks they ran in place (parentless workers) end with their final status.
+            DBSession session = new DBSession();
+            try
+            {
+                List<ScheduledTask> applied = session.GetList(typeof(ScheduledTask), "TaskJob", TaskJob.ApplyImmediately).Cast<ScheduledTask>().ToList();
+                Assert.NotEmpty(applied);
+                Assert.All(applied, t => Assert.Equal(TaskStatus.Completed, t.Status));
+            }
+            finally
+            {
+                session.CloseSession();
             }
         }
 

@@ -1,6 +1,8 @@
 // Stand-in for the certificate-management service client: enrolment requests go to the local
-// test CA (LocalPki/LocalTestCa.cs), which signs the CSR at once; the result comes back through
-// HPCMEvent on a thread-pool thread, as the real service's asynchronous answer does.
+// test CA (LocalPki/LocalTestCa.cs), which signs the CSR at once, or, while it holds the
+// provider's requests for approval, answers Pending with the request's number; a request with the
+// provider parameter "CertificateRequestId" asks for that held request again. The result comes
+// back through HPCMEvent on a thread-pool thread, as the real service's asynchronous answer does.
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
@@ -55,7 +57,8 @@ namespace HP.HPCM
 
         /// <summary>
         /// Queues the enrolment and returns; HPCMEvent reports Success with the signed
-        /// certificate, or Error with the fault.
+        /// certificate, Pending with the held request's number, or Error with the fault
+        /// (PendingRequestIdException for a held request the CA does not have).
         /// </summary>
         public void EnrollCertificate(CertificateEnrollData enrollData)
         {
@@ -101,6 +104,29 @@ namespace HP.HPCM
                     }
                 }
 
+                LocalTestCa ca = LocalTestCa.Instance;
+                string heldRequestId;
+                if (enrollData.ExtendedParams != null && enrollData.ExtendedParams.TryGetValue("CertificateRequestId", out heldRequestId))
+                {
+                    int requestId;
+                    X509Certificate2 held;
+                    if (!int.TryParse(heldRequestId, out requestId) || !ca.TryGetHeld(requestId, out held))
+                    {
+                        throw new PendingRequestIdException("The certificate authority has no request " + heldRequestId);
+                    }
+                    result.PkiResponseData.Add("CertificateRequestId", requestId.ToString());
+                    if (held == null)
+                    {
+                        result.Status = RequestStatus.Pending;
+                    }
+                    else
+                    {
+                        result.SignedCertString = Convert.ToBase64String(held.RawData);
+                        result.Status = RequestStatus.Success;
+                    }
+                    return result;
+                }
+
                 CertificationRequest request;
                 try
                 {
@@ -125,7 +151,13 @@ namespace HP.HPCM
                     extensions.Add(CertificateExtensions.SubjectAlternativeName(names));
                 }
 
-                LocalTestCa ca = LocalTestCa.Instance;
+                if (ca.HoldsRequests(provider.PkiProviderName))
+                {
+                    result.PkiResponseData.Add("CertificateRequestId", ca.Hold(request.Subject, request.SubjectPublicKeyInfo, extensions).ToString());
+                    result.Status = RequestStatus.Pending;
+                    return result;
+                }
+
                 X509Certificate2 certificate = ca.Issue(request.Subject, request.SubjectPublicKeyInfo, extensions);
                 result.SignedCertString = Convert.ToBase64String(certificate.RawData);
                 result.PkiResponseData.Add("CertificateRequestId", ca.NextRequestId().ToString());

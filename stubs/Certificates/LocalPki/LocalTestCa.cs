@@ -1,9 +1,13 @@
 // Part of the stand-in for the certificate services (certificate-management service, CA manager,
 // Windows certificate-enrolment COM library): the local test certificate authority that signs
 // every certificate the stand-ins issue. It is made at first use and kept in the folder named by
-// the appSettings key "LocalTestCaFolder" (default: LocalTestCa under the temp folder):
+// the appSettings key "LocalTestCaFolder" (default: LocalTestCa in the program's folder):
 // ca.cer (its self-signed certificate), ca.key.xml (its RSA key) and requests.txt (the last
-// request number it gave out).
+// request number it gave out). Like a standalone CA set to leave requests pending, it holds the
+// requests made through a CA name for an administrator's approval while the folder has a file
+// <CA name>.hold: a held request is kept as request-<id>.der; the administrator approves it by
+// creating request-<id>.approved; the certificate is signed when the request is next asked for
+// and kept as request-<id>.cer.
 using System;
 using System.Collections.Generic;
 using System.Configuration;
@@ -47,7 +51,7 @@ namespace LocalPki
                         string folder = ConfigurationManager.AppSettings[FolderSetting];
                         if (string.IsNullOrEmpty(folder))
                         {
-                            folder = Path.Combine(Path.GetTempPath(), "LocalTestCa");
+                            folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LocalTestCa");
                         }
                         instance = OpenOrCreate(folder);
                     }
@@ -115,6 +119,67 @@ namespace LocalPki
                 File.WriteAllText(path, last.ToString());
                 return last;
             }
+        }
+
+        /// <summary>
+        /// Whether the requests made through the CA name are held for approval.
+        /// </summary>
+        public bool HoldsRequests(string caName)
+        {
+            return File.Exists(Path.Combine(this.folder, caName + ".hold"));
+        }
+
+        /// <summary>
+        /// Keeps the request (as Issue takes it) for approval and returns its request number.
+        /// </summary>
+        public int Hold(byte[] subject, byte[] subjectPublicKeyInfo, IList<byte[]> extensions)
+        {
+            int requestId = this.NextRequestId();
+            File.WriteAllBytes(this.RequestPath(requestId, ".der"), Der.Sequence(subject, subjectPublicKeyInfo, Der.Sequence(extensions)));
+            return requestId;
+        }
+
+        /// <summary>
+        /// A held request by its number: false when there is no such request; else the
+        /// certificate, signed when the request has been approved, or null while it waits.
+        /// </summary>
+        public bool TryGetHeld(int requestId, out X509Certificate2 certificate)
+        {
+            certificate = null;
+            string issuedPath = this.RequestPath(requestId, ".cer");
+            string requestPath = this.RequestPath(requestId, ".der");
+            lock (this.requestLock)
+            {
+                if (File.Exists(issuedPath))
+                {
+                    certificate = new X509Certificate2(File.ReadAllBytes(issuedPath));
+                    return true;
+                }
+                if (!File.Exists(requestPath))
+                {
+                    return false;
+                }
+                if (File.Exists(this.RequestPath(requestId, ".approved")))
+                {
+                    DerReader request = new DerReader(File.ReadAllBytes(requestPath)).ReadSequence();
+                    byte[] subject = request.ReadElement();
+                    byte[] subjectPublicKeyInfo = request.ReadElement();
+                    List<byte[]> extensions = new List<byte[]>();
+                    DerReader extensionReader = request.ReadSequence();
+                    while (extensionReader.HasData)
+                    {
+                        extensions.Add(extensionReader.ReadElement());
+                    }
+                    certificate = this.Issue(subject, subjectPublicKeyInfo, extensions);
+                    File.WriteAllBytes(issuedPath, certificate.RawData);
+                }
+                return true;
+            }
+        }
+
+        private string RequestPath(int requestId, string extension)
+        {
+            return Path.Combine(this.folder, "request-" + requestId + extension);
         }
 
         private static LocalTestCa OpenOrCreate(string folder)

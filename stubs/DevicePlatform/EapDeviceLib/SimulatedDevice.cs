@@ -14,6 +14,7 @@
 //     missing one (false, RESULT_OBJ_NO_ACCESS / mcoDeviceCredentialAuthFailed), or a TLS
 //     certificate that the request requires valid and the device marks invalid
 //     (tlsCertificateValid="false") (false, mcofailure / mcoDeviceSecureChannelEstablishmentFailed);
+//   - an <mco csr="true">: a new certificate signing request of the device (see DeviceCsr);
 //   - a read (a read request, or an MCO without a value in a Set or POST request): the <mco>'s
 //     value (see McoValues); an <mco credential="adminPassword"> (or another attribute name of
 //     <credentials>) reads that credential; a read that carries a "password" parameter is a
@@ -108,6 +109,13 @@ namespace EapDeviceLib
             if (checkName != null)
             {
                 result = AnswerCheck(check, checkName, answer);
+                return answer;
+            }
+
+            if ((string)element.Attribute("csr") == "true")
+            {
+                answer.Value = DeviceCsr.Create(device, element, requested.Parameters);
+                result = new McoResponseResult(McoResultCode.Success, McoResultReason.REASON_UNKNOWN);
                 return answer;
             }
 
