@@ -290,6 +290,11 @@ namespace Common
                     .Replace("-----BEGIN CERTIFICATE-----", string.Empty)
                     .Replace("-----END CERTIFICATE-----", string.Empty)
                     .Trim();
+                if (base64.Length == 0)
+                {
+                    continue;
+                }
+
                 try
                 {
                     certificates.Add(new X509Certificate2(Convert.FromBase64String(base64)));

@@ -16,11 +16,12 @@ namespace Common
         Pass = Passed,
         Remediated = 4,
         Warning = 5,
-        PendingCertConsumption = 6,
         ManualReviewRequired = 7,
         RemediationRecommended = 8,
         // A failed item with a remediation recommended is not remediated yet.
         NotRemediated = RemediationRecommended,
+        // An issued identity certificate waits for the remediation that installs it.
+        PendingCertConsumption = RemediationRecommended,
         ConfigurationActionRequired = 9,
         ConfigurationMismatch = 10,
         Noncompliant = 11,
@@ -30,7 +31,8 @@ namespace Common
         FailAutomatedRemediation = 14,
         RemediationActionTestFailure = 15,
         ErrorWhileTestingRemediationAction = 16,
-        Failed = 18,
+        // The code checks Fail where its items record a failure they can remediate.
+        Failed = RemediationRecommended,
         Fail = Failed,
         highSeverity = 19,
         RECOMMENDATION_EVAL_STATUS_COMPLETED_DEVIATION = 20,

@@ -56,6 +56,7 @@ namespace DataObjects
             this.SymantecCa = creator.IndexOf("Symantec", StringComparison.OrdinalIgnoreCase) >= 0;
             this.OpentrustCa = creator.IndexOf("OpenTrust", StringComparison.OrdinalIgnoreCase) >= 0;
             this.EnterpriseCa = !this.SymantecCa && !this.OpentrustCa;
+            this.Created = true;
         }
 
         public string CertificateAuthorityName { get; set; }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
@@ -72,8 +73,10 @@ namespace LocksmithTests
                 mgr.CreateCertificateTask(new List<Recommendation> { recommendation }, device, true, VOHelper.CreatePolicyReferenceVO(policyRef), false, Guid.Empty, string.Empty, job);
             }
             Recommendation stored = recommendation;
-            // The response manager polls its answers every 5 s, so an answer can take a while.
-            for (int i = 0; i < 600 && stored.RecAssessmentStatus == RecommendationAssessmentStatus.RemediationRecommended; i++)
+            // The response manager polls its answers every 5 s, so an answer can take a while. An issued
+            // certificate leaves the status (pending consumption is remediation recommended) and fills the action.
+            for (int i = 0; i < 600 && stored.RecAssessmentStatus == RecommendationAssessmentStatus.RemediationRecommended
+                && stored.RecommendationActions.Single().ActionValue.LabelValue.ValueContents == ValueContentsType.Undefined; i++)
             {
                 Thread.Sleep(500);
                 stored = (Recommendation)BaseDataObjects.Get(recommendation.ID, typeof(Recommendation));
@@ -83,18 +86,64 @@ namespace LocksmithTests
             return stored;
         }
 
-        [Fact]
-        public void ACertificateTaskPutsTheIssuedPfxOnTheRecommendationAndTheThumbprintOnTheDevice()
+        /// <summary>The local test CA's certificate (the stand-in keeps the class internal).</summary>
+        private static X509Certificate2 TestCaCertificate()
         {
-            Device device;
-            Recommendation stored = RunCertificateTask("10.60.0.7", "standalone", out device);
+            Type ca = typeof(HP.HPCM.HPCMService).Assembly.GetType("LocalPki.LocalTestCa");
+            return new X509Certificate2(((X509Certificate2)ca.GetProperty("Certificate").GetValue(ca.GetProperty("Instance").GetValue(null))).RawData);
+        }
 
-            RecommendationAction signed = stored.RecommendationActions.Single();
-            X509Certificate2 certificate = new X509Certificate2(Convert.FromBase64String(signed.ActionValue.LabelValue.ValueAsString()), signed.Parameters["password"]);
-            Assert.Equal(RecommendationAssessmentStatus.PendingCertConsumption, stored.RecAssessmentStatus);
-            Assert.Equal(certificate.Thumbprint, device.IdentityCertThumbprint);
-            Assert.Equal("CN=10.60.0.7", certificate.Subject);
-            Assert.True(certificate.HasPrivateKey);
+        [Fact]
+        public void ARunPolicyTaskEnrolsAnIdentityCertificateForADeviceWhoseCertificateFailsAndInstallsIt()
+        {
+            TaskTests.ITaskClient client = TestHost.Channel<TaskTests.ITaskClient>("Locksmith");
+            // The device's identity certificate does not verify: the local test CA's own, self-signed and not trusted.
+            string untrusted = Convert.ToBase64String(TestCaCertificate().RawData);
+            TaskTests.AddToDeviceFile("10.60.0.20", "CertDeviceIdentity", untrusted);
+            Guid deviceID = client.TestAddDevice("10.60.0.20", TaskTests.Credentials());
+            // The host name, as discovery would have resolved it, names the certificate.
+            Device device = (Device)BaseDataObjects.Get(deviceID, typeof(Device));
+            device.HostName = "prn20.example.test";
+            device.Save();
+            Guid groupID, policyID;
+            TaskTests.NewGroupAndPolicy(out groupID, out policyID, deviceID);
+            // The policy asks for a valid identity certificate whose CSR the server makes (SHA-256) for the standalone CA.
+            BizLogicMgr mgr = BizLogicMgr.Instance;
+            PolicyVO policyVO = mgr.GetPolicyUI(policyID, true, true, "test", "test", out State state, out PolicyState policyState);
+            PolicyFramework.Policy policy = new PolicyFramework.Policy(policyVO);
+            foreach (string[] label in new[] { new[] { "PLIdentityCertificateValid", null }, new[] { "PLCertificateRequestCreator", "server" }, new[] { "PLCertificateCreator", "standalone" }, new[] { "PLSignatureAlgorithm", "sha256" } })
+            {
+                PolicyFramework.PolicyControlValue setting = policy.GetControlValue(new ItemId(label[0]), PolicyFramework.PolicyControlValueType.IncludesValue);
+                setting.SetValue(true);
+                policy.SetPolicyValue(setting);
+                if (label[1] != null)
+                {
+                    setting = policy.GetControlValue(new ItemId(label[0]), PolicyFramework.PolicyControlValueType.ItemValue);
+                    setting.SetValue(label[1]);
+                    policy.SetPolicyValue(setting);
+                }
+            }
+            policyVO.PolicyXML = policy.PolicyXml;
+            mgr.SavePolicy(policyVO, "test", "test", true, false, false, true, false);
+            DateTime start = DateTime.Now;
+            ScheduledTaskVO task;
+            using (new TaskTests.HoldLicences())
+            {
+                // Assessment, then the certificate task (enrolment), then the remediation task that installs the certificate.
+                task = TaskTests.WaitForEnd(client, client.CreateTask(TaskTests.NewTask(TaskJob.RunPolicy, groupID, policyID)).ID);
+            }
+
+            Assert.Equal(TaskStatus.Completed, task.Status);
+            QueryFilterDeviceChangeVO changes = new QueryFilterDeviceChangeVO { StartTime = start, EndTime = DateTime.Now };
+            changes.AddDeviceID(deviceID);
+            string installed = (string)client.GetDeviceChangeDataSet(changes).Tables[0].Rows.Cast<DataRow>().Single(r => (string)r["AssessName"] == "IdentityCertificate")["ToValue"];
+            device = (Device)BaseDataObjects.Get(deviceID, typeof(Device));
+            Assert.NotEqual(untrusted, TaskTests.DeviceSetting("10.60.0.20", "CertDeviceIdentity"));
+            Assert.Contains("CN=prn20.example.test", installed);
+            Assert.Contains("[Issuer]" + Environment.NewLine + "  CN=Local Test CA", installed);
+            Assert.NotEmpty(device.IdentityCertThumbprint);
+            Assert.Contains(device.IdentityCertThumbprint + Environment.NewLine, installed);
+            Assert.True(device.EnforceSslCertifcateValidation);
         }
 
         [Fact]
@@ -170,9 +219,7 @@ namespace LocksmithTests
         [Fact]
         public void CertificatesOfTheMachineStoreAndAPassedCertificateAreListed()
         {
-            // The local test CA's certificate (the stand-in keeps the class internal).
-            Type ca = typeof(HP.HPCM.HPCMService).Assembly.GetType("LocalPki.LocalTestCa");
-            X509Certificate2 certificate = new X509Certificate2(((X509Certificate2)ca.GetProperty("Certificate").GetValue(ca.GetProperty("Instance").GetValue(null))).RawData);
+            X509Certificate2 certificate = TestCaCertificate();
             X509Store store = new X509Store(StoreName.My, StoreLocation.LocalMachine);
             store.Open(OpenFlags.ReadWrite);
             store.Add(new X509Certificate2(certificate.RawData));

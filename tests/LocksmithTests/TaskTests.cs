@@ -171,7 +171,7 @@ namespace LocksmithTests
         /// Puts a copy of the sample device into the device file under the address, with its own
         /// identity and the given settings (MCO name, value).
         /// </summary>
-        private static void AddToDeviceFile(string address, params string[] settings)
+        internal static void AddToDeviceFile(string address, params string[] settings)
         {
             XDocument doc = XDocument.Load(DeviceFile);
             doc.Root.Elements("device").Where(d => (string)d.Attribute("address") == address).Remove();
@@ -214,7 +214,7 @@ namespace LocksmithTests
             return client.TestAddDevice(address, Credentials());
         }
 
-        private static ScheduledTaskVO NewTask(TaskJob job, Guid groupID, Guid policyID)
+        internal static ScheduledTaskVO NewTask(TaskJob job, Guid groupID, Guid policyID)
         {
             ScheduledTaskVO task = new ScheduledTaskVO { Name = job + " " + Guid.NewGuid().ToString("N"), TaskJob = job, TaskType = TaskType.Scheduled };
             task.ScheduleVO.StartTime = DateTime.Now;
@@ -224,7 +224,7 @@ namespace LocksmithTests
         }
 
         /// <summary>A group of the devices and a valid policy of the demo set.</summary>
-        private static void NewGroupAndPolicy(out Guid groupID, out Guid policyID, params Guid[] devices)
+        internal static void NewGroupAndPolicy(out Guid groupID, out Guid policyID, params Guid[] devices)
         {
             BizLogicMgr mgr = BizLogicMgr.Instance;
             groupID = mgr.AddGroup("tasks " + Guid.NewGuid().ToString("N"), mgr.GetRootGroup(0, GroupType.RootCustom).GroupID, new QueryFilterDeviceVO(), false, true, false, string.Empty).GroupID;
@@ -241,7 +241,7 @@ namespace LocksmithTests
         }
 
         /// <summary>Polls the task until it has left the waiting and running states.</summary>
-        private static ScheduledTaskVO WaitForEnd(ITaskClient client, Guid id)
+        internal static ScheduledTaskVO WaitForEnd(ITaskClient client, Guid id)
         {
             TaskStatus[] busy = { TaskStatus.Pending, TaskStatus.TASK_WAITING, TaskStatus.Running, TaskStatus.Registered };
             ScheduledTaskVO task = null;
@@ -250,7 +250,7 @@ namespace LocksmithTests
         }
 
         /// <summary>Keeps a licence count in the server config until disposed.</summary>
-        private sealed class HoldLicences : IDisposable
+        internal sealed class HoldLicences : IDisposable
         {
             private volatile bool stop;
 
