@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
-using System.ServiceModel;
 using System.Threading;
 using BusinessObjects;
 using Common;
@@ -23,16 +22,6 @@ namespace LocksmithTests
     [Collection("Database")]
     public class CertificateTests
     {
-        [ServiceContract(Name = "Locksmith", Namespace = "http://tempuri.org/")]
-        public interface ICertClient
-        {
-            [OperationContract]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            List<CertInfoVO> GetCerts();
-        }
-
         /// <summary>
         /// Runs a certificate task (PublishCertificateImmediately), or for DeviceCsr a device CSR
         /// task, through the scheduler for a stored identity certificate recommendation as the
@@ -42,7 +31,7 @@ namespace LocksmithTests
         /// </summary>
         private static Recommendation RunCertificateTask(string address, string creator, out Device device, CredentialsSetRequestVO credentials = null, TaskJob job = TaskJob.PublishCertificateImmediately)
         {
-            TestHost.Channel<ICertClient>("Locksmith");
+            TestHost.Channel<ILocksmithClient>("Locksmith");
             BizLogicMgr mgr = BizLogicMgr.Instance;
             device = (Device)BaseDataObjects.Get(mgr.TestAddDevice(address, credentials ?? new CredentialsSetRequestVO()), typeof(Device));
             Guid policyID = mgr.CreatePolicy("certs " + Guid.NewGuid().ToString("N"), "PolicySetHPDemo", true, "certs", "certs").PolicyMetaDataVO.ID;
@@ -96,7 +85,7 @@ namespace LocksmithTests
         [Fact]
         public void ARunPolicyTaskEnrolsAnIdentityCertificateForADeviceWhoseCertificateFailsAndInstallsIt()
         {
-            TaskTests.ITaskClient client = TestHost.Channel<TaskTests.ITaskClient>("Locksmith");
+            ILocksmithClient client = TestHost.Channel<ILocksmithClient>("Locksmith");
             // The device's identity certificate does not verify: the local test CA's own, self-signed and not trusted.
             string untrusted = Convert.ToBase64String(TestCaCertificate().RawData);
             TaskTests.AddToDeviceFile("10.60.0.20", "CertDeviceIdentity", untrusted);
@@ -225,7 +214,7 @@ namespace LocksmithTests
             store.Add(new X509Certificate2(certificate.RawData));
             try
             {
-                List<CertInfoVO> overWcf = TestHost.Channel<ICertClient>("Locksmith").GetCerts();
+                List<CertInfoVO> overWcf = TestHost.Channel<ILocksmithClient>("Locksmith").GetCerts();
                 List<CertInfoVO> listed = new CertificateManager().GetCertificates();
                 List<CertInfoVO> passed = new CertificateManager().GetCertificate(Convert.ToBase64String(certificate.RawData));
 

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.ServiceModel;
 using System.Threading;
 using BusinessObjects;
 using Common;
@@ -33,30 +32,9 @@ namespace LocksmithTests
             this.smtp = smtp;
         }
 
-        [ServiceContract(Name = "Locksmith", Namespace = "http://tempuri.org/")]
-        public interface IDiscoveryClient
+        private static ILocksmithClient Client
         {
-            [OperationContract]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            [FaultContract(typeof(FaultDuplicateName))]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            [FaultContract(typeof(FaultTaskTimeInPast))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            ScheduledTaskVO CreateTask(ScheduledTaskVO taskVO);
-
-            [OperationContract]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            [FaultContract(typeof(FaultNotFound))]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            ScheduledTaskVO GetTask(Guid id);
-        }
-
-        private static IDiscoveryClient Client
-        {
-            get { return TestHost.Channel<IDiscoveryClient>("Locksmith"); }
+            get { return TestHost.Channel<ILocksmithClient>("Locksmith"); }
         }
 
         private static BizLogicMgr Mgr

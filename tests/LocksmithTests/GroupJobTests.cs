@@ -20,109 +20,11 @@ namespace LocksmithTests
     [Collection("Database")]
     public class GroupJobTests
     {
-        [ServiceContract(Name = "Locksmith", Namespace = "http://tempuri.org/")]
-        public interface IGroupClient
+        private static ILocksmithClient client;
+
+        private static ILocksmithClient Client
         {
-            [OperationContract]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            IList<LSGroupVO> GetRootGroups();
-
-            [OperationContract]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            IList<LSGroupVO> GetGroupChildren(Guid groupID);
-
-            [OperationContract]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            [FaultContract(typeof(FaultInvalidOperation))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            LSGroupVO MoveGroup(LSGroupVO group, Guid newParent);
-
-            [OperationContract]
-            [FaultContract(typeof(FaultDuplicateName))]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            [FaultContract(typeof(FaultInvalidOperation))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            void RenameGroup(Guid groupID, string name);
-
-            [OperationContract]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            [FaultContract(typeof(FaultInvalidOperation))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            void AddDevicesToGroup(Guid groupID, List<Guid> deviceIDs);
-
-            [OperationContract]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            [FaultContract(typeof(FaultInvalidOperation))]
-            [FaultContract(typeof(FaultDeviceNotFoundInGroup))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            void RemoveDevicesFromGroup(Guid groupID, List<Guid> deviceIDs, bool removeFromChildrenGroups);
-
-            [OperationContract]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            LSGroupVO GetGroup(Guid groupID);
-
-            [OperationContract]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            IList<Guid> GetGroupMembers(Guid groupID);
-
-            [OperationContract]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            DataSet GetDevicesForGroup(QueryFilterDeviceVO filterVO);
-
-            [OperationContract]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            [FaultContract(typeof(FaultInvalidOperation))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            void DeleteGroup(Guid id);
-
-            [OperationContract]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            [FaultContract(typeof(FaultInvalidOperation))]
-            [FaultContract(typeof(FaultDuplicateName))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            LSGroupVO AddGroup(string name, Guid parentGroupID, QueryFilterDeviceVO filterVO);
-
-            [OperationContract]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            [FaultContract(typeof(FaultInvalidOperation))]
-            [FaultContract(typeof(FaultDuplicateName))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            LSGroupVO SaveGroup(LSGroupVO groupVO);
-        }
-
-        private static IGroupClient client;
-
-        private static IGroupClient Client
-        {
-            get { return client ?? (client = TestHost.Channel<IGroupClient>("Locksmith")); }
+            get { return client ?? (client = TestHost.Channel<ILocksmithClient>("Locksmith")); }
         }
 
         private static BizLogicMgr Mgr

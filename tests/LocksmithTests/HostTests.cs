@@ -1,5 +1,4 @@
 using System;
-using System.ServiceModel;
 using BusinessObjects;
 using Xunit;
 
@@ -12,19 +11,6 @@ namespace LocksmithTests
     [Collection("Database")]
     public class HostTests
     {
-        [ServiceContract(Name = "Locksmith", Namespace = "http://tempuri.org/")]
-        public interface ILocksmithClient
-        {
-            [OperationContract]
-            bool Ping();
-
-            [OperationContract]
-            string GetServerVersion();
-
-            [OperationContract]
-            ServerConfigVO GetServerConfig();
-        }
-
         [Fact]
         public void HostAnswersPingVersionAndTheServerConfigMadeByTheFirstSchedulerTick()
         {

@@ -22,61 +22,6 @@ namespace LocksmithTests
     [Collection("Database")]
     public class LicenseTests
     {
-        [ServiceContract(Name = "Locksmith", Namespace = "http://tempuri.org/")]
-        public interface ILicenceClient
-        {
-            [OperationContract]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            [FaultContract(typeof(FaultNotFound))]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            [FaultContract(typeof(FaultInvalidOperation))]
-            bool AddLicenseFile(byte[] licenseFile, string fileName);
-
-            [OperationContract]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            AssignLicenseResultsVO AssignLicenses(QueryFilterDeviceVO filterVO);
-
-            [OperationContract]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            void ResetLicenseContext();
-
-            [OperationContract]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            bool TestLicenseServer();
-
-            [OperationContract]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            bool IsLicenseCMPS();
-
-            [OperationContract]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            [FaultContract(typeof(FaultDuplicateName))]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            [FaultContract(typeof(FaultTaskTimeInPast))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            ScheduledTaskVO CreateTask(ScheduledTaskVO taskVO);
-
-            [OperationContract]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            [FaultContract(typeof(FaultNotFound))]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            ScheduledTaskVO GetTask(Guid id);
-        }
-
         [ServiceContract(Name = "ILocksmithService", Namespace = "http://tempuri.org/")]
         public interface IServiceClient
         {
@@ -172,7 +117,7 @@ namespace LocksmithTests
         [Fact]
         public void LocksmithLicenceOperationsEndInTheRefusal()
         {
-            ILicenceClient client = TestHost.Channel<ILicenceClient>("Locksmith");
+            ILocksmithClient client = TestHost.Channel<ILocksmithClient>("Locksmith");
             SetLicenceStatus(LicenseServerConnectionStatus.Ok, 0, "session-1");
 
             Assert.False(client.AddLicenseFile(new byte[] { 1, 2, 3 }, "site.lic"));
@@ -294,7 +239,7 @@ namespace LocksmithTests
         [Fact]
         public void ATaskNeedingMoreLicencesThanTheConfigHoldsEndsInTheLicenceError()
         {
-            ILicenceClient client = TestHost.Channel<ILicenceClient>("Locksmith");
+            ILocksmithClient client = TestHost.Channel<ILocksmithClient>("Locksmith");
             Guid device = Mgr.TestAddDevice("10.40.1.1", new CredentialsSetRequestVO());
             PolicyVO policy = Mgr.CreatePolicy("licence " + Guid.NewGuid().ToString("N"), "PolicySetHPDemo", true, "test", "test");
             SetLicenceStatus(LicenseServerConnectionStatus.Error, 0, string.Empty);

@@ -23,17 +23,6 @@ namespace LocksmithTests
     [Collection("Database")]
     public class ReportTests : IClassFixture<SmtpFixture>
     {
-        [ServiceContract(Name = "Locksmith", Namespace = "http://tempuri.org/")]
-        public interface IReportClient
-        {
-            [OperationContract]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            ScoreReportVO GetScoreReport(QueryFilterRecommendationVO filterVO);
-        }
-
         /// <summary>A group with an assessed device and its results, and a device not assessed.</summary>
         private class Stored
         {
@@ -126,7 +115,7 @@ namespace LocksmithTests
         public void GetScoreReportCountsTheStoredResults()
         {
             Guid group = Results().GroupID;
-            IReportClient client = TestHost.Channel<IReportClient>("Locksmith");
+            ILocksmithClient client = TestHost.Channel<ILocksmithClient>("Locksmith");
 
             ScoreReportVO score = client.GetScoreReport(new QueryFilterRecommendationVO { GroupID = group });
             Assert.Equal(new[] { 1, 0, 1, 1 }, new[] { score.NumRecsHighSeverityNoPass, score.NumRecsMediumSeverityNoPass, score.NumRecsLowSeverityNoPass, score.NumRecsPass });

@@ -31,77 +31,9 @@ namespace LocksmithTests
             this.smtp = smtp;
         }
 
-        [ServiceContract(Name = "Locksmith", Namespace = "http://tempuri.org/")]
-        public interface ISettingsClient
+        private static ILocksmithClient Client
         {
-            [OperationContract]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            IList<RoleVO> GetListUserRoles();
-
-            [OperationContract]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            void DeleteUserRole(Guid id);
-
-            [OperationContract]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            [FaultContract(typeof(FaultNotFound))]
-            [FaultContract(typeof(FaultDuplicateName))]
-            RoleVO SaveUserRole(RoleVO roleVO);
-
-            [OperationContract]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            [FaultContract(typeof(FaultDuplicateName))]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            RoleVO CreateUserRole(string name);
-
-            [OperationContract]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            [FaultContract(typeof(FaultNotFound))]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            RoleVO GetUserRole(Guid id);
-
-            [OperationContract]
-            [FaultContract(typeof(FaultNotFound))]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            ServerConfigVO GetServerConfig();
-
-            [OperationContract]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            [FaultContract(typeof(FaultNotFound))]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            [FaultContract(typeof(FaultInvalidOperation))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            void SaveServerConfig(ServerConfigVO serverConfigVO);
-
-            [OperationContract]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            bool UploadNAPConfigFile(string fileContent);
-
-            [OperationContract]
-            string GetServerVersion();
-        }
-
-        private static ISettingsClient Client
-        {
-            get { return TestHost.Channel<ISettingsClient>("Locksmith"); }
+            get { return TestHost.Channel<ILocksmithClient>("Locksmith"); }
         }
 
         private static string Unique(string name)
@@ -137,7 +69,7 @@ namespace LocksmithTests
         [Fact]
         public void RolesAreListedCreatedSavedAndDeletedOverWcf()
         {
-            ISettingsClient client = Client;
+            ILocksmithClient client = Client;
             Assert.Subset(new HashSet<string>(client.GetListUserRoles().Select(r => r.Name)), new HashSet<string> { "Administrator", "Guest" });
 
             RoleVO role = client.CreateUserRole(Unique("role"));
@@ -190,7 +122,7 @@ namespace LocksmithTests
         [Fact]
         public void ServerConfigIsSavedOverWcf()
         {
-            ISettingsClient client = Client;
+            ILocksmithClient client = Client;
             ServerConfigVO config = client.GetServerConfig();
             config.SmtpSubjectLine = Unique("subject");
             client.SaveServerConfig(config);

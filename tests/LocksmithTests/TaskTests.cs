@@ -22,138 +22,6 @@ namespace LocksmithTests
     [Collection("Database")]
     public class TaskTests
     {
-        [ServiceContract(Name = "Locksmith", Namespace = "http://tempuri.org/")]
-        public interface ITaskClient
-        {
-            [OperationContract]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            [FaultContract(typeof(FaultDuplicateName))]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            [FaultContract(typeof(FaultTaskTimeInPast))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            ScheduledTaskVO CreateTask(ScheduledTaskVO taskVO);
-
-            [OperationContract]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            [FaultContract(typeof(FaultNotFound))]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            ScheduledTaskVO GetTask(Guid id);
-
-            [OperationContract]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            [FaultContract(typeof(FaultInvalidOperation))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            Guid TestAddDevice(string deviceIP, CredentialsSetRequestVO credentialsSetRequestVO);
-
-            [OperationContract]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            IList<RecommendationVO> GetRecommendationList(QueryFilterRecommendationVO filterVO);
-
-            [OperationContract]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            [FaultContract(typeof(FaultNotFound))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            [FaultContract(typeof(FaultTaskTimeInPast))]
-            [FaultContract(typeof(FaultDuplicateName))]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            void TestExecuteTaskNow(List<Guid> deviceIds, Guid policyID, TaskJob job);
-
-            [OperationContract]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            [FaultContract(typeof(FaultInvalidOperation))]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            Guid TestRemediationRecommendations(Guid policyID, string deviceIP, CredentialsSetRequestVO credentialsSetRequestVO);
-
-            [OperationContract]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            void ClearDeviceRecommendations(List<Guid> guidList);
-
-            [OperationContract]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            DataSet GetDeviceChangeDataSet(QueryFilterDeviceChangeVO filterVO);
-
-            [OperationContract]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            DataSet GetAssessmentSummary(QueryFilterRecommendationVO filterVO);
-
-            [OperationContract]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            DataSet GetRecommendationDataSet(QueryFilterRecommendationVO filterVO, bool returnCompactDataSet);
-
-            [OperationContract]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            DataSet GetTaskDataSet(QueryFilterTaskVO filterVO);
-
-            [OperationContract]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            [FaultContract(typeof(FaultDuplicateName))]
-            [FaultContract(typeof(FaultTaskTimeInPast))]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            [FaultContract(typeof(FaultNotFound))]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            void SaveTask(ScheduledTaskVO scheduledTaskVO);
-
-            [OperationContract]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            [FaultContract(typeof(FaultDuplicateName))]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            [FaultContract(typeof(FaultNotFound))]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            void RenameTask(string name, Guid taskID);
-
-            [OperationContract]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            [FaultContract(typeof(FaultTaskCannotRerun))]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            [FaultContract(typeof(FaultNotFound))]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            void RerunTask(ScheduledTaskVO scheduledTaskVO, bool runNow);
-
-            [OperationContract]
-            [FaultContract(typeof(FaultNotFound))]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            void StopTask(Guid id);
-
-            [OperationContract]
-            [FaultContract(typeof(FaultInvalidArgument))]
-            [FaultContract(typeof(FaultPermissionDenied))]
-            [FaultContract(typeof(FaultDatabaseFull))]
-            [FaultContract(typeof(FaultDatabaseConnection))]
-            void DeleteTask(Guid id);
-        }
-
         private const string AdminPassword = "Adm1n-Pass10";
 
         static TaskTests()
@@ -209,7 +77,7 @@ namespace LocksmithTests
         }
 
         /// <summary>A licensed device with the sample device's credentials (TestAddDevice).</summary>
-        private static Guid AddLicensedDevice(ITaskClient client, string address)
+        private static Guid AddLicensedDevice(ILocksmithClient client, string address)
         {
             return client.TestAddDevice(address, Credentials());
         }
@@ -241,7 +109,7 @@ namespace LocksmithTests
         }
 
         /// <summary>Polls the task until it has left the waiting and running states.</summary>
-        internal static ScheduledTaskVO WaitForEnd(ITaskClient client, Guid id)
+        internal static ScheduledTaskVO WaitForEnd(ILocksmithClient client, Guid id)
         {
             TaskStatus[] busy = { TaskStatus.Pending, TaskStatus.TASK_WAITING, TaskStatus.Running, TaskStatus.Registered };
             ScheduledTaskVO task = null;
@@ -288,7 +156,7 @@ namespace LocksmithTests
         [Fact]
         public void AnAssessTaskGivesTheDevicesRecommendationsAndResults()
         {
-            ITaskClient client = TestHost.Channel<ITaskClient>("Locksmith");
+            ILocksmithClient client = TestHost.Channel<ILocksmithClient>("Locksmith");
             AddToDeviceFile("198.51.100.1");
             Guid device = AddLicensedDevice(client, "198.51.100.1");
             Guid groupID, policyID;
@@ -334,7 +202,7 @@ namespace LocksmithTests
         [Fact]
         public void ARunPolicyTaskWritesTheRecommendedValuesToTheDevice()
         {
-            ITaskClient client = TestHost.Channel<ITaskClient>("Locksmith");
+            ILocksmithClient client = TestHost.Channel<ILocksmithClient>("Locksmith");
             AddToDeviceFile("198.51.100.4", "DeviceAnnouncementEnable", "Disabled");
             Guid device = AddLicensedDevice(client, "198.51.100.4");
             Guid groupID, policyID;
@@ -361,7 +229,7 @@ namespace LocksmithTests
         [Fact]
         public void AVerificationTaskChecksTheDevicesCredentials()
         {
-            ITaskClient client = TestHost.Channel<ITaskClient>("Locksmith");
+            ILocksmithClient client = TestHost.Channel<ILocksmithClient>("Locksmith");
             AddToDeviceFile("198.51.100.5");
             Guid device = AddLicensedDevice(client, "198.51.100.5");
             Guid groupID, policyID;
@@ -382,7 +250,7 @@ namespace LocksmithTests
         [Fact]
         public void TheTestOperationsAssessAndRemediateADeviceAtOnce()
         {
-            ITaskClient client = TestHost.Channel<ITaskClient>("Locksmith");
+            ILocksmithClient client = TestHost.Channel<ILocksmithClient>("Locksmith");
             AddToDeviceFile("198.51.100.6", "DeviceAnnouncementEnable", "Disabled");
             AddToDeviceFile("198.51.100.7", "DeviceAnnouncementEnable", "Disabled");
             Guid device = AddLicensedDevice(client, "198.51.100.6");
@@ -416,7 +284,7 @@ namespace LocksmithTests
         [Fact]
         public void UnreachableAndRejectedDevicesGetTheirStatuses()
         {
-            ITaskClient client = TestHost.Channel<ITaskClient>("Locksmith");
+            ILocksmithClient client = TestHost.Channel<ILocksmithClient>("Locksmith");
             AddToDeviceFile("198.51.100.8");
             XDocument doc = XDocument.Load(DeviceFile);
             foreach (XAttribute credential in doc.Root.Elements("device").Single(d => (string)d.Attribute("address") == "198.51.100.8").Element("credentials").Attributes())
@@ -443,7 +311,7 @@ namespace LocksmithTests
         [Fact]
         public void WithoutLicencesATaskEndsInTheLicenceErrors()
         {
-            ITaskClient client = TestHost.Channel<ITaskClient>("Locksmith");
+            ILocksmithClient client = TestHost.Channel<ILocksmithClient>("Locksmith");
             Guid device = AddLicensedDevice(client, "198.51.100.10");
             Guid groupID, policyID;
             NewGroupAndPolicy(out groupID, out policyID, device);
@@ -466,7 +334,7 @@ namespace LocksmithTests
         [Fact]
         public void TaskOperationsKeepTheirRules()
         {
-            ITaskClient client = TestHost.Channel<ITaskClient>("Locksmith");
+            ILocksmithClient client = TestHost.Channel<ILocksmithClient>("Locksmith");
             Guid groupID, policyID;
             NewGroupAndPolicy(out groupID, out policyID);
             ScheduledTaskVO task = NewTask(TaskJob.Assess, groupID, policyID);
@@ -526,7 +394,7 @@ namespace LocksmithTests
         [Fact]
         public void DeletingAPolicyRunsTheBackgroundTaskThatRemovesItsData()
         {
-            ITaskClient client = TestHost.Channel<ITaskClient>("Locksmith");
+            ILocksmithClient client = TestHost.Channel<ILocksmithClient>("Locksmith");
             AddToDeviceFile("198.51.100.11");
             Guid device = AddLicensedDevice(client, "198.51.100.11");
             Guid groupID, policyID;
@@ -558,7 +426,7 @@ namespace LocksmithTests
         [Fact]
         public void ATaskLeftRunningIsRunAgainAtStart()
         {
-            ITaskClient client = TestHost.Channel<ITaskClient>("Locksmith");
+            ILocksmithClient client = TestHost.Channel<ILocksmithClient>("Locksmith");
             AddToDeviceFile("198.51.100.12");
             Guid device = AddLicensedDevice(client, "198.51.100.12");
             Guid groupID, policyID;
