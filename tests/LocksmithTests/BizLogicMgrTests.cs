@@ -6,6 +6,7 @@ using DataObjects;
 using LocksmithBusinessLogic;
 using LocksmithCore;
 using Xunit;
+using static LocksmithTests.TestHost;
 
 namespace LocksmithTests
 {
@@ -16,29 +17,9 @@ namespace LocksmithTests
     [Collection("Database")]
     public class BizLogicMgrTests
     {
-        private static readonly object initLock = new object();
-        private static bool initialized;
-
         private static BizLogicMgr Mgr
         {
-            get
-            {
-                lock (initLock)
-                {
-                    if (!initialized)
-                    {
-                        bool startSSLListener;
-                        BizLogicMgr.Instance.Init(out startSSLListener);
-                        initialized = true;
-                    }
-                    return BizLogicMgr.Instance;
-                }
-            }
-        }
-
-        private static string Unique(string name)
-        {
-            return name + " " + Guid.NewGuid().ToString("N");
+            get { return TestHost.InitializedManager; }
         }
 
         private static Device NewDevice(string ipAddress)

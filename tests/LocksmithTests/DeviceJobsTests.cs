@@ -11,6 +11,7 @@ using LocksmithBusinessLogic.CredentialMgmt;
 using LocksmithBusinessLogic.DeviceMgmt;
 using LocksmithCore;
 using Xunit;
+using static LocksmithTests.TestHost;
 
 namespace LocksmithTests
 {
@@ -26,11 +27,6 @@ namespace LocksmithTests
         private static BizLogicMgr Mgr
         {
             get { return BizLogicMgr.Instance; }
-        }
-
-        private static string Unique(string name)
-        {
-            return name + " " + Guid.NewGuid().ToString("N");
         }
 
         private static Guid NewGroup()

@@ -10,6 +10,7 @@ using LocksmithBusinessLogic;
 using LocksmithBusinessLogic.PolicyMgmt;
 using LocksmithCore;
 using Xunit;
+using static LocksmithTests.TestHost;
 using WebPolicyManager = LocksmithBusinessLogic.PolicyMgmt.PolicyManager;
 
 namespace LocksmithTests
@@ -23,29 +24,9 @@ namespace LocksmithTests
     public class PolicyJobTests
     {
         private const string Bob = "bob", BobClient = "10.0.0.1:bob", Eve = "eve", EveClient = "10.0.0.2:eve";
-        private static readonly object initLock = new object();
-        private static bool initialized;
-
         private static BizLogicMgr Mgr
         {
-            get
-            {
-                lock (initLock)
-                {
-                    if (!initialized)
-                    {
-                        bool startSSLListener;
-                        BizLogicMgr.Instance.Init(out startSSLListener);
-                        initialized = true;
-                    }
-                    return BizLogicMgr.Instance;
-                }
-            }
-        }
-
-        private static string Unique(string name)
-        {
-            return name + " " + Guid.NewGuid().ToString("N");
+            get { return TestHost.InitializedManager; }
         }
 
         private static PolicyVO Get(Guid id, bool lockPolicy, string user, string client)

@@ -16,6 +16,7 @@ namespace LocksmithTests
     {
         private static ServiceHost[] hosts;
         private static string baseAddress;
+        private static bool managerInitialized;
 
         public static string Start()
         {
@@ -42,6 +43,30 @@ namespace LocksmithTests
         public static T Channel<T>(string path)
         {
             return new ChannelFactory<T>(new BasicHttpBinding { MaxReceivedMessageSize = 16 * 1024 * 1024 }, Start() + path).CreateChannel();
+        }
+
+        /// <summary>BizLogicMgr, started once with Init as the service starts it (without the hosts).</summary>
+        public static BizLogicMgr InitializedManager
+        {
+            get
+            {
+                lock (typeof(TestHost))
+                {
+                    if (!managerInitialized)
+                    {
+                        bool startSSLListener;
+                        BizLogicMgr.Instance.Init(out startSSLListener);
+                        managerInitialized = true;
+                    }
+                    return BizLogicMgr.Instance;
+                }
+            }
+        }
+
+        /// <summary>The name with a new GUID after it.</summary>
+        public static string Unique(string name)
+        {
+            return name + " " + Guid.NewGuid().ToString("N");
         }
 
         public static void Stop()
