@@ -4,6 +4,11 @@ using System.Net.Sockets;
 using System.ServiceModel;
 using System.Threading;
 using LocksmithBusinessLogic;
+using Xunit;
+
+// Mono loads the configuration file unsafely when threads first read it at once ("ConfigurationSectionGroup
+// cannot be edited ..."), so the test collections run one after the other.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace LocksmithTests
 {
