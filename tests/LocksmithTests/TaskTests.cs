@@ -100,9 +100,10 @@ namespace LocksmithTests
             policyID = mgr.CreatePolicy("tasks " + Guid.NewGuid().ToString("N"), "PolicySetHPDemo", true, "test", "test").PolicyMetaDataVO.ID;
         }
 
+        /// <summary>Polls for up to three minutes (a certificate chain waits on several HPCM answers).</summary>
         private static void Until(Func<bool> condition)
         {
-            for (int i = 0; i < 120 && !condition(); i++)
+            for (int i = 0; i < 360 && !condition(); i++)
             {
                 Thread.Sleep(500);
             }
