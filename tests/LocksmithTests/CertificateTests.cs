@@ -71,7 +71,13 @@ namespace LocksmithTests
                 stored = (Recommendation)BaseDataObjects.Get(recommendation.ID, typeof(Recommendation));
             }
             holdLicences = false;
-            device = (Device)BaseDataObjects.Get(device.ID, typeof(Device));
+            // The device is saved just after the recommendation (thumbprint, or approval pending).
+            Device before = device;
+            for (int i = 0; i < 20 && device.IdentityCertThumbprint == before.IdentityCertThumbprint && device.CertifcateApprovalPending == before.CertifcateApprovalPending; i++)
+            {
+                Thread.Sleep(250);
+                device = (Device)BaseDataObjects.Get(before.ID, typeof(Device));
+            }
             return stored;
         }
 
@@ -182,12 +188,6 @@ namespace LocksmithTests
             finally
             {
                 File.Delete(Path.Combine(folder, "MSStandalone.hold"));
-            }
-            // The device is saved just after the recommendation.
-            for (int i = 0; i < 20 && !device.CertifcateApprovalPending; i++)
-            {
-                Thread.Sleep(250);
-                device = (Device)BaseDataObjects.Get(device.ID, typeof(Device));
             }
 
             Assert.Equal(RecommendationAssessmentStatus.PermanentFailureEnrollDenied, pending.RecAssessmentStatus);
