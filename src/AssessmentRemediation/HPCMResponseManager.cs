@@ -71,13 +71,15 @@ namespace AssessmentRemediation
                     // HPCMEvent uses, so a response is never taken off half-queued.
                     lock (HPCMResponsesLock)
                     {
-                        // While the queue is empty, the queue is polled every 5000 ms. The
-                        // continue jumps to the shutdown check, so a shutdown request is noticed
-                        // within one sleep period.
+                        // While the queue is empty, the queue is polled every 5000 ms. The wait
+                        // releases the lock, so HPCMEvent can enqueue meanwhile (a sleep holding it
+                        // let the consumer win the lock again and again and hold answers for minutes).
+                        // The continue jumps to the shutdown check, so a shutdown request is noticed
+                        // within one wait period.
                         if (HPCMResponses.Count == 0)
                         {
                             ServiceLogger.Debug("HPCMMangerResponseManager Sleeping");
-                            Thread.Sleep(5000);
+                            Monitor.Wait(HPCMResponsesLock, 5000);
                             continue;
                         }
                         else
