@@ -51,26 +51,26 @@ namespace LocksmithTests
             };
             recommendation.Save();
 
-            bool holdLicences = true;
-            new Thread(() => { while (holdLicences) { mgr.ServerConfig.NumberLicensesTotal = 1000; Thread.Sleep(1); } }) { IsBackground = true }.Start();
-            if (job == TaskJob.DeviceCsr)
-            {
-                mgr.CreateDeviceCsrTask(new List<Recommendation> { recommendation }, device, true, VOHelper.CreatePolicyReferenceVO(policyRef), false, Guid.Empty, string.Empty, job);
-            }
-            else
-            {
-                mgr.CreateCertificateTask(new List<Recommendation> { recommendation }, device, true, VOHelper.CreatePolicyReferenceVO(policyRef), false, Guid.Empty, string.Empty, job);
-            }
             Recommendation stored = recommendation;
-            // The response manager polls its answers every 5 s, so an answer can take a while. An issued
-            // certificate leaves the status (pending consumption is remediation recommended) and fills the action.
-            for (int i = 0; i < 600 && stored.RecAssessmentStatus == RecommendationAssessmentStatus.RemediationRecommended
-                && stored.RecommendationActions.Single().ActionValue.LabelValue.ValueContents == ValueContentsType.Undefined; i++)
+            using (new TaskTests.HoldLicences())
             {
-                Thread.Sleep(500);
-                stored = (Recommendation)BaseDataObjects.Get(recommendation.ID, typeof(Recommendation));
+                if (job == TaskJob.DeviceCsr)
+                {
+                    mgr.CreateDeviceCsrTask(new List<Recommendation> { recommendation }, device, true, VOHelper.CreatePolicyReferenceVO(policyRef), false, Guid.Empty, string.Empty, job);
+                }
+                else
+                {
+                    mgr.CreateCertificateTask(new List<Recommendation> { recommendation }, device, true, VOHelper.CreatePolicyReferenceVO(policyRef), false, Guid.Empty, string.Empty, job);
+                }
+                // The response manager polls its answers every 5 s, so an answer can take a while. An issued
+                // certificate leaves the status (pending consumption is remediation recommended) and fills the action.
+                for (int i = 0; i < 600 && stored.RecAssessmentStatus == RecommendationAssessmentStatus.RemediationRecommended
+                    && stored.RecommendationActions.Single().ActionValue.LabelValue.ValueContents == ValueContentsType.Undefined; i++)
+                {
+                    Thread.Sleep(500);
+                    stored = (Recommendation)BaseDataObjects.Get(recommendation.ID, typeof(Recommendation));
+                }
             }
-            holdLicences = false;
             // The device is saved just after the recommendation (thumbprint, or approval pending).
             Device before = device;
             for (int i = 0; i < 20 && device.IdentityCertThumbprint == before.IdentityCertThumbprint && device.CertifcateApprovalPending == before.CertifcateApprovalPending; i++)
