@@ -72,11 +72,11 @@ namespace AssessmentRemediation
                     if (mcoResponses.Count == 0)
                     {
                         LocksmithLog.ServiceLogger.Debug("ResponseManager Sleeping");
-                        // This sleep runs while mcoResponsesLock is held, so McoEvents blocks for
-                        // the whole interval when the queue is empty. Shutdown is only rechecked
-                        // after the sleep, so the loop notices a shutdown at most one interval
-                        // late.
-                        Thread.Sleep(DataConstants.timeBetweenEapRetry);
+                        // The wait releases mcoResponsesLock, so McoEvents can enqueue meanwhile (a
+                        // sleep holding it let this loop win the lock again and again, as in
+                        // HPCMResponseManager). Shutdown is only rechecked after the wait, so the
+                        // loop notices a shutdown at most one interval late.
+                        Monitor.Wait(mcoResponsesLock, DataConstants.timeBetweenEapRetry);
                         continue;
                     }
                     // Dequeue happens under the same lock that McoEvents holds while enqueuing, so
