@@ -14,7 +14,8 @@ namespace Common
         Verified = Valid,
         // Tasks run only a policy whose state is Active: a valid one.
         Active = Valid,
-        Ready = 5,
+        // Only a valid policy can be the instant-on policy.
+        Ready = Valid,
         ACTIVE_EXAMINING = 7,
         ACTIVE_AUTO_EXECUTE = 8
     }

@@ -1,15 +1,17 @@
 namespace Common
 {
     /// <summary>
-    /// How a recommendation may be remediated.
+    /// How a recommendation may be remediated. Policies hold ManualOnly or AutomaticAndManual;
+    /// the policy items check automatic remediation under names of their own, which are aliases
+    /// of AutomaticAndManual.
     /// </summary>
     public enum RemediationType
     {
         ManualOnly = 0,
-        Allowed = 1,
         AutomaticAndManual = 2,
-        AutomatedRemediation = 3,
-        AutoFixForPolicy = 4,
-        Enforced = 5
+        Allowed = AutomaticAndManual,
+        AutomatedRemediation = AutomaticAndManual,
+        AutoFixForPolicy = AutomaticAndManual,
+        Enforced = AutomaticAndManual
     }
 }

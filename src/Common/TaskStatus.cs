@@ -11,14 +11,14 @@ namespace Common
         None = 0,
         NoStatus = None,
         NOT_STARTED = None,
-        NotStarted = None,
         NeverRun = None,
         TASK_NOTSET = None,
         processingNotStarted = None,
 
-        // Waiting for its next run
+        // Waiting for its next run (an edited schedule starts the task over)
         Pending = 1,
         processingPending = Pending,
+        NotStarted = Pending,
 
         // Running
         Running = 2,

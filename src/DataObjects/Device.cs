@@ -36,7 +36,8 @@ namespace DataObjects
             this.DeviceIdentityCsr = string.Empty;
             this.Credentials = new Credentials();
             this.CreationTime = DateTime.Now;
-            this.LastChangedWhen = DateTime.Now;
+            // Never changed by a remediation: the latest date, which the Remediated report leaves out.
+            this.LastChangedWhen = DateTime.MaxValue;
             this.IsNewDevice = true;
             this.ResetCredentialStatus();
             this.ResetDeviceSupportedFlagsAndTime();

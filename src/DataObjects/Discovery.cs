@@ -25,6 +25,8 @@ namespace DataObjects
             this.StartIPRange = discoveryVO.StartIPRange ?? string.Empty;
             this.EndIPRange = discoveryVO.EndIPRange ?? string.Empty;
             this.GroupID = discoveryVO.GroupID;
+            this.IPAddresses = discoveryVO.IPAddresses ?? string.Empty;
+            this.Hops = discoveryVO.Hops;
         }
 
         [DBColumn("DiscoveryType")]

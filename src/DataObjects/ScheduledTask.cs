@@ -85,7 +85,7 @@ namespace DataObjects
 
         /// <summary>
         /// Takes what the user can change on a task: name, status and next run, schedule, e-mail
-        /// flag, device filter and report settings.
+        /// flag, device filter and report settings. A new start time is the next run.
         /// </summary>
         public void CopyOnlyUIChangesFromVO(ScheduledTaskVO vo)
         {
@@ -98,6 +98,10 @@ namespace DataObjects
                 if (this.Schedule == null)
                 {
                     this.Schedule = new Schedule();
+                }
+                if (this.Schedule.StartTime != vo.ScheduleVO.StartTime)
+                {
+                    this.NextRunDate = vo.ScheduleVO.StartTime;
                 }
                 this.Schedule.StartTime = vo.ScheduleVO.StartTime;
                 this.Schedule.RepeatCycle = vo.ScheduleVO.RepeatCycle;

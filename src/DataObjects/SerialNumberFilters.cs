@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Xml;
 using System.Xml.Linq;
 
 namespace DataObjects
@@ -27,14 +29,24 @@ namespace DataObjects
         }
 
         /// <summary>
-        /// Replaces the serial numbers with those of the XML.
+        /// Replaces the serial numbers with those of the XML; text that is not XML throws
+        /// ArgumentException and leaves them as they are.
         /// </summary>
         public void FromXML(string xml)
         {
             List<string> entries = new List<string>();
             if (!string.IsNullOrEmpty(xml))
             {
-                foreach (XElement element in XDocument.Parse(xml).Descendants(SERIAL_NUMBER))
+                XDocument document;
+                try
+                {
+                    document = XDocument.Parse(xml);
+                }
+                catch (XmlException ex)
+                {
+                    throw new ArgumentException("SerialNumberFilters - invalid serial number list: " + ex.Message);
+                }
+                foreach (XElement element in document.Descendants(SERIAL_NUMBER))
                 {
                     entries.Add(element.Value.Trim());
                 }

@@ -201,7 +201,9 @@ namespace DataObjects
                     DiscoveryType = task.Discovery.DiscoveryType,
                     StartIPRange = task.Discovery.StartIPRange,
                     EndIPRange = task.Discovery.EndIPRange,
-                    GroupID = task.Discovery.GroupID
+                    GroupID = task.Discovery.GroupID,
+                    IPAddresses = task.Discovery.IPAddresses,
+                    Hops = task.Discovery.Hops
                 };
             }
             return vo;

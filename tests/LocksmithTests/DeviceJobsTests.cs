@@ -135,6 +135,10 @@ namespace LocksmithTests
             Assert.True(Mgr.TestAndRemoveAndSaveSerialNumberIfPresent("CNB1A2B3C4"));
             Assert.DoesNotContain("CNB1A2B3C4", client.GetSerialNumberFilters());
 
+            // Text that is not XML is refused, the service goes on and the list stays.
+            Assert.Throws<FaultException<FaultInvalidArgument>>(() => client.SaveSerialNumberFilters("<SerialNumbers><SerialNumber>CN1"));
+            Assert.Contains("<SerialNumber>VNB9Z8Y7X6</SerialNumber>", client.GetSerialNumberFilters());
+
             client.ClearSerialNumberFilters();
             Assert.DoesNotContain("VNB9Z8Y7X6", client.GetSerialNumberFilters());
         }

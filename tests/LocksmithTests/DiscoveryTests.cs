@@ -97,6 +97,62 @@ namespace LocksmithTests
         }
 
         [Fact]
+        public void ADiscoveryOverAnAddressListPutsThoseDevicesInItsGroup()
+        {
+            TaskTests.AddToDeviceFile("198.51.100.81");
+            TaskTests.AddToDeviceFile("198.51.100.82");
+            LSGroup group = NewGroup();
+            ScheduledTaskVO task = RangeDiscovery(string.Empty, string.Empty, group.GroupID);
+            task.DiscoveryVO.IPAddresses = "198.51.100.81;198.51.100.82:prn82.example.test";
+
+            Assert.Equal(TaskStatus.Completed, WaitForEnd(Client.CreateTask(task).ID).Status);
+            List<Device> devices = Mgr.GetGroupMembers(group.GroupID).Select(id => Mgr.GetDevice(id)).OrderBy(d => d.IPAddress).ToList();
+            Assert.Equal(new[] { "198.51.100.81", "198.51.100.82" }, devices.Select(d => d.IPAddress));
+            Assert.Equal("prn82.example.test", devices[1].HostName);
+            Assert.Equal("TSK81", devices[0].SerialNumber);
+
+            // A subnet discovery keeps its hop count.
+            task = RangeDiscovery(string.Empty, string.Empty, group.GroupID);
+            task.ScheduleVO.StartTime = DateTime.Now.AddDays(1);
+            task.DiscoveryVO = new DiscoveryVO { DiscoveryType = DiscoveryTaskType.Subnet, Hops = 3, GroupID = group.GroupID };
+            Assert.Equal(3, Client.GetTask(Client.CreateTask(task).ID).DiscoveryVO.Hops);
+        }
+
+        [Fact]
+        public void TheTasksForAnAnnouncedDeviceLearnAndAssessIt()
+        {
+            ILocksmithClient client = Client;
+            TaskTests.AddToDeviceFile("198.51.100.71");
+            Guid deviceID = client.TestAddDevice("198.51.100.71", TaskTests.Credentials());
+            Guid groupID, policyID;
+            TaskTests.NewGroupAndPolicy(out groupID, out policyID, deviceID);
+            Mgr.ServerConfig.ActiveHdapPolicyID = policyID;
+            QueryFilterRecommendationVO recommendations = new QueryFilterRecommendationVO();
+            recommendations.AddDeviceID(deviceID);
+            using (new TaskTests.HoldLicences())
+            {
+                // Without automatic assessment the device is learned at once with the instant-on policy.
+                Mgr.CreateHdapDiscoveryTask(Mgr.GetDevice(deviceID));
+                Device learned = Mgr.GetDevice(deviceID);
+                Assert.Equal(new[] { "TSK71", "Enterprise MFP E600" }, new[] { learned.SerialNumber, learned.Model });
+                client.ClearDeviceRecommendations(new List<Guid> { deviceID });
+
+                // With it, a stored task assesses the device.
+                Mgr.CreateAssessmentTask(new List<Device> { learned }, new PolicyReferenceVO { PolicyDBRef = policyID }, false, Guid.Empty, string.Empty, TaskJob.DiscoveryAndAssessment);
+                DBSession session = new DBSession();
+                List<ScheduledTask> assessments = session.GetList(typeof(ScheduledTask), "TaskJob", TaskJob.DiscoveryAndAssessment).Cast<ScheduledTask>().ToList();
+                session.CloseSession();
+                Assert.All(assessments, t => Assert.Equal(TaskStatus.Completed, TaskTests.WaitForEnd(client, t.ID).Status));
+                Assert.Contains(client.GetRecommendationList(recommendations), r => r.AssessmentItemId.Name == "AIUnifiedPassword");
+
+                // A learning task runs in place, as the code makes such tasks: an immediate one.
+                ScheduledTaskVO learn = TaskTests.NewTask(TaskJob.LearnDevice, groupID, policyID);
+                learn.TaskType = TaskType.Immediate;
+                Assert.Equal(TaskStatus.Completed, TaskTests.WaitForEnd(client, client.CreateTask(learn).ID).Status);
+            }
+        }
+
+        [Fact]
         public void AnEmptyRangeEndsTheTaskInTheErrorStatusOfTheCode()
         {
             ScheduledTaskVO task = WaitForEnd(Client.CreateTask(RangeDiscovery(string.Empty, string.Empty, NewGroup().GroupID)).ID);

@@ -217,6 +217,11 @@ namespace LocksmithTests
                 Assert.Throws<FaultException<FaultInvalidArgument>>(() => update(invalid));
             }
             Assert.False(new InstantOnSettingsManager().GetInstantOnSettings().Single().EnableInstantOn);
+            // A valid policy becomes the instant-on policy.
+            PolicyVO valid = Mgr.CreatePolicy("instant " + Guid.NewGuid().ToString("N"), "PolicySetHPDemo", true, "test", "test");
+            update(new InstantOnSettings { EnableInstantOn = true, AuthenticationMode = HdapAuthenticationMode.SerialNumber, EnableAutomaticRemediation = true, PolicyId = valid.PolicyMetaDataVO.ID });
+            Assert.Equal(valid.PolicyMetaDataVO.ID, Mgr.ServerConfigVO.ActiveHdapPolicyID);
+            update(new InstantOnSettings { EnableInstantOn = false });
             Assert.Throws<FaultException<FaultNotFound>>(() => Call(s => { s.UpdateInstantOnSettings(Guid.NewGuid(), new InstantOnSettings { EnableInstantOn = false }); return 0; }));
         }
 

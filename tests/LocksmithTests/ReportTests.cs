@@ -68,6 +68,9 @@ namespace LocksmithTests
                     DateTime changed = new DateTime(DateTime.Now.Ticks - DateTime.Now.Ticks % TimeSpan.TicksPerSecond);
                     RecommendationAction action = new RecommendationAction(null, null, null, new ItemId("Telnet"), null, new LabelValue("on"));
                     new DeviceChange(failed, action, ReasonId.ChangeFailed, "remediation", changed, new LabelValue("off")).Save();
+                    // A remediation dates the device's last change (the other device was never changed).
+                    assessed.LastChangedWhen = changed;
+                    assessed.Save();
                 }
                 return stored;
             }
@@ -136,7 +139,7 @@ namespace LocksmithTests
             Assert.Equal(new[] { r.Assessed }, Ids(manager.GetDeviceSummaryReports(r.GroupID, ReportType.AssessmentReport)));
             Assert.Equal(new[] { r.NotAssessed }, Ids(manager.GetDeviceSummaryReports(r.GroupID, ReportType.DeviceNotAssessedReport)));
             Assert.Equal(new[] { r.Assessed }, Ids(manager.GetDeviceSummaryReports(r.GroupID, ReportType.RecommendationsScanOnlyReport)));
-            Assert.Equal(2, Ids(manager.GetDeviceSummaryReports(r.GroupID, ReportType.RemediationReport)).Count);
+            Assert.Equal(new[] { r.Assessed }, Ids(manager.GetDeviceSummaryReports(r.GroupID, ReportType.RemediationReport)));
 
             PolicyItemsAssessed open = manager.GetDeviceDetailsReports(r.Assessed, ReportType.AssessmentReport).PolicyDetailsReport.PolicyAssessed.Single().PolicyItemAssessed.Single();
             Assert.Equal("Telnet", open.PolicyItem);
@@ -144,9 +147,11 @@ namespace LocksmithTests
             DeviceDetailsReportsResult changes = manager.GetDeviceDetailsReports(r.Assessed, ReportType.RemediationReport, From, To);
             Assert.Equal("Telnet", changes.PolicyDetailsReport.PolicyAssessed.Single().PolicyItemAssessed.Single().PolicyItem);
 
-            PolicyItems item = Assert.Single(manager.GetPolicyItemsAssessed(r.GroupID));
-            Assert.Equal("Slp", item.Name);
-            Assert.Equal("Protect the Network", item.FeatureCategory);
+            // The failed item and the one in a not-applicable state, with their devices per severity.
+            List<PolicyItems> items = manager.GetPolicyItemsAssessed(r.GroupID).OrderBy(i => i.Name).ToList();
+            Assert.Equal(new[] { "Slp", "Telnet" }, items.Select(i => i.Name));
+            Assert.Equal("Protect the Network", items[0].FeatureCategory);
+            Assert.Equal(SeverityType.high, items[1].SeverityDetails.Single().Severity);
             Assert.Equal(r.Assessed, Assert.Single(manager.GetDeviceSummaryReportsExportData(r.GroupID, ReportType.RecommendationsScanOnlyReport)).Id);
 
             Assert.Throws<ArgumentException>(() => manager.GetDeviceSummaryReports(Guid.Empty, ReportType.AssessmentReport));

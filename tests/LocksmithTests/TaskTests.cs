@@ -180,8 +180,9 @@ namespace LocksmithTests
 
             Assert.Equal(recommendations.Count, client.GetRecommendationDataSet(RecommendationFilter(device), false).Tables[0].Rows.Count);
             Assert.NotEmpty(client.GetRecommendationDataSet(RecommendationFilter(device), true).Tables[0].Rows);
-            // The summary counts the not-applicable recommendations (no licence, unreachable): none here.
-            Assert.Empty(client.GetAssessmentSummary(RecommendationFilter(device)).Tables[0].Rows);
+            // The assessment summary counts the failed items by severity.
+            Assert.Contains(client.GetAssessmentSummary(RecommendationFilter(device)).Tables[0].Rows.Cast<DataRow>(),
+                row => (string)row["AssessItemName"] == "AIUnifiedPassword" && (int)row["SeverityType"] == (int)SeverityType.high && (int)row["Total"] == 1);
             Device assessed = Load(device);
             Assert.Equal(ConnectivityStatus.Success, assessed.ConnectivityStatus);
             Assert.True(assessed.LastAssessed > DateTime.Now.AddMinutes(-5));
@@ -218,6 +219,8 @@ namespace LocksmithTests
             Assert.Equal(TaskStatus.Completed, task.Status);
             Assert.Equal("Enabled", DeviceSetting("198.51.100.4", "DeviceAnnouncementEnable"));
             Assert.Equal("secureFastErase", DeviceSetting("198.51.100.4", "SecureFileEraseMode"));
+            // The policy's 20 KB, capped at the device's maximum of 10 KB, in bytes.
+            Assert.Equal("10240", DeviceSetting("198.51.100.4", "EmailMaxAttachmentSize"));
             QueryFilterDeviceChangeVO changes = new QueryFilterDeviceChangeVO { StartTime = start, EndTime = DateTime.Now };
             changes.AddDeviceID(device);
             List<string> changed = client.GetDeviceChangeDataSet(changes).Tables[0].Rows.Cast<DataRow>().Select(r => (string)r["PolicyItemName"]).ToList();
@@ -225,6 +228,50 @@ namespace LocksmithTests
             Assert.Contains("PLSecureFileEraseMode", changed);
             Assert.Equal(ConnectivityStatus.Success, Load(device).ConnectivityStatus);
             Assert.DoesNotContain(client.GetRecommendationList(RecommendationFilter(device)), r => r.AssessmentItemId.Name == "AISecureFileEraseMode");
+        }
+
+        [Fact]
+        public void AssessAndRunPolicyGiveTheDevicesStatusAndThePolicyItems()
+        {
+            ILocksmithClient client = TestHost.Channel<ILocksmithClient>("Locksmith");
+            // Both fail the password (high) and the erase mode (medium); only the first the attachment size (low).
+            AddToDeviceFile("198.51.100.61");
+            AddToDeviceFile("198.51.100.62", "EmailMaxAttachmentSize", "10240");
+            Guid some = AddLicensedDevice(client, "198.51.100.61");
+            Guid all = AddLicensedDevice(client, "198.51.100.62");
+            Guid groupID, policyID;
+            NewGroupAndPolicy(out groupID, out policyID, some, all);
+            // The attachment size is to be fixed by hand.
+            BizLogicMgr mgr = BizLogicMgr.Instance;
+            PolicyVO policy = mgr.GetPolicyUI(policyID, true, true, "test", "test", out State state, out PolicyState policyState);
+            string xml = new PolicyFramework.Policy(policy).PolicyXml;
+            int label = xml.IndexOf("<policy:Remediation>AutomaticAndManual", xml.IndexOf("<policy:Name>PLSmtpMaxAttach<"));
+            policy.PolicyXML = xml.Substring(0, label) + "<policy:Remediation>ManualOnly" + xml.Substring(label + "<policy:Remediation>AutomaticAndManual".Length);
+            mgr.SavePolicy(policy, "test", "test", true, false, false, true, false);
+            LocksmithBusinessLogic.ReportMgmt.DeviceReportManager reports = new LocksmithBusinessLogic.ReportMgmt.DeviceReportManager();
+            using (new HoldLicences())
+            {
+                Assert.Equal(TaskStatus.Completed, WaitForEnd(client, client.CreateTask(NewTask(TaskJob.Assess, groupID, policyID)).ID).Status);
+            }
+
+            Assert.Equal(new[] { MaxAssessmentStatus.HighSeverity, MaxAssessmentStatus.HighSeverity }, new[] { Load(some).MaxAssessmentStatus, Load(all).MaxAssessmentStatus });
+            Assert.Equal(new[] { 3, 2 }, new[] { Load(some).NumberRecommendations, Load(all).NumberRecommendations });
+            Assert.Equal(new[] { "AISecureFileEraseMode " + SeverityType.medium + " 2", "AISmtpSendToEmail " + SeverityType.low + " 1", "AIUnifiedPassword " + SeverityType.high + " 2" },
+                reports.GetPolicyItemsAssessed(groupID).SelectMany(i => i.SeverityDetails.Select(d => i.Name + " " + d.Severity + " " + d.DevicesCount)).OrderBy(i => i));
+
+            using (new HoldLicences())
+            {
+                Assert.Equal(TaskStatus.Completed, WaitForEnd(client, client.CreateTask(NewTask(TaskJob.RunPolicy, groupID, policyID)).ID).Status);
+            }
+
+            Assert.Equal(MaxAssessmentStatus.LowSeverity, Load(some).MaxAssessmentStatus);
+            Assert.Equal("AISmtpSendToEmail", client.GetRecommendationList(RecommendationFilter(some)).Single().AssessmentItemId.Name);
+            Assert.Equal("AISmtpSendToEmail", reports.GetDeviceDetailsReports(some, ReportType.AssessmentReport).PolicyDetailsReport.PolicyAssessed.Single().PolicyItemAssessed.Single().PolicyItem);
+            Assert.Contains(reports.GetDeviceSummaryReportsExportData(groupID, ReportType.RecommendationsScanOnlyReport), d => d.Id == some);
+            Assert.Equal(MaxAssessmentStatus.Secure, Load(all).MaxAssessmentStatus);
+            Assert.Empty(client.GetRecommendationList(RecommendationFilter(all)));
+            // Both were changed by the remediation.
+            Assert.Equal(2, reports.GetDeviceSummaryReports(groupID, ReportType.RemediationReport).Devices.Count);
         }
 
         [Fact]
@@ -369,6 +416,45 @@ namespace LocksmithTests
             client.StopTask(id);
             client.DeleteTask(id);
             Assert.Equal(State.Deleted, client.GetTask(id).State);
+        }
+
+        [Fact]
+        public void ATaskRunsAtItsEditedStartTime()
+        {
+            ILocksmithClient client = TestHost.Channel<ILocksmithClient>("Locksmith");
+            AddToDeviceFile("198.51.100.63");
+            Guid groupID, policyID;
+            NewGroupAndPolicy(out groupID, out policyID, AddLicensedDevice(client, "198.51.100.63"));
+            ScheduledTaskVO task = NewTask(TaskJob.Assess, groupID, policyID);
+            task.ScheduleVO.StartTime = DateTime.Now.AddHours(2);
+            Guid saved = client.CreateTask(task).ID;
+            LocksmithBusinessLogic.TaskMgmt.TaskManager manager = new LocksmithBusinessLogic.TaskMgmt.TaskManager();
+            task.Name += " web";
+            Guid updated = manager.Create(task, "tester", "client").ID;
+
+            // A new name alone keeps the next run.
+            ScheduledTaskVO edit = client.GetTask(saved);
+            DateTime later = edit.NextRunDate;
+            edit.Name += " renamed";
+            client.SaveTask(edit);
+            Assert.Equal(later, client.GetTask(saved).NextRunDate);
+
+            DateTime start = DateTime.Now.AddSeconds(5);
+            edit = client.GetTask(saved);
+            edit.ScheduleVO.StartTime = start;
+            client.SaveTask(edit);
+            task.ScheduleVO.StartTime = start;
+            manager.Update(updated, task, "tester", "client");
+            using (new HoldLicences())
+            {
+                Assert.All(new[] { saved, updated }, id => Assert.True(Math.Abs((client.GetTask(id).NextRunDate - start).TotalSeconds) < 1));
+                foreach (Guid id in new[] { saved, updated })
+                {
+                    ScheduledTaskVO ran = WaitForEnd(client, id);
+                    Assert.Equal(TaskStatus.Completed, ran.Status);
+                    Assert.True(ran.LastRunDate > start.AddSeconds(-1) && ran.LastRunDate < DateTime.Now);
+                }
+            }
         }
 
         [Fact]
