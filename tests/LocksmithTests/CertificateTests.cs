@@ -37,8 +37,7 @@ namespace LocksmithTests
             Guid policyID = mgr.CreatePolicy("certs " + Guid.NewGuid().ToString("N"), "PolicySetHPDemo", true, "certs", "certs").PolicyMetaDataVO.ID;
             PolicyVO policyVO = mgr.GetPolicyUI(policyID, true, true, "certs", "certs", out State state, out PolicyState policyState);
             string xml = new PolicyFramework.Policy(new PolicyVO { PolicyMetaDataVO = new PolicyMetaDataVO { PolicySetId = "PolicySetHPDemo" } }).PolicyXml;
-            int value = xml.IndexOf("<lscommon:Value>device</lscommon:Value>", xml.IndexOf("<policy:Name>PLCertificateCreator</policy:Name>"));
-            policyVO.PolicyXML = xml.Substring(0, value) + "<lscommon:Value>" + creator + "</lscommon:Value>" + xml.Substring(value + "<lscommon:Value>device</lscommon:Value>".Length);
+            policyVO.PolicyXML = TaskTests.ReplaceInLabel(xml, "PLCertificateCreator", "<lscommon:Value>device</lscommon:Value>", "<lscommon:Value>" + creator + "</lscommon:Value>");
             mgr.SavePolicy(policyVO, "certs", "certs", true, false, false, true, false);
             PolicyReference policyRef = new PolicyReference(policyID, policyVO.PolicyMetaDataVO.Name);
 

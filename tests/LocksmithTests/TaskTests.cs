@@ -100,6 +100,13 @@ namespace LocksmithTests
             policyID = mgr.CreatePolicy("tasks " + Guid.NewGuid().ToString("N"), "PolicySetHPDemo", true, "test", "test").PolicyMetaDataVO.ID;
         }
 
+        /// <summary>The policy XML with the first occurrence of text after the label's name replaced.</summary>
+        internal static string ReplaceInLabel(string xml, string label, string text, string replacement)
+        {
+            int at = xml.IndexOf(text, xml.IndexOf("<policy:Name>" + label + "</policy:Name>"));
+            return xml.Substring(0, at) + replacement + xml.Substring(at + text.Length);
+        }
+
         /// <summary>Polls for up to three minutes (a certificate chain waits on several HPCM answers).</summary>
         private static void Until(Func<bool> condition)
         {
@@ -245,8 +252,7 @@ namespace LocksmithTests
             BizLogicMgr mgr = BizLogicMgr.Instance;
             PolicyVO policy = mgr.GetPolicyUI(policyID, true, true, "test", "test", out State state, out PolicyState policyState);
             string xml = new PolicyFramework.Policy(policy).PolicyXml;
-            int label = xml.IndexOf("<policy:Remediation>AutomaticAndManual", xml.IndexOf("<policy:Name>PLSmtpMaxAttach<"));
-            policy.PolicyXML = xml.Substring(0, label) + "<policy:Remediation>ManualOnly" + xml.Substring(label + "<policy:Remediation>AutomaticAndManual".Length);
+            policy.PolicyXML = ReplaceInLabel(xml, "PLSmtpMaxAttach", "<policy:Remediation>AutomaticAndManual", "<policy:Remediation>ManualOnly");
             mgr.SavePolicy(policy, "test", "test", true, false, false, true, false);
             LocksmithBusinessLogic.ReportMgmt.DeviceReportManager reports = new LocksmithBusinessLogic.ReportMgmt.DeviceReportManager();
             using (new HoldLicences())
