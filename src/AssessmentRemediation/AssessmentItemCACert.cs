@@ -17,8 +17,8 @@ namespace AssessmentRemediation
         const string caCertificatePLName = "PLCaCertificate";
         const string caCertPLReplaceFlag = "PLCertReplaceFlag";
         /// <summary>
-        /// These fields are not cleared by ClearAssessState, so failNoFix stays set for every later
-        /// call once any expiration or validity check has failed.
+        /// These fields are not cleared by ClearAssessState; failNoFix is reset at the start of
+        /// each Assess call.
         /// </summary>
         bool failNoFix = false;
         DeviceItem caCertDeviceItem = null;
@@ -36,6 +36,7 @@ namespace AssessmentRemediation
             try
             {
                 ClearAssessState();
+                this.failNoFix = false;
 
                 foreach (PolicyItem policyItem in this.PolicyItems)
                 {
@@ -84,12 +85,15 @@ namespace AssessmentRemediation
           
                         
                         // The prohibited certificate list comes from the ActualValue of the first
-                        // reason; if there are no reasons, FirstOrDefault returns null and reading
-                        // ReasonValues throws.
-                        var values = result.Reasons.FirstOrDefault().ReasonValues.FirstOrDefault(reasonValue => reasonValue.Key.ToString() == "ActualValue");
-                        if (values.Value != null)
+                        // reason; if there are no reasons, the list stays empty.
+                        var firstReason = result.Reasons.FirstOrDefault();
+                        if (firstReason != null)
                         {
-                            prohibitedCerts = values.Value.LabelValue.ValueAsList();
+                            var values = firstReason.ReasonValues.FirstOrDefault(reasonValue => reasonValue.Key.ToString() == "ActualValue");
+                            if (values.Value != null)
+                            {
+                                prohibitedCerts = values.Value.LabelValue.ValueAsList();
+                            }
                         }
                     }
 
