@@ -25,6 +25,7 @@ namespace AssessmentRemediation
         public override Recommendation Assess(McoDatResponse response, Device device, Guid assessmentId,bool allowRemediation)
         {
             Recommendation recommendation = null;
+            List<IPSecFirewallAddressTemplate> filledTemplates = new List<IPSecFirewallAddressTemplate>();
 
             try
             {
@@ -39,8 +40,9 @@ namespace AssessmentRemediation
                         // catch below logs.
                         KeyValuePair<Mco, McoResponseResult> mco = response.DeviceResponse.McoResponses.SingleOrDefault(x => x.Key.Name == "Ipv4Address");
                         PolicyLabel pl = this.policy.GetPolicyLabelInstance(policyItem.Identity);
-                        // This changes the shared policy label in place, so a replaced placeholder
-                        // stays replaced for later devices assessed with the same policy.
+                        // This changes the shared policy label in place; replaced placeholders
+                        // are put back once the recommendation, whose actions hold this value,
+                        // has been saved.
                         foreach (IPSecFirewallAddressTemplate template in pl.Value.ValueIPSecItem.AddressTemplates)
                         {
                             // Only templates still holding the placeholder text are filled with
@@ -48,6 +50,7 @@ namespace AssessmentRemediation
                             if (template.LocalAddressRange.IPAddress == "useIpv4Address")
                             {
                                 template.LocalAddressRange.IPAddress = mco.Key.Value.ToString();
+                                filledTemplates.Add(template);
                             }
                         }
 
@@ -97,6 +100,13 @@ namespace AssessmentRemediation
             catch (Exception ex)
             {
                 LocksmithLog.ServiceLogger.Error("AssessmentItemIPSec.Assess - Error: " + ex.Message);
+            }
+            finally
+            {
+                foreach (IPSecFirewallAddressTemplate template in filledTemplates)
+                {
+                    template.LocalAddressRange.IPAddress = "useIpv4Address";
+                }
             }
 
             return recommendation;
