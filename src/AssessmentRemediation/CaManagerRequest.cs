@@ -205,14 +205,25 @@ namespace AssessmentRemediation
                             }
                             else if (certificateRequestInfo.OpentrustCa)
                             {
-                                // AddOpenTrustParams uses Dictionary.Add, so it must run only once
-                                // on a freshly initialised dictionary or it throws on duplicate
-                                // keys.
-                                AddOpenTrustParams(this.parameters);
-                                this.caManager.RequestCertificateOpenTrustDeviceCsr(caManagerRequestId, 
-                                    certificateRequestInfo.CertificateProfileOid,
-                                    this.parameters,
-                                    this.device.DeviceIdentityCsr);
+                                if (this.parameters == null)
+                                {
+                                    requestSubmitted = false;
+                                    HandleCommonNameError();
+                                    UpdateRecToNoFixState(identityCertificateRecommendation);
+                                    if (this.assessmentResults.HasFixableAutomaticRecommendations())
+                                        ContinueOnToRemediation(task);
+                                }
+                                else
+                                {
+                                    // AddOpenTrustParams uses Dictionary.Add, so it must run only once
+                                    // on a freshly initialised dictionary or it throws on duplicate
+                                    // keys.
+                                    AddOpenTrustParams(this.parameters);
+                                    this.caManager.RequestCertificateOpenTrustDeviceCsr(caManagerRequestId, 
+                                        certificateRequestInfo.CertificateProfileOid,
+                                        this.parameters,
+                                        this.device.DeviceIdentityCsr);
+                                }
                             }
                             else
                             {
