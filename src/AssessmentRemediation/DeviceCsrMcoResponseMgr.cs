@@ -127,8 +127,8 @@ namespace AssessmentRemediation
                 catch (ExceptionMissingDeviceIdentityInfo)
                 {
                     // Missing identity info sets the task message and marks the device
-                    // connectivity Unexpected; other exceptions are only logged and the task count
-                    // is left alone.
+                    // connectivity Unexpected; other exceptions are logged and update the task
+                    // count with an error.
                     string taskError = string.Format(Resources.TaskMissingIdentityInfo);
                     LocksmithLog.ServiceLogger.Error("DeviceCsrMcoResponseMgr.ProcessDeviceResponse - ExceptionMissingDeviceIdentityInfo: ");
                     task.SetTaskMsg(taskError);
@@ -137,6 +137,10 @@ namespace AssessmentRemediation
                 catch (Exception e)
                 {
                     LocksmithLog.ServiceLogger.Error("DeviceCsrMcoResponseMgr.ProcessDeviceResponse (device supported) - Unexpected exception: " + e.ToString());
+                    if (!(e is ExceptionNoValidRecommendations))
+                    {
+                        UpdateTaskCountWithErrorOrSkipDeviceProcessing(task);
+                    }
                 }
             }
         }
