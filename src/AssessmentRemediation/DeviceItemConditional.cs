@@ -45,8 +45,9 @@ namespace AssessmentRemediation
             if (itemMatchingCondition == null)
                 this.SetMatchingItem(dev);
 
-            // If the condition names no known item the cache stays null and this call throws
-            // NullReferenceException.
+            // If the condition names no known item the cache stays null and null is returned.
+            if (itemMatchingCondition == null)
+                return null;
             return itemMatchingCondition.GetDeviceValue(dev);
         }
 
@@ -64,6 +65,8 @@ namespace AssessmentRemediation
             if (itemMatchingCondition == null)
                 this.SetMatchingItem(dev);
 
+            if (itemMatchingCondition == null)
+                return null;
             return itemMatchingCondition.GetDeviceValue(dev);
         }
 
