@@ -252,6 +252,7 @@ namespace AssessmentRemediation
                 // "PLMSEnterpriseTemplateName"; dynamic parameters use only "PL" + parameter name.
                 string providerName = "PL" + (selectedprovider != null ? selectedprovider.PkiProviderName : string.Empty);
                 enrollData.ExtendedParams = new Dictionary<string, string>();
+                if (selectedprovider != null)
                 foreach (PkiExtendedParamters param in selectedprovider.ExtendedParameters)
                 {
                     string policyValue = "";
