@@ -161,9 +161,9 @@ namespace AssessmentRemediation
                         string sCaRequestId = "";
                         eventArgs.PkiResponseData.TryGetValue("CertificateRequestId", out sCaRequestId);
                         // A missing or empty id is stored as 0. For example, "1234" becomes 1234.
-                        // A value that is not numeric makes int.Parse throw, and that exception is
-                        // handled by the outer catch.
-                        int iCaRequestId = (String.IsNullOrEmpty(sCaRequestId)) ? 0 : int.Parse(sCaRequestId);
+                        // A value that is not numeric is also stored as 0.
+                        int iCaRequestId = 0;
+                        int.TryParse(sCaRequestId, out iCaRequestId);
 
                         device.CaRequestId = iCaRequestId;
 
@@ -523,6 +523,8 @@ namespace AssessmentRemediation
                             break;
 
                         default:
+                            reason = new Reason(ReasonId.InternalError, reasonValues, new ItemId("IdentityCertificate"), ReasonStatus.RemediationFailed);
+                            LocksmithLog.ServiceLogger.Error("Unknown certificate related exception: " + e);
                             break;
                     }
                 }
