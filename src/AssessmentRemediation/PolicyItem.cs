@@ -65,13 +65,13 @@ namespace AssessmentRemediation
             PolicyLabel policyLabel = policy.GetPolicyLabelInstance(Identity);
             PolicyItemAssessmentResult mergedResult = new PolicyItemAssessmentResult();
             mergedResult.Severity = policyLabel.Severity;
-            // This result is reused across device items rather than recreated, so its Reasons list
-            // keeps growing across iterations and a later item can still see an earlier item's
-            // status.
+            // This result is recreated for each device item, so each item's status and reasons
+            // are assessed on their own.
             PolicyItemAssessmentResult validationResult = new PolicyItemAssessmentResult();
 
             foreach (DeviceItem deviceItem in DeviceItems)
             {
+                validationResult = new PolicyItemAssessmentResult();
                 // Get a device value for a device item based on the device item parsing
                 // information.  Each device item can provide a different value from the
                 // same DatResponse for the device
