@@ -808,8 +808,8 @@ namespace AssessmentRemediation
         private bool EncryptionMethodCompare(List<string> policy, List<string> device)
         {
             // An empty policy list matches a device list whose first entry is "none". If the
-            // policy list is empty and the device list is also empty, device[0] throws.
-            if (policy.Count == 0 && device[0] == "none")
+            // policy list is empty and the device list is also empty, the lists match.
+            if (policy.Count == 0 && device.Count > 0 && device[0] == "none")
             {
                 return true;
             }
