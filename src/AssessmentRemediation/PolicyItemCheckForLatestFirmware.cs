@@ -248,9 +248,7 @@ namespace AssessmentRemediation
 
                         if (!getFromWebSucceded && firmwareSrc.Equals("best"))
                         {
-                            // The file is always parsed as device firmware, even in the network
-                            // card mode.
-                            GetFirmwareFromFile(firmwareIndexPathVal, FirmwareType.DEVICE_FIRMWARE, ref firmwareDetailsFromWeb, ref deviceFirmwareIdxFileInfo, ref getFromFileSucceded);
+                            GetFirmwareFromFile(firmwareIndexPathVal, Identity.Name.Equals(PL_CHECK_FOR_LATEST_FIRMWARE) ? FirmwareType.DEVICE_FIRMWARE : FirmwareType.JETDIRECT_FIRMWARE, ref firmwareDetailsFromWeb, ref deviceFirmwareIdxFileInfo, ref getFromFileSucceded);
                             if (!getFromFileSucceded)
                             {
                                 //Since the index file is unavailable now
@@ -278,7 +276,7 @@ namespace AssessmentRemediation
 
                         // Every source option other than "hpweb" and "best" reads the configured
                         // local index file only.
-                        GetFirmwareFromFile(firmwareIndexPathVal, FirmwareType.DEVICE_FIRMWARE, ref firmwareDetailsFromWeb, ref deviceFirmwareIdxFileInfo, ref getFromFileSucceded);
+                        GetFirmwareFromFile(firmwareIndexPathVal, Identity.Name.Equals(PL_CHECK_FOR_LATEST_FIRMWARE) ? FirmwareType.DEVICE_FIRMWARE : FirmwareType.JETDIRECT_FIRMWARE, ref firmwareDetailsFromWeb, ref deviceFirmwareIdxFileInfo, ref getFromFileSucceded);
                     }
 
                     // New index data has arrived from the web or the file. The stored rows are
@@ -297,7 +295,7 @@ namespace AssessmentRemediation
 
                         FirmwareInfo unknownFWInfo = new UnknownFirmwareInfo();
                         unknownFWInfo.DeleteAll(typeof(FirmwareInfo).Name, DB_COL_IMAGE_TYPE, Convert.ToInt32(FirmwareType.JETDIRECT_FIRMWARE).ToString(), deleteExistingBaseImagesInDB);
-                        deviceFirmwareIdxFileInfo.DeleteAll(typeof(FirmwareIndexFileInfo).Name, typeof(FirmwareIndexLocationType).Name, Convert.ToInt32(FirmwareIndexLocationType.JDHPWEBSITE).ToString(), deleteExistingBaseImagesInDB);
+                        deviceFirmwareIdxFileInfo.DeleteAll(typeof(FirmwareIndexFileInfo).Name, DB_COL_FW_IDX_LOC_TYPE, Convert.ToInt32(FirmwareIndexLocationType.JDHPWEBSITE).ToString(), deleteExistingBaseImagesInDB);
                         unknownFWInfo.Save(firmwareDetailsFromWeb.ToList<object>(), firmwareDetailsFromWeb.Count);
                         deviceFirmwareIdxFileInfo.Save();
                         
@@ -337,10 +335,9 @@ namespace AssessmentRemediation
                                     try
                                     {
                                         // The formats are tried in order under en-US. In
-                                        // "yyyy/mm/dd", mm means minutes, so that pattern only
-                                        // accepts a minute value in the middle field. An example
+                                        // "yyyy/MM/dd", the middle field is the month. An example
                                         // of the first format: "20150312" parses to 12 March 2015.
-                                        string[] formatStrings = { "yyyyMMdd", "yyyy/mm/dd", "MM/dd/yy", "M/dd/yy"};
+                                        string[] formatStrings = { "yyyyMMdd", "yyyy/MM/dd", "MM/dd/yy", "M/dd/yy"};
 
                                         deviceFirmwareDateCode = DateTime.ParseExact(dateCodeVal,
                                                                        formatStrings,
