@@ -225,6 +225,24 @@ namespace AssessmentRemediation
                 }
             }
 
+            foreach (RolePermission policyPermission in policyRolePermissions)
+            {
+                bool found = false;
+                foreach (RolePermission devicePermission in deviceRolePermissions)
+                {
+                    if (devicePermission.PermissionValue == policyPermission.PermissionValue)
+                    {
+                        found = true;
+                        break;
+                    }
+                }
+                if (!found)
+                {
+                    permissionNotFound.Add(policyPermission.ToString());
+                    return false;
+                }
+            }
+
             return true;
         }
 
