@@ -60,6 +60,7 @@ namespace AssessmentRemediation
             PolicyItemAssessmentResult deviceResult = new PolicyItemAssessmentResult();
             foreach (DeviceItem di in DeviceItems)
             {
+                deviceResult = new PolicyItemAssessmentResult();
                 // The value is read again without the device argument. A failed read of any item
                 // is reported through the failure handler. Only EmailMaxAttachmentSize is assessed
                 // for a value.
@@ -103,8 +104,8 @@ namespace AssessmentRemediation
                     ProcessDeviceValueFailureResult(deviceValue, policyLabel, deviceResult);
                 }
 
-                // deviceResult is shared across iterations, so a failure recorded for an earlier
-                // item is also seen by later items.
+                // deviceResult is created fresh for each item, so only this item's outcome is
+                // seen here.
                 if (RecommendationAssessmentStatus.Fail == deviceResult.Status)
                 {
                     if (allowRemediation && RemediationType.Allowed == policyLabel.Remediation)
