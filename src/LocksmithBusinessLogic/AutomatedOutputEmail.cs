@@ -663,7 +663,7 @@ namespace LocksmithBusinessLogic
             }
 
             // allow trailing semi-colon or comma
-            Regex rxValidateEmail = new Regex("^^([\\w+-.%]+@[\\w-.]+\\.[A-Za-z]{1,4}(;|,)?)+$");
+            Regex rxValidateEmail = new Regex("^^([\\w+-.%]+@[\\w-.]+\\.[A-Za-z]+((;|,)\\s*)?)+$");
             return rxValidateEmail.IsMatch(emailAddress);
         }
 
@@ -686,7 +686,7 @@ namespace LocksmithBusinessLogic
 
             // MailMessage accepts a comma-separated recipient string; the validation above also
             // lets semicolon separators through.
-            using (MailMessage message = new MailMessage(tAddr.SmtpFromAddress, tAddr.SmtpRecipients))
+            using (MailMessage message = new MailMessage(tAddr.SmtpFromAddress, tAddr.SmtpRecipients.Replace(';', ',').TrimEnd(',', ' ')))
             {
                 message.IsBodyHtml = true;
                 message.Subject = tAddr.SmtpSubjectLine;

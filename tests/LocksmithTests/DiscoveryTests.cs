@@ -168,7 +168,7 @@ namespace LocksmithTests
             config.SmtpServer = "127.0.0.1";
             config.SmtpPort = this.smtp.Port;
             config.SmtpFromAddress = "locksmith@example.test";
-            config.SmtpRecipients = "admin@example.test";
+            config.SmtpRecipients = "admin@example.test; ops@example.test";
             config.SmtpSubjectLine = "Discovery " + Guid.NewGuid().ToString("N");
             Mgr.SaveServerConfig(config);
             LSGroup group = NewGroup();
@@ -186,6 +186,7 @@ namespace LocksmithTests
             }
             Assert.NotNull(message);
             Assert.Contains("admin@example.test", message);
+            Assert.Contains("ops@example.test", message);
             AutomatedOutputEmail email = AutomatedOutputEmail.Create(created.ID);
             Assert.Equal(task.Name, email.TaskName);
             Assert.Equal(1, email.NotAssessedCount);
