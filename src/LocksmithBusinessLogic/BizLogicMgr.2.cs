@@ -698,6 +698,12 @@ namespace LocksmithBusinessLogic
                                                                                    SharedConstants.PeriodChar);
             List<String> ipSegmentStrs = helper.GetListFromMultipleEncodings(ipAddress,
                                                                              SharedConstants.PeriodChar);
+            if (ipSegmentStrs.Count <= (int) IPV4Segments.Third || targetIPSegmentStrs.Count <= (int) IPV4Segments.Third)
+            {
+                Common.LocksmithLog.ServiceLogger.Error("BizLogicMgr - IPV4MatchLevel: Error - only works on IP V4 address: " +
+                                         ipAddress + " compared to: " + targetIPAddress);
+                return 0;
+            }
 
             // if match at first segment
             if (ipSegmentStrs[(int) IPV4Segments.First].Equals(targetIPSegmentStrs[(int) IPV4Segments.First]))
