@@ -270,7 +270,7 @@ namespace LocksmithBusinessLogic
                                     if (tmpDev.TryGetConnectionMatchingMacAndIpAddress(mac, ip, ref conn))
                                     {
                                         // Keep the first one, remove all other connections
-                                        if ((deviceCount == 0) && (!tmpDev.Equals(macDevice)))
+                                        if ((deviceCount != 0) && (!tmpDev.Equals(macDevice)))
                                         {
                                             macDevice.RemoveConnection(mac);
                                             macDevice.Save();
@@ -285,10 +285,10 @@ namespace LocksmithBusinessLogic
                                     }
                                     deviceCount++;
                                 }
+                                device = macDevice;
                             }
-                            // In the several-records branch, the out parameter device is never
-                            // assigned, so true can come back with device still null. Callers must
-                            // null-check device even on success.
+                            // In the several-records branch, the out parameter device is the
+                            // record that kept the MAC.
                             return true;
                         }
                     }
