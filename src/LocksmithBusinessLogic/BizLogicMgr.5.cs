@@ -337,8 +337,8 @@ namespace LocksmithBusinessLogic
 
         /// <summary>
         /// Resets devices to the not-assessed state. Duplicate or unknown device IDs are skipped
-        /// while loading. Database connection and database-full errors, and any other load error,
-        /// are rethrown after logging, so one bad ID stops the whole update.
+        /// while loading. Database connection and database-full errors are rethrown; any other
+        /// load error is logged and that device is skipped.
         /// </summary>
         private void UpdateStateAfterCancelAllRecommendations(List<System.Guid> deviceIDs, Dictionary<Guid, List<Guid>> deviceToAssessmentIDs, bool setDeviceConnectivityStatus, Common.ConnectivityStatus connectivityStatus, bool recalculateRecommendationCount)
         {
@@ -365,7 +365,7 @@ namespace LocksmithBusinessLogic
                 catch (Exception ex)
                 {
                     LocksmithLog.ServiceLogger.Warn("BizLogicMgr.UpdateStateAfterCancelAllRecommendations - Error getting device skipping: " + devID.ToString() + " " + ex.ToString());
-                    throw;
+                    continue;
                 }
             }
 
