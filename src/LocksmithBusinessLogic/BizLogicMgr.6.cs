@@ -306,14 +306,14 @@ namespace LocksmithBusinessLogic
 
                 // The group is unlinked before its subtree is deleted, so the parent save below no
                 // longer references it.
-                if (lsGroupSelectedParent.Children.ContainsKey(lsGroupSelected.GroupID))
+                if (lsGroupSelectedParent != null && lsGroupSelectedParent.Children.ContainsKey(lsGroupSelected.GroupID))
                 {
                     lsGroupSelectedParent.Children.Remove(lsGroupSelected.GroupID);
                 }
 
                 lsGroupSelected.DeleteNodeAndAllChildrenAndSave(lsGroupSelected);
 
-                DataObjects.LSGroup tempLSGroup = (DataObjects.LSGroup)lsGroupSelectedParent.SaveWithReturn();
+                DataObjects.LSGroup tempLSGroup = lsGroupSelectedParent != null ? (DataObjects.LSGroup)lsGroupSelectedParent.SaveWithReturn() : null;
 
                 // SaveWithReturn may return null. The cached copy is only synced with the database
                 // IDs when a saved object comes back.
