@@ -247,7 +247,7 @@ namespace LocksmithBusinessLogic
                 {
                     queryAddition.Append(COMMA_WITH_SPACES);
                 }
-                queryAddition.Append("'").Append(Convert.ToInt32(UIDeviceStatus.NotTried)).Append("'");
+                queryAddition.Append("'").Append(Convert.ToInt32(LSSupportedStatus.Unknown)).Append("'");
                 listCount++;
                 queryAddition.Append(" ) ");
 
