@@ -823,7 +823,7 @@ namespace LocksmithBusinessLogic
 
 
             // With assessment or connectivity filters, the assessment IN list is written.
-            // Connectivity alone writes no list here and closes straight away.
+            // Connectivity alone writes an always-true condition here and closes straight away.
             if (searchQuery.HasAssessmentFilters()
                 || searchQuery.HasDeviceConnectivityStateFilter()
                 )
@@ -884,8 +884,12 @@ namespace LocksmithBusinessLogic
                         queryAddition.Append(QUERY_WHERE_UI_ASSESSMENT_STATUS_NOT_ASSESSED);
                         i += 1;
                     }
+                    queryAddition.Append(" ) ");
                 }
-                queryAddition.Append(" ) ");
+                else
+                {
+                    queryAddition.Append(" 1 = 1 ");
+                }
             }
             else
             {
