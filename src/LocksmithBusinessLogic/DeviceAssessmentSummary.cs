@@ -296,8 +296,8 @@ namespace LocksmithBusinessLogic
         }
 
         /// <summary>
-        /// Always returns true; an empty or failed query leaves the starting values none and
-        /// informational, which map to Secure.
+        /// Returns false when no log rows match a device never successfully assessed; otherwise an
+        /// empty query leaves the starting values none and informational, which map to Secure.
         /// </summary>
         private bool CalculateMaxPLSeverityAndRecommendationStatusForAssessment(Guid uniqueAssessmentID, Device device, bool wasSuccessfullyAssessedBefore, out SeverityType plSeverity, out RecommendationAssessmentStatus recommendationAssessmentStatus)
         {
@@ -315,6 +315,7 @@ namespace LocksmithBusinessLogic
             SeverityType rowPLSeverity;
             RecommendationAssessmentStatus rowRecommendationAssessmentStatus;
             Guid rowDeviceID;
+            bool foundRow = false;
             DataSet dataset = CalculateMaxPLSeverityAndDeviceStatus(queryFilterDevAssessmentLog);
             LocksmithLog.ServiceLogger.Debug("AssessmentEngine.CalculateMaxPLSeverityAndDeviceStatusForAssessment Dataset rows #: " + dataset.Tables[0].Rows.Count);
             // Rows are filtered again by device ID and null first columns are skipped, since the
@@ -328,6 +329,7 @@ namespace LocksmithBusinessLogic
                     rowDeviceID = (Guid)row[DB_COLUMN_DEVICE_REF];
                     if (rowDeviceID.Equals(device.ID))
                     {
+                        foundRow = true;
                         // Stored integers are cast straight to the enums, so comparisons depend on
                         // the enum numeric order matching the database values.
                         rowPLSeverity = (SeverityType)Convert.ToInt32(row[DB_COLUMN_MAX_PL_SEVERITY]);
@@ -347,7 +349,7 @@ namespace LocksmithBusinessLogic
             recommendationAssessmentStatus = MaxRecommendationAssessmentStatus;
             LocksmithLog.ServiceLogger.Debug("AssessmentEngine.CalculateMaxPLSeverityAndDeviceStatusForAssessment for device: " + device.ConnectionInfoString() +
                 " returning: PLSeverity: " + plSeverity.ToString() + " deviceAssessmentStatus: " + recommendationAssessmentStatus.ToString());
-            return true;
+            return foundRow || wasSuccessfullyAssessedBefore;
         }
 
         /// <summary>Stored Procedure
