@@ -72,7 +72,7 @@ namespace LocksmithBusinessLogic.GroupMgmt
                 InternalName = FilterPropertyInternalName.GROUP_NAME,
                 Type = FilterValueType.ValueType_String,
                 SupportedValues = new List<string>(),
-                SupportedFunctions = new List<FilterFunction> { FilterFunction.Function_BeginsWith, FilterFunction.Function_IsEqualTo, FilterFunction.Function_Contains, FilterFunction.Function_IPAddressLocatedIn }
+                SupportedFunctions = new List<FilterFunction> { FilterFunction.Function_BeginsWith, FilterFunction.Function_IsEqualTo, FilterFunction.Function_Contains }
             };
 
             supportedProperties.Add(groupNameProperty);
@@ -94,7 +94,7 @@ namespace LocksmithBusinessLogic.GroupMgmt
                 InternalName = FilterPropertyInternalName.HOST_NAME,
                 Type = FilterValueType.ValueType_String,
                 SupportedValues = new List<string>(),
-                SupportedFunctions = new List<FilterFunction> { FilterFunction.Function_BeginsWith, FilterFunction.Function_IsEqualTo, FilterFunction.Function_Contains, FilterFunction.Function_IPAddressLocatedIn }
+                SupportedFunctions = new List<FilterFunction> { FilterFunction.Function_BeginsWith, FilterFunction.Function_IsEqualTo, FilterFunction.Function_Contains }
             };
 
             supportedProperties.Add(hostNameProperty);
@@ -105,7 +105,7 @@ namespace LocksmithBusinessLogic.GroupMgmt
                 InternalName = FilterPropertyInternalName.MODEL,
                 Type = FilterValueType.ValueType_String,
                 SupportedValues = new List<string>(),
-                SupportedFunctions = new List<FilterFunction> { FilterFunction.Function_BeginsWith, FilterFunction.Function_IsEqualTo, FilterFunction.Function_Contains, FilterFunction.Function_IPAddressLocatedIn }
+                SupportedFunctions = new List<FilterFunction> { FilterFunction.Function_BeginsWith, FilterFunction.Function_IsEqualTo, FilterFunction.Function_Contains }
             };
 
             supportedProperties.Add(modelProperty);
