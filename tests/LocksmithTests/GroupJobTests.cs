@@ -192,6 +192,9 @@ namespace LocksmithTests
 
             manager.UpdateGroup(auto.ID, new LSGroupVO { IsAutoGroup = true, GroupFilterCriteria = "EQ([IP_ADDRESS],[10.41.0.2]) or EQ([IP_ADDRESS],[10.42.0.9])" });
             WaitFor(() => Mgr.GetGroupMembers(auto.ID).SequenceEqual(new[] { second }));
+            // The web layer sends only the new criteria; the group's own auto flag decides.
+            manager.UpdateGroup(auto.ID, new LSGroupVO { GroupFilterCriteria = "EQ([IP_ADDRESS],[10.41.0.1])" });
+            WaitFor(() => Mgr.GetGroupMembers(auto.ID).SequenceEqual(new[] { first }));
             Assert.Throws<ArgumentException>(() => manager.AddDevicesToGroup(auto.ID, new List<Guid> { first }));
             Assert.Equal("Specified function Foo does not exist as part of supported filter functions",
                 Assert.Throws<ArgumentException>(() => manager.UpdateGroup(auto.ID, new LSGroupVO { GroupFilterCriteria = "Foo([IP_ADDRESS],[10])" })).Message);

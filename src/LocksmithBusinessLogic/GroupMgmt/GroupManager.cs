@@ -238,7 +238,8 @@ namespace LocksmithBusinessLogic.GroupMgmt
                 }
 
                 // Criteria are applied without checking IsAutoGroup here; the background
-                // ApplyFiltersOnGroup returns early unless the passed VO's IsAutoGroup is set.
+                // ApplyFiltersOnGroup returns early unless the stored group, whose IsAutoGroup is
+                // copied to the passed VO below, is an auto group.
                 if (!string.IsNullOrWhiteSpace(updatedGroup.GroupFilterCriteria))
                 {
                     //first do the validation efore updating the device attributes
@@ -250,6 +251,7 @@ namespace LocksmithBusinessLogic.GroupMgmt
 
                     //trigger the filter processing on a separate thread, return from the 
                     //interface as the processing will take some time to complete.
+                    updatedGroup.IsAutoGroup = resultGroup.IsAutoGroup;
                     var task = Task.Run(() =>
                     {
                         ApplyFiltersOnGroup(groupId, updatedGroup);
@@ -285,8 +287,8 @@ namespace LocksmithBusinessLogic.GroupMgmt
         }
 
         /// <summary>
-        /// Only ExceptionInvalidOperation reaches the caller; every other failure is logged and
-        /// swallowed, so the caller cannot tell success from failure.
+        /// ExceptionInvalidOperation reaches the caller directly; every other failure is logged and
+        /// then rethrown.
         /// </summary>
         public void DeleteGroup(Guid groupId)
         {
@@ -303,12 +305,13 @@ namespace LocksmithBusinessLogic.GroupMgmt
             {
                 ServiceLogger.ErrorFormat(
                     "Failed to delete group id {0}. Error - {1}", groupId, ex.Message);
+                throw;
             }
         }
 
         /// <summary>
         /// Refused for auto groups. Not-found and argument errors are rethrown; any other failure
-        /// is logged and swallowed.
+        /// is logged and rethrown.
         /// </summary>
         public void RemoveDevicesFromGroup(Guid groupId, List<Guid> deviceIds, bool removeFromChildrenGroups)
         {
@@ -345,6 +348,7 @@ namespace LocksmithBusinessLogic.GroupMgmt
             {
                 ServiceLogger.ErrorFormat(
                     "Failed to remove devices from group id {0}. Error - {1}", groupId, ex.Message);
+                throw;
             }
         }
 
