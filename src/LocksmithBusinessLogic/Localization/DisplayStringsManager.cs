@@ -140,9 +140,15 @@ namespace LocksmithBusinessLogic.Localization
         /// </param>
         private void AddStrings(IDictionary<string, string> results, ResourceManager resourceManager, CultureInfo culture = null)
         {
+            // Parent cultures are added first, down to the neutral resources, so a zh-CHS set
+            // overrides them and default texts remain for keys it lacks.
+            if (culture != null && !culture.Equals(CultureInfo.InvariantCulture))
+            {
+                this.AddStrings(results, resourceManager, culture.Parent);
+            }
+
             // With createIfNotExists and tryParents both true, the set is loaded on demand and
-            // falls back through parent cultures to the neutral resources. A zh-CHS set therefore
-            // still supplies default texts for keys it lacks.
+            // falls back through parent cultures to the neutral resources when none exists.
             var enumerator = resourceManager.GetResourceSet(culture, true, true).GetEnumerator();
 
             while (enumerator.MoveNext())
