@@ -105,8 +105,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(e.ToString());
                 EventLog.WriteEntry("Fabrikam Print Guard", "Unhandled exception: " + e.Message, EventLogEntryType.Error);
-                Environment.Exit(-1);
-                return null;
+                throw new FaultException(new FaultReason(e.Message));
             }
         }
 
@@ -489,6 +488,15 @@ namespace LocksmithBusinessLogic
 			try
 			{
 				LocksmithLog.ServiceLogger.Debug("WCF - TestRemediationRecommendations");
+
+				WindowsIdentity wi = WindowsIdentity.GetCurrent();
+				Permission perm = new Permission(PermissionType.RunAssessment, false, true);
+				if (false == BizLogicMgr.Instance.Authorized(perm, wi))
+				{
+					string msg = "Permission Error - TestRemediationRecommendations - for user:  " + wi.Name;
+					LocksmithLog.ServiceLogger.Error(msg);
+					throw new ExceptionPermissionDenied(msg);
+				}
                 
 				if(policyID.Equals(Guid.Empty) || deviceIP == null || deviceIP.Equals(string.Empty) || credentialsSetRequestVO == null) 
 				{
