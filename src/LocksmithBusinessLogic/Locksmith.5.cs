@@ -132,6 +132,10 @@ namespace LocksmithBusinessLogic
                     + invOp.ToString() + " fault: " + fault.GetType().ToString());
                 throw new FaultException<FaultInvalidOperation>(fault, faultReason);
             }
+            catch (FaultException)
+            {
+                throw;
+            }
             catch (Exception ex)
             {
                 ServiceLogger.Error(ex.ToString());
@@ -231,6 +235,10 @@ namespace LocksmithBusinessLogic
                 FaultNotFound fault = new FaultNotFound();
                 ServiceLogger.Debug("WCF Exception: " + notFnd.ToString() + " fault: " + fault.GetType().ToString());
                 throw new FaultException<FaultNotFound>(fault, faultReason);
+            }
+            catch (FaultException)
+            {
+                throw;
             }
             catch (LocksmithCore.ExceptionPermissionDenied permDen)
             {
@@ -377,6 +385,10 @@ namespace LocksmithBusinessLogic
                 ServiceLogger.Debug("WCF Exception: "
                     + permEx.ToString() + " fault: " + fault.GetType().ToString());
                 throw new FaultException<FaultPermissionDenied>(fault, faultReason);
+            }
+            catch (FaultException)
+            {
+                throw;
             }
             catch (Exception ex)
             {
