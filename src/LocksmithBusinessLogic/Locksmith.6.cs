@@ -148,6 +148,18 @@ namespace LocksmithBusinessLogic
                 LocksmithLog.ServiceLogger.Debug("WCF Exception: " + e.ToString() + " fault: " + fault.GetType().ToString());
                 throw new FaultException<BusinessObjects.FaultPermissionDenied>(fault, reason);
             }
+            catch (ExceptionInvalidOperation e)
+            {
+                FaultReason reason = new FaultReason(e.Message);
+
+                BusinessObjects.FaultInvalidArgument fault = new BusinessObjects.FaultInvalidArgument();
+                LocksmithLog.ServiceLogger.Debug("WCF Exception: " + e.ToString() + " fault: " + fault.GetType().ToString());
+                throw new FaultException<BusinessObjects.FaultInvalidArgument>(fault, reason);
+            }
+            catch (FaultException)
+            {
+                throw;
+            }
             catch (System.Exception e)
             {
                 LocksmithLog.ServiceLogger.Error(e.ToString());
@@ -170,6 +182,7 @@ namespace LocksmithBusinessLogic
         [FaultContract(typeof(BusinessObjects.FaultDatabaseFull))]
         [FaultContract(typeof(BusinessObjects.FaultInvalidArgument))]
         [FaultContract(typeof(BusinessObjects.FaultNotFound))]
+        [FaultContract(typeof(BusinessObjects.FaultObjectLocked))]
         [FaultContract(typeof(BusinessObjects.FaultPermissionDenied))]
         public void ReleasePolicyLock(Guid id)
         {
@@ -257,6 +270,10 @@ namespace LocksmithBusinessLogic
                 BusinessObjects.FaultPermissionDenied fault = new BusinessObjects.FaultPermissionDenied();
                 LocksmithLog.ServiceLogger.Debug("WCF Exception: " + e.ToString() + " fault: " + fault.GetType().ToString());
                 throw new FaultException<BusinessObjects.FaultPermissionDenied>(fault, reason);
+            }
+            catch (FaultException)
+            {
+                throw;
             }
             catch (System.Exception e)
             {
