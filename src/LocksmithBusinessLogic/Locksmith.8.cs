@@ -101,13 +101,9 @@ namespace LocksmithBusinessLogic
 				// fails if that source is not registered on the host, which would throw out of
 				// this catch before the process exits.
 				EventLog.WriteEntry("Northwind JetAdvantage Security Manager", "Unhandled exception: " + ex.Message,EventLogEntryType.Error);
-                // Any exception not mapped to a typed fault ends the whole service process, not
-                // just this call, so every other client loses its connection too; a new expected
-                // error type needs its own catch above this one or it will take the service down.
-                Environment.Exit(-1);
-                // Only reached if Exit returns, which it does not in normal operation; the
-                // statement exists so every code path of the method returns a value.
-                return null;
+                // Any exception not mapped to a typed fault is returned to this caller as an
+                // untyped fault; a new expected error type needs its own catch above this one.
+                throw new FaultException(new FaultReason("Unhandled exception - GetGroup"));
             }
         }
 
