@@ -93,7 +93,7 @@ namespace LocksmithBusinessLogic
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
                 System.Diagnostics.EventLog.WriteEntry("JetAdvantage Security Manager", "WCF TestAddDevice Unhandled exception: " + ex.Message, System.Diagnostics.EventLogEntryType.Error);
 
-                Environment.Exit(-1);
+                throw new FaultException(new FaultReason(ex.Message));
             }
 
             return id;
@@ -209,7 +209,7 @@ namespace LocksmithBusinessLogic
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
                 System.Diagnostics.EventLog.WriteEntry("JetAdvantage Security Manager", "Unhandled exception: " + ex.Message, System.Diagnostics.EventLogEntryType.Error);
 
-                Environment.Exit(-1);
+                throw new FaultException(new FaultReason(ex.Message));
             }
 	}
 
