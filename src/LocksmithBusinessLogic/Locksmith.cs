@@ -555,9 +555,9 @@ namespace LocksmithBusinessLogic
                 LocksmithLog.ServiceLogger.Debug("WCF - GetUserRole");
 
                 WindowsIdentity user = WindowsIdentity.GetCurrent();
-                // Reading a single role checks PermissionType.Users with both flags set. The other
-                // role operations check PermissionType.Roles.
-                Permission perim = new Permission(PermissionType.Users, true, true);
+                // Reading a single role checks PermissionType.Roles with the read flag pair, the
+                // same one GetListUserRoles uses.
+                Permission perim = new Permission(PermissionType.Roles, true, false);
                 if (!BizLogicMgr.Instance.Authorized(perim, user))
                 {
                     string msg = "Permission Error - GetUserRole - for user:  " + user.Name;
