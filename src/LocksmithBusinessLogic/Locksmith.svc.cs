@@ -496,7 +496,7 @@ namespace LocksmithBusinessLogic
             try
             {
                 LocksmithLog.ServiceLogger.Debug("WCF - CreatePolicy");
-                WindowsIdentity windowsIdentity = WindowsIdentity.GetCurrent();
+                WindowsIdentity windowsIdentity = ServiceSecurityContext.Current.WindowsIdentity;
                 Permission modifyPolicies = new Permission(PermissionType.POLICY_MODIFY, true, true);
 
                 if (!BizLogicMgr.Instance.Authorized(modifyPolicies, windowsIdentity))
@@ -537,8 +537,8 @@ namespace LocksmithBusinessLogic
                 // another type, giving a device name such as ":DOMAIN\name".
                 var endpointProperty = OperationContext.Current.IncomingMessageProperties[RemoteEndpointMessageProperty.Name] as RemoteEndpointMessageProperty;
                 var ip = endpointProperty != null ? endpointProperty.Address : string.Empty;
-                // The recorded user comes from the message security context, while the permission
-                // check above used the process identity, so the two names can differ.
+                // The recorded user comes from the message security context, the same identity
+                // the permission check above used.
                 var userName = ServiceSecurityContext.Current.WindowsIdentity.Name;
                 // The creator is recorded as "<remote address>:<account name>", for example
                 // "host:DOMAIN\name".
@@ -593,6 +593,10 @@ namespace LocksmithBusinessLogic
                 LocksmithLog.ServiceLogger.Debug("WCF Exception: " + ex.ToString() + " fault: " + fault.GetType().ToString());
 
                 throw new FaultException<FaultPermissionDenied>(fault, reason);
+            }
+            catch (FaultException)
+            {
+                throw;
             }
             catch (Exception ex)
             {
