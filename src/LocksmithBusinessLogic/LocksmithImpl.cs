@@ -64,8 +64,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
                 EventLog.WriteEntry(Constants.SRV_NAME, "Unhandled exception: " + ex.Message, EventLogEntryType.Error);
-                Environment.Exit(-1);
-                return null;
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
 
