@@ -8,6 +8,7 @@ namespace LocksmithBusinessLogic.PolicyMgmt
     /// Summary data for one policy, including who holds the lock and when it was taken. Setters
     /// marked internal cannot be set by outside callers.
     /// </summary>
+    [DataContract]
     public class PolicyDetails
     {
         [DataMember]
