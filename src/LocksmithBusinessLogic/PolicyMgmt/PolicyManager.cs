@@ -220,6 +220,7 @@ namespace LocksmithBusinessLogic.PolicyMgmt
                 catch (Exception ex)
                 {
                     LocksmithLog.ServiceLogger.ErrorFormat("Failed to delete policy id {0}. Error - {1}", policyId, ex.Message);
+                    throw;
                 }
             }
         }
@@ -1340,19 +1341,18 @@ namespace LocksmithBusinessLogic.PolicyMgmt
         /// <returns>A flag indicating whether the policy is already locked or not.</returns>
         private bool IsLocked(string lockedBy, string lockedId, DateTime lockedDate)
         {
-            // A lock counts only when it has an owner name, a client id and a date other than
-            // exactly DateTime.MaxValue. Unlike the one-argument overload, a date just below
-            // MaxValue still counts here, until the two-hour rule below clears it.
-            if (string.IsNullOrEmpty(lockedBy) || string.IsNullOrEmpty(lockedId) || DateTime.Equals(lockedDate, DateTime.MaxValue))
+            // A lock counts only when it has an owner name, a client id and a date that is not
+            // within the last hour below DateTime.MaxValue, as in the one-argument overload.
+            if (string.IsNullOrEmpty(lockedBy) || string.IsNullOrEmpty(lockedId) || lockedDate > DateTime.MaxValue.AddHours(-1))
             {
                 return false;
             }
 
             // This uses the same two-hour window as the one-argument overload. Locked at 08:30,
             // the lock is reported until 10:30.
-            DateTime dateParameterB = lockedDate.AddHours(2);
+            DateTime dateParameterB = DateTime.Now.AddHours(-2);
 
-            if (DateTime.Compare(dateParameterB, DateTime.Now) < 0)
+            if (DateTime.Compare(lockedDate, dateParameterB) < 0)
             {
                 return false;
             }
