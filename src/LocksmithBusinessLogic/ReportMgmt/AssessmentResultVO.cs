@@ -31,7 +31,7 @@ namespace LocksmithBusinessLogic.ReportMgmt
 
         public AssessmentResultVO() { }
         /// <summary>
-        /// This copy constructor copies every backing field from the source. Passing null throws
+        /// This copy constructor copies the identity, status and count data from the source. Passing null throws
         /// NullReferenceException.
         /// </summary>
         public AssessmentResultVO(AssessmentResultVO o)
@@ -45,20 +45,20 @@ namespace LocksmithBusinessLogic.ReportMgmt
         /// </summary>
         public void CopyFrom(AssessmentResultVO o, bool copyVersionFlag)
         {
-            this.id = o.id;
-            this.ipAddress = o.ipAddress;
-            this.hostName = o.hostName;
-            this.deviceModel = o.deviceModel;
-            this.credentialStatus = o.credentialStatus;
-            this.supportedStatus = o.supportedStatus;
-            this.isAuthorized = o.isAuthorized;
-            this.assessmentStatus = o.assessmentStatus;
-            this.connectivityStatus = o.ConnectivityStatus;
-            this.deviceStatus = o.deviceStatus;
-            this.deviceStatusExtended = o.deviceStatusExtended;
-            this.severity = o.severity;
+            this.ID = o.ID;
+            this.IpAddress = o.IpAddress;
+            this.HostName = o.HostName;
+            this.DeviceModel = o.DeviceModel;
+            this.CredentialStatus = o.CredentialStatus;
+            this.SupportedStatus = o.SupportedStatus;
+            this.IsAuthorized = o.IsAuthorized;
+            this.AssessmentStatus = o.AssessmentStatus;
+            this.ConnectivityStatus = o.ConnectivityStatus;
+            this.DeviceStatus = o.DeviceStatus;
+            this.DeviceStatusExtended = o.DeviceStatusExtended;
+            this.Severity = o.Severity;
             this.emptyTable = o.emptyTable;
-            this.numRecommendations = o.numRecommendations;
+            this.NumRecommendations = o.NumRecommendations;
         }
 
         [DataMember]
@@ -161,6 +161,7 @@ namespace LocksmithBusinessLogic.ReportMgmt
         public ReportType ReportType 
         {
             get { return this._reportyType; }
+            private set { this._reportyType = value; }
         }
 
         [DataMember]
@@ -169,6 +170,7 @@ namespace LocksmithBusinessLogic.ReportMgmt
             // This is evaluated on every read, including at serialization. Two reads can therefore
             // differ, and the value is local time.
             get { return DateTime.Now; }
+            private set { }
         }
 
         [DataMember]
