@@ -819,14 +819,20 @@ namespace LocksmithBusinessLogic.ReportMgmt
                             policyItemAssessed.Category = this.GetCategory(drPolicyItem["AssessName"].ToString());
                             policyItemAssessed.Reason = null;
 
-                            // Narrows the same shared view to one policy, item and date; the next
+                            // Narrows the same shared view to one policy and item, and rows of
+                            // other dates are skipped below; the next
                             // policy pass sets the filter again, and the last filter stays on the
                             // view after return.
-                            dsChangeList.Tables[0].DefaultView.RowFilter = "PolicyName = '" + drPolicy["PolicyName"].ToString().Replace("'", "''") + "' AND AssessName = '" + drPolicyItem["AssessName"].ToString().Replace("'", "''") + "' AND Date = '" + drPolicyItem["Date"] + "'";
+                            dsChangeList.Tables[0].DefaultView.RowFilter = "PolicyName = '" + drPolicy["PolicyName"].ToString().Replace("'", "''") + "' AND AssessName = '" + drPolicyItem["AssessName"].ToString().Replace("'", "''") + "'";
                             var drchangeList = dsChangeList.Tables[0].DefaultView.ToTable();
 
                             foreach (DataRow drReasonDetail in drchangeList.Rows)
                             {
+                                if (!drReasonDetail["Date"].Equals(drPolicyItem["Date"]))
+                                {
+                                    continue;
+                                }
+
                                 ReasonDetails reasonDetails = new ReasonDetails();
                                 reasonDetails.PolicyItem = drReasonDetail["PolicyItemName"].ToString();
                                 reasonDetails.Reason = (ReasonId)drReasonDetail["ReasonId"];
