@@ -83,7 +83,7 @@ namespace LocksmithBusinessLogic.ReportMgmt
     public class DeviceSummaryReportsResult
     {
         /// <summary>
-        /// The report type is fixed when the object is built and has no setter.
+        /// The report type is fixed when the object is built and has no public setter.
         /// </summary>
         public DeviceSummaryReportsResult(ReportType reportType)
         {
@@ -91,13 +91,13 @@ namespace LocksmithBusinessLogic.ReportMgmt
         }
         ReportType _reportyType;
         [DataMember]
-        public ReportType ReportType { get { return _reportyType; } }
+        public ReportType ReportType { get { return _reportyType; } private set { _reportyType = value; } }
         /// <summary>
         /// Evaluated on every read and serialization, so it gives the local time of that read, not
         /// the time the report was built.
         /// </summary>
         [DataMember]
-        public DateTime ReportDateTime { get { return DateTime.Now; } }
+        public DateTime ReportDateTime { get { return DateTime.Now; } private set { } }
         [DataMember]
         public List<Device> Devices { get; internal set; }
 
