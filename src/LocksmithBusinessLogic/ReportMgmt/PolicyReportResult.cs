@@ -112,6 +112,8 @@ namespace LocksmithBusinessLogic.ReportMgmt
 
         [DataMember]
         public System.DateTime DateExecuted { get; internal set; }
+
+        [DataMember]
         public List<ItemValues> Values { get; internal set; }
     }
 
