@@ -39,6 +39,8 @@ namespace LocksmithBusinessLogic.ReportMgmt.ReportsAsFile
 
             DeviceReportManager deviceReportMgr = new DeviceReportManager();
             DeviceSummaryReportsResult reportsResult = deviceReportMgr.GetDeviceSummaryReports(groupId, reportType);
+            if (reportsResult == null)
+                reportsResult = new DeviceSummaryReportsResult(reportType);
             GroupManager groupManager = new GroupManager();
             IList<LSGroupVO> groups = groupManager.GetGroups();
             // The groupId must match a group returned by GetGroups, otherwise indexing the empty
