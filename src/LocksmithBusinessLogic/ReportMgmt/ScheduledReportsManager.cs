@@ -179,7 +179,7 @@ namespace LocksmithBusinessLogic.ReportMgmt
                     if (!scheduledReportsVO.GroupID.Equals(scheduledTaskVO.ScheduledReportsVO.GroupID))
                     {
                         // Throws an Exception in case the Specified GroupID is not Found.
-                        BizLogicMgr.Instance.GetGroup(scheduledReportsVO.GroupID);
+                        scheduledTaskVO.QueryFilterDeviceVO.GroupName = BizLogicMgr.Instance.GetGroup(scheduledReportsVO.GroupID).Name;
                     }
                 }
 
@@ -192,7 +192,7 @@ namespace LocksmithBusinessLogic.ReportMgmt
                     scheduledTaskVO.ScheduleVO.StartTime = scheduledReportsVO.StartDateTime;
                     scheduledTaskVO.ScheduleVO.RepeatCycle = scheduledReportsVO.RepeatCycle;
                     // The group ID is set on both the report VO and the task filter. The task's
-                    // GroupName is not refreshed here.
+                    // GroupName is refreshed above when the group changed.
                     scheduledTaskVO.QueryFilterDeviceVO.GroupID = scheduledReportsVO.GroupID;
 
                     BizLogicMgr.Instance.SaveTask(scheduledTaskVO, true);
