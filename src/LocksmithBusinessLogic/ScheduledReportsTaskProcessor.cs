@@ -80,15 +80,17 @@ namespace LocksmithBusinessLogic
             if (reportType == ReportType.Remediation)
             {
                 var days = 0;
-                // Daily, weekly and biweekly schedules all look back 7 days and monthly looks back
-                // 30, so a run at noon on the 31st covers from noon on the 1st. An unlisted cycle
-                // gives a zero-length window ending now.
+                // Daily and weekly schedules look back 7 days, biweekly looks back 14 and monthly
+                // looks back 30, so a run at noon on the 31st covers from noon on the 1st. An
+                // unlisted cycle gives a zero-length window ending now.
                 switch (scheduledReportsVO.RepeatCycle)
                 {
                     case Common.RepeatCycle.Daily:
                     case Common.RepeatCycle.Weekly:
-                    case Common.RepeatCycle.Biweekly:
                         days = 7;
+                        break;
+                    case Common.RepeatCycle.Biweekly:
+                        days = 14;
                         break;
                     case Common.RepeatCycle.Monthly:
                         days = 30;
