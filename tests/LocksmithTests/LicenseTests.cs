@@ -222,6 +222,9 @@ namespace LocksmithTests
             update(new InstantOnSettings { EnableInstantOn = true, AuthenticationMode = HdapAuthenticationMode.SerialNumber, EnableAutomaticRemediation = true, PolicyId = valid.PolicyMetaDataVO.ID });
             Assert.Equal(valid.PolicyMetaDataVO.ID, Mgr.ServerConfigVO.ActiveHdapPolicyID);
             update(new InstantOnSettings { EnableInstantOn = false });
+            // Settings without the instant-on flag leave the listener setting as it is.
+            update(new InstantOnSettings { AuthenticationMode = HdapAuthenticationMode.Certificate });
+            Assert.False(new InstantOnSettingsManager().GetInstantOnSettings().Single().EnableInstantOn);
             Assert.Throws<FaultException<FaultNotFound>>(() => Call(s => { s.UpdateInstantOnSettings(Guid.NewGuid(), new InstantOnSettings { EnableInstantOn = false }); return 0; }));
         }
 

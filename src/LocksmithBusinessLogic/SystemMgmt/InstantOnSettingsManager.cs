@@ -153,7 +153,7 @@ namespace LocksmithBusinessLogic.SystemMgmt
                 }
 
                 // If the Instant On setting is false, just reset it
-                serverConfiguration.UseHdapListener = settings.EnableInstantOn.Value;
+                serverConfiguration.UseHdapListener = settings.EnableInstantOn ?? serverConfiguration.UseHdapListener;
 
                 //save changes to serverconfiguration
                 BizLogicMgr.Instance.SaveServerConfig(serverConfiguration, false);
