@@ -487,10 +487,12 @@ namespace LocksmithBusinessLogic.TaskMgmt
                         task.Status = (Common.TaskStatus)Enum.Parse(typeof(Common.TaskStatus), dr["Status"].ToString());
                         task.Name = Convert.ToString(dr["TaskName"]);
                         task.ParentName = Convert.ToString(dr["ParentTaskName"]);
-                        // DateTime.Parse on an empty or DBNull value throws here, so a task with
-                        // no last or next run date is dropped by the catch below.
-                        task.LastRunDate = DateTime.Parse(dr["LastRunDate"].ToString());
-                        task.NextRunDate = DateTime.Parse(dr["NextRunDate"].ToString());
+                        // An empty or DBNull last or next run date is not parsed and keeps its
+                        // default value, so a task that has never run stays in the list.
+                        string lastRunDate = dr["LastRunDate"].ToString();
+                        if (!string.IsNullOrEmpty(lastRunDate)) { task.LastRunDate = DateTime.Parse(lastRunDate); }
+                        string nextRunDate = dr["NextRunDate"].ToString();
+                        if (!string.IsNullOrEmpty(nextRunDate)) { task.NextRunDate = DateTime.Parse(nextRunDate); }
                         task.RunCount = Convert.ToInt32(dr["NumberTimeRun"].ToString());
                         task.StatusMessage = Convert.ToString(dr["StatusMessage"]);
                         task.ErrorMessage = Convert.ToString(dr["ErrorMessage"]);
