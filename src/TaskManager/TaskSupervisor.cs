@@ -239,20 +239,23 @@ namespace TaskManager
         }
 
         /// <summary>
-        /// Checks registration only, not the task's Status, and reads the dictionary without taking
-        /// the lock.
+        /// Checks registration only, not the task's Status, and reads the dictionary under the
+        /// lock.
         /// </summary>
         public Boolean PortListnerIsRunning()
         {
-            foreach (KeyValuePair<LocksmithManager, TaskManagerBase> paraKeyVal in this.taskManagers)
+            lock (taskSupervisorSyncObject)
             {
-                if (paraKeyVal.Key == LocksmithManager.PORT_LISTENER)
+                foreach (KeyValuePair<LocksmithManager, TaskManagerBase> paraKeyVal in this.taskManagers)
                 {
-                    return true;
+                    if (paraKeyVal.Key == LocksmithManager.PORT_LISTENER)
+                    {
+                        return true;
+                    }
                 }
-            }
 
-            return false;
+                return false;
+            }
         }
 
         /// <summary>
@@ -289,9 +292,9 @@ namespace TaskManager
                 // Waits up to 60 seconds for the flag to clear before retrying.
                 this.Wait();
 
-                // The retry call runs the rest of the start sequence itself, and this call then
-                // carries on below as well.
+                // The retry call runs the rest of the start sequence itself, so this call returns.
                 this.StartPortListner(startTaskImmediately, retryCount = retryCount + 1);
+                return;
             }
 
             lock (taskSupervisorSyncObject)
