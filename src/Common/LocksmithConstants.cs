@@ -13,11 +13,5 @@ namespace Common
                 get { return DataConstants.EVENT_SOURCE; }
             }
         }
-
-        public static class General
-        {
-            /// <summary>Process exit code after an error the service cannot go on from.</summary>
-            public const int EXIT_CRITICAL_ERROR = 1;
-        }
     }
 }

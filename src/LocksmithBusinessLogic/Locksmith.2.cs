@@ -94,13 +94,11 @@ namespace LocksmithBusinessLogic
             }
             catch (Exception e)
             {
-                // Any exception not mapped to a fault ends the whole process with exit code -1
-                // after logging it and writing to the event log; the return below is only there to
-                // satisfy the compiler.
+                // Any exception not mapped to a fault is logged, written to the event log and
+                // returned to this caller as an untyped fault.
                 LocksmithLog.ServiceLogger.Error(e.ToString());
                 EventLog.WriteEntry("Contoso JetAdvantage Security Manager", "Unhandled exception: " + e.Message, EventLogEntryType.Error);
-                Environment.Exit(-1);
-                return null;
+                throw new FaultException(new FaultReason(e.Message));
             }
         }
 
@@ -179,11 +177,10 @@ namespace LocksmithBusinessLogic
             catch (Exception e)
             {
                 LocksmithLog.ServiceLogger.Error(e.ToString());
-                // As in the other operations, an unmapped exception stops the whole service
-                // process rather than returning a fault.
+                // As in the other operations, an unmapped exception reaches the caller as an
+                // untyped fault.
                 EventLog.WriteEntry("Contoso JetAdvantage Security Manager", "Unhandled exception: " + e.Message, EventLogEntryType.Error);
-                Environment.Exit(-1);
-                return null;
+                throw new FaultException(new FaultReason(e.Message));
             }
         }
 
@@ -198,7 +195,7 @@ namespace LocksmithBusinessLogic
         public ScheduledTaskVO CreateTask(ScheduledTaskVO taskVO)
         {
             // The initial empty VO is never returned, because every path either replaces it or
-            // throws or exits.
+            // throws.
             ScheduledTaskVO returnVO = new ScheduledTaskVO();
             try
             {
@@ -338,8 +335,7 @@ namespace LocksmithBusinessLogic
                 // Unmapped exceptions end the process, so a null return never reaches the caller.
                 LocksmithLog.ServiceLogger.Error(e.ToString());
                 EventLog.WriteEntry("Contoso JetAdvantage Security Manager", "Unhandled exception: " + e.Message, EventLogEntryType.Error);
-                Environment.Exit(-1);
-                return null;
+                throw new FaultException(new FaultReason(e.Message));
             }
         }  
 
@@ -414,11 +410,10 @@ namespace LocksmithBusinessLogic
             }
             catch (Exception e)
             {
-                // An unmapped failure here also ends the process; the method has no value to
-                // return.
+                // An unmapped failure here also reaches the caller as an untyped fault.
                 LocksmithLog.ServiceLogger.Error(e.ToString());
                 EventLog.WriteEntry("Contoso JetAdvantage Security Manager", "Unhandled exception: " + e.Message, EventLogEntryType.Error);
-                Environment.Exit(-1);
+                throw new FaultException(new FaultReason(e.Message));
             }
         }
 
@@ -497,10 +492,10 @@ namespace LocksmithBusinessLogic
             }
             catch (Exception e)
             {
-                // An unmapped failure terminates the process instead of reaching the caller.
+                // An unmapped failure reaches the caller as an untyped fault.
                 LocksmithLog.ServiceLogger.Error(e.ToString());
                 EventLog.WriteEntry("Contoso JetAdvantage Security Manager", "Unhandled exception: " + e.Message, EventLogEntryType.Error);
-                Environment.Exit(-1);
+                throw new FaultException(new FaultReason(e.Message));
             }
         }
         #endregion

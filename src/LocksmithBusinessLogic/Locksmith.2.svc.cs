@@ -195,7 +195,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(e.ToString());
                 EventLog.WriteEntry("Fabrikam Print Guard", "Unhandled exception: " + e.Message, EventLogEntryType.Error);
-                Environment.Exit(-1);
+                throw new FaultException(new FaultReason(e.Message));
             }
         }
         
@@ -295,7 +295,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(e.ToString());
                 EventLog.WriteEntry("Fabrikam Print Guard", "Unhandled exception: " + e.Message, EventLogEntryType.Error);
-                Environment.Exit(-1);
+                throw new FaultException(new FaultReason(e.Message));
             }
         }
 
@@ -393,7 +393,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(e.ToString());
                 EventLog.WriteEntry("Fabrikam Print Guard", "Unhandled exception: " + e.Message, EventLogEntryType.Error);
-                Environment.Exit(-1);
+                throw new FaultException(new FaultReason(e.Message));
             }
         }
 		
@@ -452,8 +452,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(e.ToString());
                 EventLog.WriteEntry("Fabrikam Print Guard", "Unhandled exception: " + e.Message, EventLogEntryType.Error);
-                Environment.Exit(-1);
-                return false;
+                throw new FaultException(new FaultReason(e.Message));
             }
 
         }
@@ -557,9 +556,7 @@ namespace LocksmithBusinessLogic
                 
 				EventLog.WriteEntry("Fabrikam Print Guard", "WCF TestRemediationRecommendations Unhandled exception: " + e.Message, EventLogEntryType.Error);
                 
-				Environment.Exit(-1);
-                
-				return deviceId;
+				throw new FaultException(new FaultReason(e.Message));
 			}
 		}
     }    

@@ -147,7 +147,7 @@ namespace LocksmithBusinessLogic
             catch (Exception ex)
             {   LocksmithLog.ServiceLogger.Error(ex.ToString());
                 EventLog.WriteEntry("Fleet Policy Service", "Unhandled exception: " + ex.Message, EventLogEntryType.Error);
-                System.Environment.Exit(-1);
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
 
@@ -258,7 +258,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
                 EventLog.WriteEntry("Fleet Policy Service", "Unhandled exception: " + ex.Message, EventLogEntryType.Error);
-                System.Environment.Exit(-1);
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
 
@@ -385,7 +385,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
                 EventLog.WriteEntry("Fleet Policy Service", "Unhandled exception: " + ex.Message, EventLogEntryType.Error);
-                System.Environment.Exit(-1);
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
 
@@ -477,8 +477,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
                 EventLog.WriteEntry("Fleet Policy Service", "Unhandled exception: " + ex.Message, EventLogEntryType.Error);
-                System.Environment.Exit(-1);
-                return null; //wont hit
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
 
@@ -564,8 +563,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
                 EventLog.WriteEntry("Fleet Policy Service", "Unhandled exception: " + ex.Message, EventLogEntryType.Error);
-                System.Environment.Exit(-1);
-                return 0; //wont hit
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
 
@@ -631,8 +629,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
                 EventLog.WriteEntry("Fleet Policy Service", "Unhandled exception: " + ex.Message, EventLogEntryType.Error);
-                System.Environment.Exit(-1);
-                return null; //wont hit
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
 

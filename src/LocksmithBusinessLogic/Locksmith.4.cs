@@ -84,7 +84,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(e.ToString());
                 System.Diagnostics.EventLog.WriteEntry("HP JetAdvantage Security Manager", "Unhandled exception: " + e.Message, System.Diagnostics.EventLogEntryType.Error);
-                Environment.Exit(-1); return null;
+                throw new FaultException(new FaultReason(e.Message));
             }
         }
 
@@ -160,7 +160,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(e.ToString());
                 System.Diagnostics.EventLog.WriteEntry("HP JetAdvantage Security Manager", "Unhandled exception: " + e.Message, System.Diagnostics.EventLogEntryType.Error);
-                Environment.Exit(-1);
+                throw new FaultException(new FaultReason(e.Message));
             }
         }
                 
@@ -239,7 +239,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(e.ToString());
                 System.Diagnostics.EventLog.WriteEntry("HP JetAdvantage Security Manager", "Unhandled exception: " + e.Message, System.Diagnostics.EventLogEntryType.Error);
-                Environment.Exit(-1); return null;
+                throw new FaultException(new FaultReason(e.Message));
             }
 
         }
@@ -307,7 +307,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(e.ToString());
                 System.Diagnostics.EventLog.WriteEntry("HP JetAdvantage Security Manager", "Unhandled exception: " + e.Message, System.Diagnostics.EventLogEntryType.Error);
-                Environment.Exit(-1); return null;
+                throw new FaultException(new FaultReason(e.Message));
             }
 
         }
@@ -375,7 +375,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(e.ToString());
                 System.Diagnostics.EventLog.WriteEntry("HP JetAdvantage Security Manager", "Unhandled exception: " + e.Message, System.Diagnostics.EventLogEntryType.Error);
-                Environment.Exit(-1); return null;
+                throw new FaultException(new FaultReason(e.Message));
             }
 
         }
@@ -443,7 +443,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(e.ToString());
                 System.Diagnostics.EventLog.WriteEntry("HP JetAdvantage Security Manager", "Unhandled exception: " + e.Message, System.Diagnostics.EventLogEntryType.Error);
-                Environment.Exit(-1); return null;
+                throw new FaultException(new FaultReason(e.Message));
             }
 
         }
@@ -520,7 +520,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(e.ToString());
                 System.Diagnostics.EventLog.WriteEntry("HP JetAdvantage Security Manager", "Unhandled exception: " + e.Message, System.Diagnostics.EventLogEntryType.Error);
-                Environment.Exit(-1); return null;
+                throw new FaultException(new FaultReason(e.Message));
             }
         }  
 

@@ -140,8 +140,7 @@ namespace LocksmithBusinessLogic
             {
                 ServiceLogger.Error(ex.ToString());
                 System.Diagnostics.EventLog.WriteEntry(Common.LocksmithConstants.MetaDataConstants.SERVICE_NAME, "Unhandled exception: " + ex.Message, System.Diagnostics.EventLogEntryType.Error);
-                // Environment.Exit will throw CER alarm - CCPSDK-9
-                System.Environment.Exit(Common.LocksmithConstants.General.EXIT_CRITICAL_ERROR);
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
 
@@ -252,11 +251,7 @@ namespace LocksmithBusinessLogic
             {
                 ServiceLogger.Error(ex.ToString());
                 System.Diagnostics.EventLog.WriteEntry(Common.LocksmithConstants.MetaDataConstants.SERVICE_NAME, "Unhandled exception: " + ex.Message, System.Diagnostics.EventLogEntryType.Error);
-                // Environment.Exit will throw CER alarm - CCPSDK-9
-                System.Environment.Exit(Common.LocksmithConstants.General.EXIT_CRITICAL_ERROR);
-                // Environment.Exit does not return, but the compiler needs a return on this path
-                // because the method has a value.
-                return null;
+                throw new FaultException(new FaultReason(ex.Message));
             }
 
         }
@@ -394,11 +389,7 @@ namespace LocksmithBusinessLogic
             {
                 ServiceLogger.Error(ex.ToString());
                 System.Diagnostics.EventLog.WriteEntry(Common.LocksmithConstants.MetaDataConstants.SERVICE_NAME, "Unhandled exception: " + ex.Message, System.Diagnostics.EventLogEntryType.Error);
-                // Environment.Exit will throw CER alarm - CCPSDK-9
-                System.Environment.Exit(Common.LocksmithConstants.General.EXIT_CRITICAL_ERROR);
-                // Environment.Exit does not return, but this return is still needed for the method
-                // to compile.
-                return null;
+                throw new FaultException(new FaultReason(ex.Message));
             }
 
 
@@ -475,11 +466,7 @@ namespace LocksmithBusinessLogic
             {
                 ServiceLogger.Error(ex.ToString());
                 System.Diagnostics.EventLog.WriteEntry(Common.LocksmithConstants.MetaDataConstants.SERVICE_NAME, "Unhandled exception: " + ex.Message, System.Diagnostics.EventLogEntryType.Error);
-                // Environment.Exit will throw CER alarm - CCPSDK-9
-                System.Environment.Exit(Common.LocksmithConstants.General.EXIT_CRITICAL_ERROR);
-                // Environment.Exit does not return, but this return is still needed for the method
-                // to compile.
-                return null;
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
     }

@@ -165,10 +165,7 @@ namespace LocksmithBusinessLogic
                 LocksmithLog.ServiceLogger.Error(e.ToString());
                 EventLog.WriteEntry("HP JetAdvantage Security Manager", "Unhandled exception: " + e.Message, EventLogEntryType.Error);
 
-                // Environment.Exit does not return. The return statement after it only satisfies
-                // the compiler's rule that every path returns a value.
-                Environment.Exit(-1);
-                return null;
+                throw new FaultException(new FaultReason(e.Message));
             }
         }
 
@@ -282,7 +279,7 @@ namespace LocksmithBusinessLogic
 
                 // The process ends here, and the Debug line that marks completion is never written
                 // for this call.
-                Environment.Exit(-1);
+                throw new FaultException(new FaultReason(e.Message));
             }
         }
         #endregion
@@ -374,9 +371,7 @@ namespace LocksmithBusinessLogic
                 LocksmithLog.ServiceLogger.Error(e.ToString());
                 EventLog.WriteEntry("HP JetAdvantage Security Manager", "Unhandled exception: " + e.Message, EventLogEntryType.Error);
 
-                // Environment.Exit does not return. The null return only satisfies the compiler.
-                Environment.Exit(-1);
-                return null;
+                throw new FaultException(new FaultReason(e.Message));
             }
         }
 
@@ -462,8 +457,8 @@ namespace LocksmithBusinessLogic
                 LocksmithLog.ServiceLogger.Error(e.ToString());
                 EventLog.WriteEntry("HP JetAdvantage Security Manager", "Unhandled exception: " + e.Message, EventLogEntryType.Error);
                 
-                // The process exits here for any exception that has no specific catch.
-                Environment.Exit(-1);
+                // Any exception that has no specific catch is returned as an untyped fault.
+                throw new FaultException(new FaultReason(e.Message));
             }
         }
 
@@ -548,9 +543,9 @@ namespace LocksmithBusinessLogic
                 LocksmithLog.ServiceLogger.Error(e.ToString());
                 EventLog.WriteEntry("HP JetAdvantage Security Manager", "Unhandled exception: " + e.Message, EventLogEntryType.Error);
 
-                // Any other exception ends the service process after it is written to the service
-                // log and the event log.
-                Environment.Exit(-1);
+                // Any other exception is returned as an untyped fault after it is written to the
+                // service log and the event log.
+                throw new FaultException(new FaultReason(e.Message));
             }
         }
 

@@ -113,12 +113,10 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
                 EventLog.WriteEntry("Fleet Policy Service", "Unhandled exception: " + ex.Message, EventLogEntryType.Error);
-                // Any exception not matched by a typed catch above ends the whole service process
-                // with exit code -1, not just this call. It is first written to the service log
-                // and to the Windows event log under "Fleet Policy Service". A new exception type
-                // from BizLogicMgr therefore takes the service down unless a matching catch is
-                // added to every operation.
-                Environment.Exit(-1);
+                // Any exception not matched by a typed catch above is returned to this caller as
+                // an untyped fault. It is first written to the service log and to the Windows
+                // event log under "Fleet Policy Service".
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
 
@@ -196,10 +194,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
                 EventLog.WriteEntry("Fleet Policy Service", "Unhandled exception: " + ex.Message, EventLogEntryType.Error);
-                Environment.Exit(-1);
-                // Environment.Exit does not return, so this line never runs. It is here only
-                // because a method with a return value needs every path to end in a return.
-                return null;
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
 
@@ -245,8 +240,8 @@ namespace LocksmithBusinessLogic
                 // The true argument is fixed for this service entry point.
                 vo = BizLogicMgr.Instance.ImportDevicesXML(entries, groupID, true);
                 // vo is dereferenced here, so BizLogicMgr must return a non-null result. A null
-                // would raise NullReferenceException, which reaches the catch-all and exits the
-                // process.
+                // would raise NullReferenceException, which reaches the catch-all and is
+                // returned as an untyped fault.
                 LocksmithLog.ServiceLogger.Debug("WCF - ImportDevices - completed returning: " + vo.DebugInfo());
                 return vo;
             }
@@ -282,8 +277,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
                 EventLog.WriteEntry("Fleet Policy Service", "Unhandled exception: " + ex.Message, EventLogEntryType.Error);
-                Environment.Exit(-1);
-                return null;
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
 
@@ -317,7 +311,7 @@ namespace LocksmithBusinessLogic
 
                 // GetSerialNumberFilters has no FaultInvalidArgument contract and no
                 // ArgumentException catch. An ArgumentException from below therefore falls through
-                // to the catch-all and exits the process.
+                // to the catch-all and is returned as an untyped fault.
                 filterStr = BizLogicMgr.Instance.GetSerialNumberFilters();
                 // The whole filter string is written to the debug log, so the log grows with the
                 // size of the filter list.
@@ -349,8 +343,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
                 EventLog.WriteEntry("Fleet Policy Service", "Unhandled exception: " + ex.Message, EventLogEntryType.Error);
-                Environment.Exit(-1);
-                return null;
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
 
@@ -380,7 +373,7 @@ namespace LocksmithBusinessLogic
 
                 // ClearSerialNumberFilters, GetRootGroups and SaveSerialNumberFilters take no
                 // arguments that can be missing or have no validation fault. Any exception outside
-                // the typed list ends the process.
+                // the typed list is returned as an untyped fault.
                 BizLogicMgr.Instance.ClearSerialNumberFilters();
                 LocksmithLog.ServiceLogger.Debug("WCF - ClearSerialNumberFilters - completed returning: ");
 
@@ -410,7 +403,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
                 EventLog.WriteEntry("Fleet Policy Service", "Unhandled exception: " + ex.Message, EventLogEntryType.Error);
-                Environment.Exit(-1);
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
 
@@ -487,7 +480,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
                 EventLog.WriteEntry("Fleet Policy Service", "Unhandled exception: " + ex.Message, EventLogEntryType.Error);
-                Environment.Exit(-1);
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
 
@@ -543,8 +536,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
                 EventLog.WriteEntry("Fleet Policy Service", "Unhandled exception: " + ex.Message, EventLogEntryType.Error);
-                Environment.Exit(-1);
-                return null;
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
         /// <summary>
@@ -614,9 +606,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
                 EventLog.WriteEntry("Fleet Policy Service", "Unhandled exception: " + ex.Message, EventLogEntryType.Error);
-                Environment.Exit(-1);
-                return null;
-
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
     }

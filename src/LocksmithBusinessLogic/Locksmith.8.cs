@@ -99,11 +99,11 @@ namespace LocksmithBusinessLogic
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
 				// The event source name is fixed here and in every other handler; writing under it
 				// fails if that source is not registered on the host, which would throw out of
-				// this catch before the process exits.
+				// this catch before the fault is thrown.
 				EventLog.WriteEntry("Northwind JetAdvantage Security Manager", "Unhandled exception: " + ex.Message,EventLogEntryType.Error);
                 // Any exception not mapped to a typed fault is returned to this caller as an
                 // untyped fault; a new expected error type needs its own catch above this one.
-                throw new FaultException(new FaultReason("Unhandled exception - GetGroup"));
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
 
@@ -170,8 +170,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
 				EventLog.WriteEntry("Northwind JetAdvantage Security Manager", "Unhandled exception: " + ex.Message,EventLogEntryType.Error);
-                Environment.Exit(-1);
-                return null;
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
         
@@ -241,10 +240,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
 				EventLog.WriteEntry("Northwind JetAdvantage Security Manager", "Unhandled exception: " + ex.Message,EventLogEntryType.Error);
-                // After Exit the assignment is not reached in practice; resultsSet stays null on
-                // this path either way.
-                Environment.Exit(-1);
-                resultsSet = null;
+                throw new FaultException(new FaultReason(ex.Message));
             }
 
 
@@ -332,7 +328,7 @@ namespace LocksmithBusinessLogic
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
 				EventLog.WriteEntry("Northwind JetAdvantage Security Manager", "Unhandled exception: " + ex.Message,EventLogEntryType.Error);
 
-                Environment.Exit(-1);
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
 
@@ -418,8 +414,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
 				EventLog.WriteEntry("Northwind JetAdvantage Security Manager", "Unhandled exception: " + ex.Message,EventLogEntryType.Error);
-                Environment.Exit(-1);
-                return null;
+                throw new FaultException(new FaultReason(ex.Message));
             }
 
         }
@@ -507,10 +502,7 @@ namespace LocksmithBusinessLogic
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
 				    EventLog.WriteEntry("Northwind JetAdvantage Security Manager", "Unhandled exception: " + ex.Message,EventLogEntryType.Error);
 
-                Environment.Exit(-1);
-
-                // As in GetDevicesForGroup, this only matters if Exit were to return.
-                retGroupVO = null;
+                throw new FaultException(new FaultReason(ex.Message));
             }
             return retGroupVO;
         }

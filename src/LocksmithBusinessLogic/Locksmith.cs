@@ -114,19 +114,15 @@ namespace LocksmithBusinessLogic
             }
             catch (Exception ex)
             {               
-                // Anything not mapped above is treated as fatal. It is logged, written to the
-                // Windows event log under "Fleet Guard Service", and then the whole service
-                // process is terminated with exit code -1.
+                // Anything not mapped above is logged, written to the Windows event log under
+                // "Fleet Guard Service", and then returned to this caller as an untyped fault.
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
 
-                // The event log entry is written before the exit, so the failure is recorded
+                // The event log entry is written before the fault, so the failure is recorded
                 // outside log4net as well. It holds only the exception message; the full text goes
                 // to the service log on the line above.
                 EventLog.WriteEntry("Fleet Guard Service", "Unhandled exception: " + ex.Message, EventLogEntryType.Error);
-                Environment.Exit(-1);
-                // Environment.Exit does not return, so this line is never reached. It exists
-                // because the compiler requires every code path to return a value.
-                return null;
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
         #endregion //CIC Reporting
@@ -190,8 +186,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
                 EventLog.WriteEntry("Fleet Guard Service", "Unhandled exception: " + ex.Message, EventLogEntryType.Error);
-                Environment.Exit(-1);
-                return null;
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
         #endregion //Certificate Authorities
@@ -252,8 +247,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
                 EventLog.WriteEntry("Fleet Guard Service", "Unhandled exception: " + ex.Message, EventLogEntryType.Error);
-                Environment.Exit(-1);
-                return null;
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
 
@@ -344,8 +338,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
                 EventLog.WriteEntry("Fleet Guard Service", "Unhandled exception: " + ex.Message, EventLogEntryType.Error);
-                // This method returns void, so no dummy return follows the exit.
-                Environment.Exit(-1);
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
 
@@ -443,8 +436,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
                 EventLog.WriteEntry("Fleet Guard Service", "Unhandled exception: " + ex.Message, EventLogEntryType.Error);
-                Environment.Exit(-1);
-                return null;
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
 
@@ -533,8 +525,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
                 EventLog.WriteEntry("Fleet Guard Service", "Unhandled exception: " + ex.Message, EventLogEntryType.Error);
-                Environment.Exit(-1);
-                return null;
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
 
@@ -623,8 +614,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
                 EventLog.WriteEntry("Fleet Guard Service", "Unhandled exception: " + ex.Message, EventLogEntryType.Error);
-                Environment.Exit(-1);
-                return null;
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
 

@@ -32,7 +32,7 @@ namespace LocksmithBusinessLogic
         public void ClearDeviceRecommendations(List<Guid> guidList)
         {
             // Every failure inside this block is either turned into a typed fault declared on the
-            // operation or, through the final catch, ends the process.
+            // operation or, through the final catch, returned as an untyped fault.
             try
             {
                 // A null list is logged as a count of 0, so this line runs before the argument
@@ -125,10 +125,10 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
                 EventLog.WriteEntry("Printer Fleet Guard", "Unhandled exception: " + ex.Message, EventLogEntryType.Error);
-                // Any exception not mapped to a fault above ends the whole service process after
+                // Any exception not mapped to a fault above is returned as an untyped fault after
                 // logging it and writing to the Windows event log, so new failure types from the
-                // business layer need their own catch block to reach the client as a fault.
-                Environment.Exit(-1);
+                // business layer need their own catch block to reach the client as a typed fault.
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
         #endregion
@@ -218,8 +218,9 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
                 EventLog.WriteEntry("Printer Fleet Guard", "Unhandled exception: " + ex.Message, EventLogEntryType.Error);
-                // As in the other operations, any exception not mapped above ends the process.
-                Environment.Exit(-1);
+                // As in the other operations, any exception not mapped above is returned as an
+                // untyped fault.
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
 
@@ -306,7 +307,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
                 EventLog.WriteEntry("Printer Fleet Guard", "Unhandled exception: " + ex.Message, EventLogEntryType.Error);
-                Environment.Exit(-1);
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
 
@@ -389,7 +390,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
                 EventLog.WriteEntry("Printer Fleet Guard", "Unhandled exception: " + ex.Message, EventLogEntryType.Error);
-                Environment.Exit(-1);
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
 
@@ -473,7 +474,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
                 EventLog.WriteEntry("Printer Fleet Guard", "Unhandled exception: " + ex.Message, EventLogEntryType.Error);
-                Environment.Exit(-1);
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
 
@@ -602,10 +603,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
                 EventLog.WriteEntry("Printer Fleet Guard", "Unhandled exception: " + ex.Message, EventLogEntryType.Error);
-                Environment.Exit(-1);
-                // This return is only needed for the compiler, because the process has already
-                // been told to exit.
-                return null;
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
         #endregion

@@ -148,7 +148,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
                 EventLog.WriteEntry(Constants.SRV_NAME, "Unhandled exception: " + ex.Message, EventLogEntryType.Error);
-                Environment.Exit(-1);
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
 
@@ -240,8 +240,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
                 EventLog.WriteEntry(Constants.SRV_NAME, "Unhandled exception: " + ex.Message, EventLogEntryType.Error);
-                Environment.Exit(-1);
-                return false;
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
 
@@ -310,8 +309,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
                 EventLog.WriteEntry(Constants.SRV_NAME, "Unhandled exception: " + ex.Message, EventLogEntryType.Error);
-                Environment.Exit(-1);
-                return null;
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
 
@@ -369,7 +367,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
                 EventLog.WriteEntry(Constants.SRV_NAME, "Unhandled exception: " + ex.Message, EventLogEntryType.Error);
-                Environment.Exit(-1);
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
 
@@ -420,8 +418,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
                 EventLog.WriteEntry(Constants.SRV_NAME, "Unhandled exception: " + ex.Message, EventLogEntryType.Error);
-                Environment.Exit(-1);
-                return false;
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
 
@@ -472,8 +469,7 @@ namespace LocksmithBusinessLogic
             {
                 LocksmithLog.ServiceLogger.Error(ex.ToString());
                 EventLog.WriteEntry(Constants.SRV_NAME, "Unhandled exception: " + ex.Message, EventLogEntryType.Error);
-                Environment.Exit(-1);
-                return false;
+                throw new FaultException(new FaultReason(ex.Message));
             }
         }
 

@@ -311,6 +311,9 @@ namespace LocksmithTests
             Guid groupID, policyID;
             NewGroupAndPolicy(out groupID, out policyID, device);
             Assert.Throws<FaultException<FaultInvalidArgument>>(() => client.TestExecuteTaskNow(new List<Guid>(), policyID, TaskJob.Check));
+            // An error no catch maps (an unknown policy) reaches the caller as a fault and the service goes on.
+            Assert.ThrowsAny<FaultException>(() => client.TestRemediationRecommendations(Guid.NewGuid(), "198.51.100.7", Credentials()));
+            Assert.True(client.Ping());
             using (new HoldLicences())
             {
                 client.TestExecuteTaskNow(new List<Guid> { device }, policyID, TaskJob.Check);
