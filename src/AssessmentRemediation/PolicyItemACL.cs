@@ -42,6 +42,7 @@ namespace AssessmentRemediation
 
             foreach (DeviceItem deviceItem in DeviceItems)
             {
+                validationResult = new PolicyItemAssessmentResult();
                 // Get a device value for a device item based on the device item parsing
                 // information.  Each device item can provide a different value from the
                 // same DatResponse for the device

@@ -46,6 +46,7 @@ namespace AssessmentRemediation
                     LabelValue bestValue = null;
                     foreach (DeviceItem di in assessmentDeviceItems)
                     {
+                        validationResult = new PolicyItemAssessmentResult();
                         DeviceValue deviceValue = di.GetDeviceValue(response);
                         if (DeviceValueStatusType.Success == deviceValue.ValueStatus)
                         {
