@@ -71,6 +71,7 @@ namespace AssessmentRemediation
             string firmwareSrc;
             PolicyLabel firmwareIndexPath;
             string firmwareIndexPathVal;
+            FirmwareType indexFileImageType;
             // MvType is read only to recognise a Kyocera device when the firmware values could not
             // be read.
             ItemId mvtypeid = new ItemId("MvType");
@@ -81,7 +82,8 @@ namespace AssessmentRemediation
             response.TryMcoValue(mvtypeid, out resultCode, out resultReason, out identified, out mvtypedevice);
             string hpWebURL;
 
-            // Only the source option, the index path and the web URL differ between the two modes.
+            // Only the source option, the index path, the web URL and the index file's image type differ
+            // between the two modes.
             // Everything after this point is shared code that branches on Identity.Name again
             // where needed.
             if (Identity.Name.Equals(PL_CHECK_FOR_LATEST_FIRMWARE))
@@ -89,12 +91,14 @@ namespace AssessmentRemediation
                 firmwareSrcPolicyLabel = policy.GetPolicyLabelInstance(new ItemId(PL_LATEST_FW_SRC_OPTION));
                 firmwareIndexPath = policy.GetPolicyLabelInstance(new ItemId(PL_FW_IDX_PATH));
                 hpWebURL = DataConstants.PRINTER_FW_URL;
+                indexFileImageType = FirmwareType.DEVICE_FIRMWARE;
             }
             else
             {
                 firmwareSrcPolicyLabel = policy.GetPolicyLabelInstance(new ItemId(PL_LATEST_NW_FW_SRC_OPTION));
                 firmwareIndexPath = policy.GetPolicyLabelInstance(new ItemId(PL_NW_FW_IDX_PATH));
                 hpWebURL = DataConstants.JD_FW_URL;
+                indexFileImageType = FirmwareType.JETDIRECT_FIRMWARE;
             }
             // The source option is compared below against "hpweb" and "best". Any other value,
             // including an empty one, goes to the local-file-only path.
@@ -248,7 +252,7 @@ namespace AssessmentRemediation
 
                         if (!getFromWebSucceded && firmwareSrc.Equals("best"))
                         {
-                            GetFirmwareFromFile(firmwareIndexPathVal, Identity.Name.Equals(PL_CHECK_FOR_LATEST_FIRMWARE) ? FirmwareType.DEVICE_FIRMWARE : FirmwareType.JETDIRECT_FIRMWARE, ref firmwareDetailsFromWeb, ref deviceFirmwareIdxFileInfo, ref getFromFileSucceded);
+                            GetFirmwareFromFile(firmwareIndexPathVal, indexFileImageType, ref firmwareDetailsFromWeb, ref deviceFirmwareIdxFileInfo, ref getFromFileSucceded);
                             if (!getFromFileSucceded)
                             {
                                 //Since the index file is unavailable now
@@ -276,7 +280,7 @@ namespace AssessmentRemediation
 
                         // Every source option other than "hpweb" and "best" reads the configured
                         // local index file only.
-                        GetFirmwareFromFile(firmwareIndexPathVal, Identity.Name.Equals(PL_CHECK_FOR_LATEST_FIRMWARE) ? FirmwareType.DEVICE_FIRMWARE : FirmwareType.JETDIRECT_FIRMWARE, ref firmwareDetailsFromWeb, ref deviceFirmwareIdxFileInfo, ref getFromFileSucceded);
+                        GetFirmwareFromFile(firmwareIndexPathVal, indexFileImageType, ref firmwareDetailsFromWeb, ref deviceFirmwareIdxFileInfo, ref getFromFileSucceded);
                     }
 
                     // New index data has arrived from the web or the file. The stored rows are
