@@ -41,13 +41,15 @@ namespace AssessmentRemediation
                     }
                 }
 
-                // Passed always yields a recommendation here, whatever the server setting, while
-                // Failed and any status not listed yields none.
+                // Error states, failures, and Passed when passed recommendations are enabled, get
+                // a recommendation.
                 if ((Status == RecommendationAssessmentStatus.CertificateExpirationParseFailure) ||
                     (Status == RecommendationAssessmentStatus.PasswordDecryptError) ||
                     (Status == RecommendationAssessmentStatus.InternalApplicationError) ||
                     (Status == RecommendationAssessmentStatus.DataNotFoundOnDevice) ||
-                    (Status == RecommendationAssessmentStatus.Passed))
+                    (Status == RecommendationAssessmentStatus.Failed) || (Status == RecommendationAssessmentStatus.Noncompliant) ||
+                    (Status == RecommendationAssessmentStatus.ManualReviewRequired) ||
+                    ((Status == RecommendationAssessmentStatus.Passed) && (BizLogicMgr.Instance.ServerConfig.GeneratePassedRecommendations)))
                 {
                     // No actions are collected, so firmware recommendations never carry
                     // remediation actions.

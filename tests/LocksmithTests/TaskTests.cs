@@ -169,6 +169,11 @@ namespace LocksmithTests
             Guid device = AddLicensedDevice(client, "198.51.100.1");
             Guid groupID, policyID;
             NewGroupAndPolicy(out groupID, out policyID, device);
+            // The firmware check against the index stand-in, which lists newer firmware for the device.
+            PolicyVO policy = BizLogicMgr.Instance.GetPolicyUI(policyID, true, true, "test", "test", out State state, out PolicyState policyState);
+            policy.PolicyXML = ReplaceInLabel(new PolicyFramework.Policy(policy).PolicyXml, "PLCheckForLatestFirmware", "<policy:Included>false", "<policy:Included>true");
+            BizLogicMgr.Instance.SavePolicy(policy, "test", "test", true, false, false, true, false);
+            DataConstants.PRINTER_FW_URL = new Uri(Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../stubs/FirmwareIndex/PrinterFirmwareIndex.xml"))).AbsoluteUri;
             ScheduledTaskVO task;
             using (new HoldLicences())
             {
@@ -183,6 +188,7 @@ namespace LocksmithTests
             Assert.Equal(ReasonId.ValuesNotEqual, reason("AISecureFileEraseMode").ReasonId);
             Assert.Equal(ReasonStatus.RemediationRecommended, reason("AISecureFileEraseMode").AssessmentStatus);
             Assert.Equal(ReasonId.Password_DefaultPasswordsNotAllowed, reason("AIUnifiedPassword").ReasonId);
+            Assert.Equal(ReasonId.LATEST_FIRMWARE_CHECK_NEWERVER_AVAILABLE, reason("AICheckForLatestFirmware").ReasonId);
             Assert.All(recommendations, r => Assert.Equal(RecommendationState.PolicyExistsPerformManualRemediation, r.RecommendationState));
 
             Assert.Equal(recommendations.Count, client.GetRecommendationDataSet(RecommendationFilter(device), false).Tables[0].Rows.Count);
