@@ -75,8 +75,8 @@ namespace AssessmentRemediation
                             isPassAssessment = true;
                         }
 
-                        // Unlike the password items of the other classes, a filtered result keeps
-                        // its status, so it still raises the item's status and severity below.
+                        // As in the password items of the other classes, a filtered result counts
+                        // as passed; only its severity still raises the item's severity below.
                         if (isPassAssessment)
                         {
                             //get all actions
@@ -90,6 +90,10 @@ namespace AssessmentRemediation
                             {
                                 this.reasons.AddRange(result.Reasons);
                             }
+                        }
+                        else
+                        {
+                            result.Status = RecommendationAssessmentStatus.Passed;
                         }
                         this.UpdateStatus(result.Status, result.Severity);
                     }
