@@ -37,6 +37,7 @@ namespace AssessmentRemediation
             {
                 if (deviceItem.IsAssessmentItem)
                 {
+                    result = new PolicyItemAssessmentResult();
                     DeviceValue deviceValue = deviceItem.GetDeviceValue(response);
 
                     if (deviceValue.ValueStatus == ValueStatus.Valid)
@@ -66,9 +67,8 @@ namespace AssessmentRemediation
                         ProcessDeviceValueFailureResult(deviceValue, policyLabel, result);
                     }
 
-                    // Reasons[0] is the first device item's reason, because the result is shared
-                    // across device items. A later item's failure does not trigger remediation
-                    // here.
+                    // Reasons[0] is this device item's reason, as the result is recreated for each
+                    // device item.
                     if (ReasonStatus.FailRemediate == result.Reasons[0].AssessmentStatus)
                     {
                         // Remediation is added only when the caller allows it and the label

@@ -28,6 +28,7 @@ namespace AssessmentRemediation
 
             foreach (DeviceItem deviceItem in DeviceItems)
             {
+                result = new PolicyItemAssessmentResult();
                 DeviceValue deviceValue = deviceItem.GetDeviceValue(response);
 
                 if (deviceValue.ValueStatus == ValueStatus.Valid)
@@ -67,8 +68,8 @@ namespace AssessmentRemediation
                     ProcessDeviceValueFailureResult(deviceValue, policyLabel, result);
                 }
 
-                // The result is shared across device items, so a Fail from an earlier item can add
-                // remediation for later items too.
+                // The result is recreated for each device item, so only this item's Fail adds its
+                // remediation.
                 if (RecommendationAssessmentStatus.Fail == result.Status)
                 {
                     if (allowRemediation && RemediationType.Enforced == policyLabel.Remediation)

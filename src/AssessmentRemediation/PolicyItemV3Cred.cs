@@ -39,11 +39,12 @@ namespace AssessmentRemediation
             PolicyLabel policyLabel = policy.GetPolicyLabelInstance(Identity);
             PolicyItemAssessmentResult result = new PolicyItemAssessmentResult();
             result.Severity = policyLabel.Severity;
-            // One itemResult is reused for every device item, so its status and reasons carry over
-            // between iterations.
+            // This result is recreated for each device item, so each item's status and reasons
+            // are assessed on their own.
             PolicyItemAssessmentResult itemResult = new PolicyItemAssessmentResult();
             foreach (DeviceItem deviceItem in DeviceItems)
             {
+                itemResult = new PolicyItemAssessmentResult();
                 // What value does the device have for this policy item
                 DeviceValue deviceValue = deviceItem.GetDeviceValue(response);
                 if (deviceValue.ValueStatus == DeviceValue.DeviceValueStatus.Success)
