@@ -372,16 +372,15 @@ namespace LocksmithBusinessLogic
                             printer.ModelName ?? "", printer.MacAddress ?? "", printer.IPv4Address, hostname,
                             printer.HostName, Guid.Empty, true, true, false, out isLicensed);
 
-                        newDevice.DeviceFWVersion = printer.PrinterFirmwareVersion ?? "";
-                        newDevice.NetworkFWVersion = printer.NicVersion ?? "";
-                        // The serial number is trimmed here, after it was used untrimmed for
-                        // matching above.
-                        newDevice.SerialNumber = (!string.IsNullOrEmpty(printer.SerialNumber)) ? printer.SerialNumber.Trim() ?? "" : string.Empty;
-                        newDevice.DeviceHostName = printer.SytemName?? "";
-
-
                         if (newDevice != null)
                         {
+                            newDevice.DeviceFWVersion = printer.PrinterFirmwareVersion ?? "";
+                            newDevice.NetworkFWVersion = printer.NicVersion ?? "";
+                            // The serial number is trimmed here, after it was used untrimmed for
+                            // matching above.
+                            newDevice.SerialNumber = (!string.IsNullOrEmpty(printer.SerialNumber)) ? printer.SerialNumber.Trim() ?? "" : string.Empty;
+                            newDevice.DeviceHostName = printer.SytemName?? "";
+
                             if (isLicensed)
                             {
                                 isLicensed = true;
