@@ -98,7 +98,7 @@ namespace TaskManager
             }
             else if (taskBase.TaskJob == Common.TaskJob.ClientAssessmentAndRemediation)
             {
-                return Common.TaskJob.ClientCertificateAcquisition;
+                return Common.TaskJob.ClientRemediation;
             }
             return Common.TaskJob.ClientRemediation;
         }
