@@ -47,7 +47,8 @@ namespace AssessmentRemediation
                     (Status == RecommendationAssessmentStatus.PasswordDecryptError) ||
                     (Status == RecommendationAssessmentStatus.InternalApplicationError) ||
                     (Status == RecommendationAssessmentStatus.DataNotFoundOnDevice) ||
-                    (Status == RecommendationAssessmentStatus.Failed) || (Status == RecommendationAssessmentStatus.Noncompliant) ||
+                    (Status == RecommendationAssessmentStatus.Failed) ||
+                    (Status == RecommendationAssessmentStatus.Noncompliant) ||
                     (Status == RecommendationAssessmentStatus.ManualReviewRequired) ||
                     ((Status == RecommendationAssessmentStatus.Passed) && (BizLogicMgr.Instance.ServerConfig.GeneratePassedRecommendations)))
                 {
